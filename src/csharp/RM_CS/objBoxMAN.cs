@@ -1,0 +1,52 @@
+using System;
+
+internal class objBoxMAN : objBox
+{
+    public unsafe Mandate* man_ptr;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemChangeRemark;
+
+    private EventHandler crc_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemChangeReadinessLvl;
+
+    private EventHandler crl_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemDeriveReq;
+
+    private EventHandler drc_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemReviewEvidence;
+
+    private EventHandler rec_eh;
+
+    private unsafe void ofw()
+    {
+        this.man_ptr = default;
+        Module1.kck(this.menuItemChangeRemark, this.crc_eh);
+        Module1.kck(this.menuItemChangeReadinessLvl, this.crl_eh);
+        Module1.kck(this.menuItemDeriveReq, this.drc_eh);
+        Module1.kck(this.menuItemReviewEvidence, this.rec_eh);
+        GC.KeepAlive(this);
+    }
+
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    {
+        if (A_0)
+        {
+            try
+            {
+                this.ofw();
+            }
+            finally
+            {
+                base.Dispose(true);
+            }
+        }
+        else
+        {
+            base.Dispose(false);
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+
+internal class objBoxREQ : objBoxVerbCapParBase
+{
+    public unsafe Requirement* req_ptr;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemAIpromptOnClipboard;
+
+    private EventHandler aip_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemAIanswerFromClipboard;
+
+    private EventHandler aia_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemShowWhy;
+
+    private EventHandler swy_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemAddDesignProblem;
+
+    private EventHandler adp_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemAddToDesignProblem;
+
+    private EventHandler atd_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemAddArgument;
+
+    private EventHandler aac_eh;
+
+    private System.Windows.Forms.ToolStripMenuItem menuItemEditAllocateReq;
+
+    private EventHandler ear_eh;
+
+    private unsafe void ofx()
+    {
+        this.req_ptr = default;
+        Module1.kck(this.menuItemAIpromptOnClipboard, this.aip_eh);
+        Module1.kck(this.menuItemAIanswerFromClipboard, this.aia_eh);
+        Module1.kck(this.menuItemShowWhy, this.swy_eh);
+        Module1.kck(this.menuItemAddDesignProblem, this.adp_eh);
+        Module1.kck(this.menuItemAddToDesignProblem, this.atd_eh);
+        Module1.kck(this.menuItemAddArgument, this.aac_eh);
+        Module1.kck(this.menuItemEditAllocateReq, this.ear_eh);
+        GC.KeepAlive(this);
+    }
+
+    private unsafe void MenuItemAddDesignProblem_Click(System.Object? sender, System.EventArgs e)
+    {
+        if (this.req_ptr != null && this.repr_node != null && GCM.mf != null)
+        {
+            Module1.meg(this.req_ptr);
+            GCM.mf.populate_mainTreeView();
+            GCM.mf.populate_mainPanel(true);
+            GC.KeepAlive(this);
+        }
+        else
+        {
+            {
+                using var appMessageBoxError = new AppMessageBoxError("No object in MenuItemAddDesignProblem_Click");
+            }
+            GC.KeepAlive(this);
+        }
+    }
+
+    private unsafe void MenuItemShowWhy_Click(System.Object? sender, System.EventArgs e)
+    {
+        if (this.req_ptr != null && GCM.mf != null)
+        {
+            TreeEl* ste = Module1.mev(this.req_ptr);
+            System.Drawing.Point dia_loc = this.get_diaLoc();
+            using (var show_why_tree = new ShowTreeElTree(ste, dia_loc, true))
+            {
+                show_why_tree.ShowDialog();
+            }
+
+            GC.KeepAlive(this);
+        }
+        else
+        {
+            {
+                using var appMessageBoxError = new AppMessageBoxError("No object in MenuItemShowWhy_Click");
+            }
+            GC.KeepAlive(this);
+        }
+    }
+
+    [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    {
+        if (A_0)
+        {
+            try
+            {
+                this.ofx();
+            }
+            finally
+            {
+                base.Dispose(true);
+            }
+        }
+        else
+        {
+            base.Dispose(false);
+        }
+    }
+}
