@@ -222,7 +222,7 @@ public class AppFormBase : Form
         this.AutoScaleMode = AutoScaleMode.None;
         if (GCM.app_font == null || GCM.mp_font == null)
         {
-            Module1.kcu(this.hwnd, 0L);
+            Module1.kcu(this.hwnd, null);
         }
         this.ControlBox = false;
         this.DoubleBuffered = true;

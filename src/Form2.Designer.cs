@@ -91,14 +91,14 @@ public partial class objBox : System.Windows.Forms.Panel
 
 		// clean this up
 		{
-			U.KillClick (this.menuItemCopyText, this.ctxt_eh) ;
-			U.KillClick (this.menuItemSelectObj, this.soc_eh) ;
-			U.KillClick (this.menuItemDeSelectObj, this.deo_eh) ;
-			U.KillClick (this.menuItemDelete, this.dec_eh) ;
-			U.KillClick (this.menuItemModifyTooltip, this.mtt_eh) ;
-			U.KillClick (this.menuItemShowRelatedObj, this.sro_eh) ;
-			U.KillClick (this.menuItemShowUID, this.sid_eh) ;
-			U.KillClick (this.menuItemHideShowNodes, this.hsn_eh) ;
+			Module1.kck (this.menuItemCopyText, this.ctxt_eh) ;
+			Module1.kck (this.menuItemSelectObj, this.soc_eh) ;
+			Module1.kck (this.menuItemDeSelectObj, this.deo_eh) ;
+			Module1.kck (this.menuItemDelete, this.dec_eh) ;
+			Module1.kck (this.menuItemModifyTooltip, this.mtt_eh) ;
+			Module1.kck (this.menuItemShowRelatedObj, this.sro_eh) ;
+			Module1.kck (this.menuItemShowUID, this.sid_eh) ;
+			Module1.kck (this.menuItemHideShowNodes, this.hsn_eh) ;
 
 			if (this.content_txt_box != null)
 			{ if (this.dc_eh != null) { content_txt_box.DoubleClick -= dc_eh ; } }
@@ -215,7 +215,7 @@ public partial class objBox : System.Windows.Forms.Panel
 
 	public void add_hide_show_context_menu_item ()
 	{
-		U.ClearMenuItemAndHandlers (this.contextMenu.Items) ;
+		Module1.kcp (this.contextMenu.Items) ;
 		menuItemHideShowNodes = new ToolStripMenuItem ("Hide or Show Nodes") ;
 			hsn_eh = new EventHandler(MenuItemHideShowNodes_Click);
 			menuItemHideShowNodes.Click += hsn_eh;
@@ -340,7 +340,7 @@ public partial class objBox : System.Windows.Forms.Panel
 // -----------------------------------------------
 //    objBoxARG , objBoxDPR , objBoxOPT
 // -----------------------------------------------
-class objBoxARG : objBox
+partial class objBoxARG : objBox
 {
 	public unsafe Argument* arg_ptr ;
 
@@ -371,14 +371,14 @@ class objBoxARG : objBox
 
 		// clean this up
 		{
-			U.KillClick (this.menuItemAddReq, this.arc_eh) ;
-			U.KillClick (this.menuItemAddGoal, this.agc_eh) ;
-			U.KillClick (this.menuItemEditValidates, this.evs_eh) ;
-			U.KillClick (this.menuItemLinkToExistReq, this.ter_eh) ;
-			U.KillClick (this.menuItemUnlinkChildReq, this.ucr_eh) ;
-			U.KillClick (this.menuItemAddEv, this.aec_eh) ;
-			U.KillClick (this.menuItemLinkEv, this.lec_eh) ;
-			U.KillClick (this.menuItemUnlinkEv, this.ule_eh) ;
+			Module1.kck (this.menuItemAddReq, this.arc_eh) ;
+			Module1.kck (this.menuItemAddGoal, this.agc_eh) ;
+			Module1.kck (this.menuItemEditValidates, this.evs_eh) ;
+			Module1.kck (this.menuItemLinkToExistReq, this.ter_eh) ;
+			Module1.kck (this.menuItemUnlinkChildReq, this.ucr_eh) ;
+			Module1.kck (this.menuItemAddEv, this.aec_eh) ;
+			Module1.kck (this.menuItemLinkEv, this.lec_eh) ;
+			Module1.kck (this.menuItemUnlinkEv, this.ule_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -407,7 +407,7 @@ class objBoxARG : objBox
 
 // --------------------
 
-class objBoxVerbCapBase : objBox
+partial class objBoxVerbCapBase : objBox
 {
     public unsafe VerbCapBase *vc_ptr ;
 
@@ -428,9 +428,9 @@ class objBoxVerbCapBase : objBox
 
 		// clean this
 		{
-			U.KillClick (this.menuItemChangeSubject, this.bcs_eh) ;
-			U.KillClick (this.menuItemChangeVerb, this.bcv_eh) ;
-			U.KillClick (this.menuItemChangeCapability, this.bcc_eh) ;
+			Module1.kck (this.menuItemChangeSubject, this.bcs_eh) ;
+			Module1.kck (this.menuItemChangeVerb, this.bcv_eh) ;
+			Module1.kck (this.menuItemChangeCapability, this.bcc_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -459,7 +459,7 @@ class objBoxVerbCapBase : objBox
 
 // --------------------
 
-class objBoxVerbCapParBase : objBoxVerbCapBase
+partial class objBoxVerbCapParBase : objBoxVerbCapBase
 {
     private unsafe VerbCapParamBase *vcp_ptr ;
 
@@ -482,10 +482,10 @@ class objBoxVerbCapParBase : objBoxVerbCapBase
 
 		// clean this
 		{
-			U.KillClick (this.menuItemChangeParam, this.bcp_eh) ;
-			U.KillClick (this.menuItemMakeGoal, this.bmg_eh) ;
-			U.KillClick (this.menuItemEditGoalWeight, this.bew_eh) ;
-			U.KillClick (this.menuItemMakeFunctional, this.bmf_eh) ;
+			Module1.kck (this.menuItemChangeParam, this.bcp_eh) ;
+			Module1.kck (this.menuItemMakeGoal, this.bmg_eh) ;
+			Module1.kck (this.menuItemEditGoalWeight, this.bew_eh) ;
+			Module1.kck (this.menuItemMakeFunctional, this.bmf_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -569,10 +569,10 @@ partial class objBoxEVD : objBoxVerbCapParBase
 
 		// clean this
 		{
-			U.KillClick (menuItemChangeReadyLvl, this.crl_eh) ;
-			U.KillClick (menuItemChangeRef, this.crc_eh) ;
+			Module1.kck (menuItemChangeReadyLvl, this.crl_eh) ;
+			Module1.kck (menuItemChangeRef, this.crc_eh) ;
 
-			U.KillClick (this.validityButton, this.vbc_eh) ;
+			Module1.kcl (this.validityButton, this.vbc_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -674,11 +674,11 @@ partial class objBoxDPR : objBox
 		
 		// clean this
 		{
-			U.KillClick (menuItemRemoveParentReq, this.rpr_eh) ;
-			U.KillClick (menuItemAddParentReq, this.apr_eh) ;
-			U.KillClick (menuItemAddChildOption, this.aco_eh) ;
-			U.KillClick (menuItemAIpromptOnClipboard, this.aip_eh) ;
-			U.KillClick (menuItemAIanswerFromClipboard, this.aia_eh) ;
+			Module1.kck (menuItemRemoveParentReq, this.rpr_eh) ;
+			Module1.kck (menuItemAddParentReq, this.apr_eh) ;
+			Module1.kck (menuItemAddChildOption, this.aco_eh) ;
+			Module1.kck (menuItemAIpromptOnClipboard, this.aip_eh) ;
+			Module1.kck (menuItemAIanswerFromClipboard, this.aia_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -709,7 +709,7 @@ partial class objBoxDPR : objBox
 
 // -------------------
 
-class objBoxOPT : objBox
+partial class objBoxOPT : objBox
 {
 	public unsafe Option *opt_ptr ;
 
@@ -735,12 +735,12 @@ class objBoxOPT : objBox
 		
 		// clean this
 		{
-			U.KillClick (this.menuItemChangeSubject, this.csc_eh) ;
-			U.KillClick (this.menuItemAddSubOption, this.aso_eh) ;
-			U.KillClick (this.menuItemAddChildArgument, this.aca_eh) ;
-			U.KillClick (this.menuItemAddChildArguments, this.acs_eh) ;
-			U.KillClick (this.menuItemAddSubOptIntReq, this.asoir_eh) ; 
-			U.KillClick (this.menuItemAddDprIntReq, this.adprir_eh) ; 
+			Module1.kck (this.menuItemChangeSubject, this.csc_eh) ;
+			Module1.kck (this.menuItemAddSubOption, this.aso_eh) ;
+			Module1.kck (this.menuItemAddChildArgument, this.aca_eh) ;
+			Module1.kck (this.menuItemAddChildArguments, this.acs_eh) ;
+			Module1.kck (this.menuItemAddSubOptIntReq, this.asoir_eh) ; 
+			Module1.kck (this.menuItemAddDprIntReq, this.adprir_eh) ; 
 		}
 
 		GC.KeepAlive (this) ;

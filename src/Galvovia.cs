@@ -395,7 +395,7 @@ namespace MELDANO
 			treeViewMenuRenderer.set_to_btn_colors();
 			if (mtopMenuStripRenderer != null)
 			{
-				if (Module1.is_dark( GCM.panel_color ))
+				if (Module1.kcq( GCM.panel_color ))
 				{
 					mtopMenuStripRenderer.set_colors( GCM.btn_border_color, GCM.title_bar_color_dark, GCM.title_bar_txt_color_dark, GCM.button_color, GCM.panel_text_color );
 				}
@@ -650,7 +650,7 @@ namespace MELDANO
 		// 
 		private void appearanceToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			new InputAppearance( Module1.get_screen_point( 0.1, 0.1 ) );
+			new InputAppearance( Module1.kct( 0.1, 0.1 ) );
 			GC.KeepAlive( this );
 		}
 		// 
@@ -681,7 +681,7 @@ namespace MELDANO
 				}
 				else
 				{
-					Point p = Module1.get_screen_point( 0.1, 0.1 );
+					Point p = Module1.kct( 0.1, 0.1 );
 					using (var evf = new ShowEvidenceReview( p, m ))
 					{
 						evf.ShowDialog();
@@ -1179,9 +1179,9 @@ namespace MELDANO
 			}
 
 			mainScrollPanel.Visible = false;
-			Module1.clear_panel( mainScrollPanel );
+			Module1.kby( mainScrollPanel );
 			ushort last_uid_pos = Module1.get_last_uid_pos( rp_ptr );
-			Module1.init_zoom_population( zoom_lvl, hwnd, last_uid_pos );
+			Module1.kcs( zoom_lvl, hwnd, last_uid_pos );
 			GC.KeepAlive( this );
 		}
 		// 

@@ -30,7 +30,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         if (main_panel != null)
         {
             main_panel.Visible = false;
-            Helpers.clear_panel(main_panel);
+            Module1.kby(main_panel);
         }
 
         GC.KeepAlive(this);

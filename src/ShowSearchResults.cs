@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data.SqlClient;
 
-public unsafe class ShowSearchResults : AppFormResizable
+public unsafe partial class ShowSearchResults : AppFormResizable
 {
     private KeyEventHandler         okd_keh;
 
@@ -37,7 +37,7 @@ public unsafe class ShowSearchResults : AppFormResizable
         if (nd_Panel != null)
         {
             nd_Panel.Visible = false;
-            Helpers.clear_panel(nd_Panel);
+            Module1.kby(nd_Panel);
         }
 
         if (obj_boxes != null)

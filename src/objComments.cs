@@ -254,7 +254,7 @@ unsafe partial class objComments : Form
         but.Margin      = new Padding(0);
         but.Padding     = new Padding(0);
         but.BackColor   = GCM.comment_color;
-        bool color_is_dark = Helpers.is_color_dark(GCM.comment_color);
+        bool color_is_dark = Module1.kcq(GCM.comment_color);
         if (GCM.mf != null)
         {
             if (is_delete)
@@ -382,7 +382,7 @@ unsafe partial class objComments : Form
     void OnFocusCheckTimerTick(object sender, EventArgs e)
     {
         IntPtr th_han = this.Handle;
-        IntPtr for_han = (IntPtr)(void*)Helpers.GetForegroundWindow();
+        IntPtr for_han = (IntPtr)(void*)Module1.GetForegroundWindow();
         if (th_han != for_han)
         {
             //We left this... Close!

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using MELDANO;
 
 internal unsafe partial class Module1
 {
+#if STL_PUGIXML_INTERNALS // decompiled STL/pugixml internals: kept out of the build
     internal static void jlr(std.xi* a)
     {
         jmg(a);
@@ -241,6 +243,7 @@ internal unsafe partial class Module1
         return a;
     }
 
+#endif
     internal static int kbv(List<int> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
@@ -774,6 +777,7 @@ internal unsafe partial class Module1
         return Color.FromArgb(r_0, g, b);
     }
 
+#if STL_PUGIXML_INTERNALS
     internal static void kfj(std.xd* a)
     {
         kfs(a);
@@ -815,6 +819,7 @@ internal unsafe partial class Module1
         *((long*)_Obj) = *((long*)a);
     }
 
+#endif
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool khs(sbyte char_in)
     {
@@ -832,6 +837,7 @@ internal unsafe partial class Module1
         }
     }
 
+#if STL_PUGIXML_INTERNALS
     internal static void kjg(std.aaf* a)
     {
         kjs(a);
@@ -993,10 +999,12 @@ internal unsafe partial class Module1
         *((long*)_Obj) = *((long*)a);
     }
 
+#endif
     internal static void lgj(Parameter* a)
     {
     }
 
+#if STL_PUGIXML_INTERNALS
     internal static void lhk(std.abp* a)
     {
         lia(a);
@@ -1198,4 +1206,5 @@ internal unsafe partial class Module1
 
         return lxu((byte*)contents, size);
     }
+#endif
 }

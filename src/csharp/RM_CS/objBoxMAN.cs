@@ -1,6 +1,6 @@
 using System;
 
-internal class objBoxMAN : objBox
+internal partial class objBoxMAN : objBox
 {
     public unsafe Mandate* man_ptr;
 

@@ -1,6 +1,6 @@
 using System;
 
-internal class objBoxREQ : objBoxVerbCapParBase
+internal partial class objBoxREQ : objBoxVerbCapParBase
 {
     public unsafe Requirement* req_ptr;
 

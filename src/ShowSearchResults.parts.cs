@@ -1,0 +1,6 @@
+using System;
+
+// issue 4
+public unsafe partial class ShowSearchResults
+{
+}

@@ -1,0 +1,26 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+public class StartTests
+{
+	// job 1: the main window opens on a new, empty project, unlicensed
+	[Fact]
+	public unsafe void MainWindowOpensOnANewProject()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			Assert.NotNull(mf.tb_pnl);
+			Assert.Contains(Ui.All<MenuStrip>(mf).Single().Items.Cast<ToolStripItem>(), i => i.Text == "File");
+			Assert.True(mf.standardToolStrip.Visible);
+			Assert.Equal(6, mf.topToolStripTabPageButtons.buttons.Length);
+			Assert.True(mf.rp_ptr != null);
+			Assert.False(mf.valid_license);
+			Assert.False(mf.saveToolStripButton.Enabled);
+			Assert.False(mf.saveAsToolStripButton.Enabled);
+			Assert.Single(mf.mainTreeView.Nodes);
+			Assert.Single(mf.mainScrollPanel.Controls.OfType<objBoxPRJ>());
+		});
+	}
+}
