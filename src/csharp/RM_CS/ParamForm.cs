@@ -217,8 +217,10 @@ public partial class ParamForm : AppFormResizable
         PossParManaged ppm = (PossParManaged)Module1.kcg(this.dataGridView, RowIndexIn, 0).Tag;
         if (ppm != null)
         {
-            ppm.get_type_int();
-            new AppMessageBoxWarning("Possible Parameter could not be found.");
+            if (!Module1.delete_parameter_type(this.temp_par, ppm.get_type_int()))
+                new AppMessageBoxWarning("Possible Parameter could not be found.");
+            else
+                this.LoadData();
         }
         else
         {

@@ -1,0 +1,171 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+public class ParamLicenceHelpTests
+{
+	static object Call(object target, string name, params object[] args)
+	{
+		return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+	}
+
+	static void Handler(object target, string name)
+	{
+		Call(target, name, null, EventArgs.Empty);
+	}
+
+	// a click on a cell of the parameter table, as the user makes it
+	static void ClickCell(ParamForm f, int row, int col)
+	{
+		DataGridView dgv = f.dataGridView;
+		Rectangle r = dgv.GetCellDisplayRectangle(col, row, false);
+		Cursor.Position = dgv.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+		Application.DoEvents();
+		Handler(f, "dataGridView_Click");
+	}
+
+	static void TypeNewRow(ParamForm f, string type, string unit, string factor, string delta)
+	{
+		DataGridViewRow row = f.dataGridView.Rows[f.dataGridView.Rows.Count - 1];
+		row.Cells[1].Value = type;
+		row.Cells[2].Value = unit;
+		row.Cells[3].Value = factor;
+		row.Cells[4].Value = delta;
+	}
+
+	static unsafe ParamForm OpenParams(MELDANO.MainForm mf)
+	{
+		ParamForm f = new ParamForm((Node*)mf.rp_ptr);
+		f.Show();
+		Application.DoEvents();
+		return f;
+	}
+
+	// job 12: add a type, edit its target, undo both with Ctrl+Z
+	[Fact]
+	public unsafe void ParameterTableAddsEditsAndUndoes()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			ModelProject prj = Module1.get_project(mf.rp_ptr);
+			ParamForm f = OpenParams(mf);
+			TypeNewRow(f, "mass", "kg", "1000", "0.5");
+			ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
+			Assert.Single(prj.param_types);
+			Assert.Equal(1000.0, prj.param_types[0].factor);
+			Assert.Equal(2, f.dataGridView.Rows.Count);
+			Assert.Equal("mass", f.dataGridView.Rows[0].Cells[1].Value);
+
+			Ui.Answering(() => ClickCell(f, 0, 5), Ui.Type("below 5 t"));
+			Assert.Equal("below 5 t", prj.param_types[0].target);
+
+			Message m = new Message();
+			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+			Assert.Equal("", prj.param_types[0].target);
+			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+			Assert.Empty(prj.param_types);
+			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Y);
+			Assert.Single(prj.param_types);
+			Assert.Equal(2, f.dataGridView.Rows.Count);
+		});
+	}
+
+	// a zero factor, an empty or a duplicate type is refused
+	[Fact]
+	public unsafe void ParameterTableRefusesZeroFactorAndDuplicates()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			ModelProject prj = Module1.get_project(mf.rp_ptr);
+			ParamForm f = OpenParams(mf);
+			TypeNewRow(f, "force", "N", "0", "0");
+			var seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
+			Assert.Contains(seen, s => s.Contains("non-zero factor"));
+			Assert.Empty(prj.param_types);
+
+			TypeNewRow(f, "force", "N", "1", "0");
+			ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
+			TypeNewRow(f, "Force", "kN", "1000", "0");
+			seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
+			Assert.Contains(seen, s => s.Contains("exists already"));
+			Assert.Single(prj.param_types);
+
+			// delete type
+			ClickCell(f, 0, 6);
+			Assert.Empty(prj.param_types);
+		});
+	}
+
+	// job 14: no server -> "cannot be verified"; the stand-in server -> its refusal; still unlicensed
+	[Fact]
+	public void RenewLicenceIsRefused()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			var seen = Ui.Answering(() => Handler(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
+			Assert.Contains(seen, s => s.Contains("cannot be verified"));
+
+			string script = System.IO.Path.Combine(RepoRoot(), "stubs", "licence_server.py");
+			Process server = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" 8931") { UseShellExecute = false });
+			try
+			{
+				for (int i = 0; i < 50 && !Module1.has_internet_access(); i++)
+				{
+					Thread.Sleep(100);
+				}
+				seen = Ui.Answering(() => Handler(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
+				Assert.Contains(seen, s => s.Contains("licence refused"));
+				Assert.False(mf.valid_license);
+				Assert.False(mf.saveToolStripButton.Enabled);
+			}
+			finally
+			{
+				server.Kill();
+				server.WaitForExit();
+			}
+		});
+	}
+
+	static string RepoRoot()
+	{
+		string d = AppDomain.CurrentDomain.BaseDirectory;
+		while (d != null && !System.IO.File.Exists(System.IO.Path.Combine(d, "Galvovia.csproj")))
+		{
+			d = System.IO.Path.GetDirectoryName(d.TrimEnd('/'));
+		}
+		return d;
+	}
+
+	// job 15: About, Privacy policy, Explain
+	[Fact]
+	public void AboutPrivacyAndExplainShowTheirTexts()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			var seen = Ui.Answering(() => Handler(mf, "aboutToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
+			Assert.Contains(seen, s => s.Contains("About Galvovia") && s.Contains("design rationale"));
+			seen = Ui.Answering(() => Handler(mf, "privacyPolicyToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
+			Assert.Contains(seen, s => s.Contains("sends no project data"));
+
+			Handler(mf, "explainToolStripMenuItem_Click");
+			Form ex = Application.OpenForms.Cast<Form>().Single(f => f is ShowObjectExplain);
+			Assert.Contains("The project holds", Ui.TextOf(ex));
+			Ui.All<Button>(ex).Single(b => b.Text == "Design problem").PerformClick();
+			Assert.Contains("question a requirement raises", Ui.TextOf(ex));
+			Label ir = Ui.All<Label>(ex).Single(l => l.Text.StartsWith("Option  →  sub-option"));
+			Assert.False(ir.Visible);
+			Ui.All<Button>(ex).Single(b => b.Text == "Integration req.").PerformClick();
+			Assert.True(ir.Visible);
+		});
+	}
+}
