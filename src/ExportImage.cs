@@ -210,7 +210,7 @@ internal partial class ExportImage : IDisposable
             ms.Position = 0;
 
             Clipboard.Clear();
-            Clipboard.SetData("PNG", ms);
+            Clipboard.SetData("PNG", new MemoryStream(ms.ToArray())); // a copy: ms is disposed below, and Mono keeps the object itself
         }
         finally
         {

@@ -231,4 +231,45 @@ public class AppearanceExportTests
 			Assert.True(mf.mainPanel.AutoScroll);
 		});
 	}
+
+	[Fact]
+	public unsafe void HighQualityPngIsTakenAtHigherZoomAndZoomComesBack()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = Ui.NewMainForm();
+			call(mf, "mainResize");
+			string path = temp_png();
+			try
+			{
+				Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path, 2));
+				Assert.True(File.Exists(path));
+				Assert.Equal(100, Module1.get_zoom(mf.rp_ptr));
+				Assert.True(mf.mainPanel.AutoScroll);
+			}
+			finally
+			{
+				File.Delete(path);
+			}
+		});
+	}
+
+	[Fact]
+	public void CopyImagePutsPngOnClipboard()
+	{
+		Ui.Run(() =>
+		{
+			MELDANO.MainForm mf = window_with_marks(out Panel[] marks);
+			using (ExportImage ei = new ExportImage())
+			{
+				ei.copy_image();
+			}
+			object o = Clipboard.GetData("PNG");
+			using (Bitmap bmp = new Bitmap((Stream)o))
+			{
+				Assert.Equal(mf.mainScrollPanel.Size, bmp.Size);
+				assert_mark(bmp, marks[1], Point.Empty);
+			}
+		});
+	}
 }
