@@ -15,6 +15,7 @@ namespace MELDANO
 			rel_obj_forms = new System.Collections.Generic.List<ShowRelatedObjects>();
 			InitializeComponent();
 			build_rl_image_lists();
+			update_recent_files_menu();
 			make_new_file();
 			_set_font_scaling();
 			set_colors();

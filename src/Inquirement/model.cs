@@ -593,10 +593,6 @@ internal unsafe partial class Module1
 	{
 		kcu(hwnd, rp);
 	}
-
-	// issue 3
-	internal static void create_explain_obj_example(Project* rp) { throw new NotImplementedException(); }
-	internal static void create_gate_example(Project* rp) { throw new NotImplementedException(); }
 }
 
 internal unsafe partial class Module1
@@ -604,5 +600,21 @@ internal unsafe partial class Module1
 	internal static int tolower(int c)
 	{
 		return char.ToLowerInvariant((char)c);
+	}
+}
+
+internal unsafe partial class Module1
+{
+	internal static void write_project_file(Project* rp, string path)
+	{
+		project_to_xml(get_project(rp)).Save(path);
+	}
+
+	// reads the file into the project; throws when it is not a project
+	internal static void read_project_file(Project* rp, string path)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(path);
+		project_from_xml(get_project(rp), doc);
 	}
 }
