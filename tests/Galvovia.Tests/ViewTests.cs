@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+public unsafe class ViewTests
+{
+	static void Call(object o, string name)
+	{
+		o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+			.Invoke(o, new object[] { o, EventArgs.Empty });
+	}
+
+	// a project with every kind of node: prj -> usy -> man -> req -> dpr -> opt -> arg -> (req2, evd)
+	static ModelProject Build(MELDANO.MainForm mf)
+	{
+		ModelProject prj = Module1.get_project(mf.rp_ptr);
+		ModelNode usy = Module1.add_node(prj, NodeKind.UserStory, prj);
+		ModelNode man = Module1.add_node(prj, NodeKind.Mandate, usy);
+		ModelNode req = Module1.add_node(prj, NodeKind.Requirement, man);
+		req.subject = "pump";
+		ModelNode dpr = Module1.add_node(prj, NodeKind.DesignProblem, req);
+		ModelNode opt = Module1.add_node(prj, NodeKind.Option, dpr);
+		ModelNode arg = Module1.add_node(prj, NodeKind.Argument, opt);
+		ModelNode req2 = Module1.add_node(prj, NodeKind.Requirement, arg);
+		Module1.add_node(prj, NodeKind.Evidence, arg);
+		Module1.add_node(prj, NodeKind.Argument, req);
+		mf.populate_mainTreeView();
+		mf.populate_mainPanel(false);
+		return prj;
+	}
+
+	static Panel Scroll(MELDANO.MainForm mf)
+	{
+		return (Panel)mf.GetType().GetField("mainScrollPanel", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(mf);
+	}
+
+	[Fact]
+	public void every_tab_shows_boxes_lines_and_arrows()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			Build(mf);
+			foreach (string v in new[] { "populate_projectPanel", "populate_problemsPanel", "populate_optionsPanel",
+				"populate_validationPanel", "populate_requirementsTreePanel", "populate_vPanel" })
+			{
+				typeof(MELDANO.MainForm).GetMethod(v).Invoke(mf, new object[] { false });
+				Control.ControlCollection cs = Scroll(mf).Controls;
+				Assert.True(cs.OfType<objBox>().Count() >= 2, v);
+				Assert.True(cs.OfType<ArrowHead>().Any(), v);
+				Assert.True(cs.OfType<AppPanel>().Any(), v);
+			}
+		});
+	}
+
+	[Fact]
+	public void hidden_children_are_not_shown()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			ModelProject prj = Build(mf);
+			mf.populate_projectPanel(false);
+			int all = Scroll(mf).Controls.OfType<objBox>().Count();
+			prj.hide_children = true;
+			mf.populate_projectPanel(false);
+			Assert.Equal(4, all);
+			Assert.Single(Scroll(mf).Controls.OfType<objBox>());
+		});
+	}
+
+	[Fact]
+	public void tree_lists_every_node_and_keeps_selection()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			ModelProject prj = Build(mf);
+			Assert.Equal(prj.nodes.Count, mf.allNodes.Count);
+			Assert.Contains(mf.allNodes, tn => tn.Text.Contains("pump"));
+			ModelNode req = prj.nodes.First(n => n.kind == NodeKind.Requirement);
+			mf.select_node_with_uid(Module1.make_wstring(req.uid));
+			mf.rebuild_mainform_after_undo_or_redo();
+			Assert.Single(mf.selectedNodes);
+			Assert.Contains(req.uid, mf.selectedNodes[0].Text);
+			Assert.Null(mf.get_from_all_nodes(Module1.make_wstring("REQ-999")));
+		});
+	}
+
+	[Fact]
+	public void find_lists_matches_and_says_when_none()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			Build(mf);
+			Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type("PUMP"));
+			Assert.NotNull(mf.search_res_form);
+			Assert.Single(Ui.All<objBox>(mf.search_res_form));
+			mf.search_res_form.Close();
+			Application.DoEvents();
+			Assert.Null(mf.search_res_form);
+			var seen = Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type("nothing-like-this"), Ui.Press(DialogResult.OK));
+			Assert.Contains(seen, s => s.Contains("No object matches"));
+			Assert.Null(mf.search_res_form);
+		});
+	}
+
+	[Fact]
+	public void font_and_zoom_change_boxes_and_stop_at_limits()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			ModelProject prj = Build(mf);
+			int w0 = GCM.w_box;
+			Call(mf, "zoomInToolStripButton_Click");
+			Assert.Equal(110, prj.settings->zoom_lvl);
+			Assert.True(GCM.w_box > w0);
+			Assert.False(mf.is_saved);
+			for (int i = 0; i < 30; i++) Call(mf, "zoomInToolStripButton_Click");
+			Assert.Equal(200, prj.settings->zoom_lvl);
+			Assert.False(mf.zoomInToolStripButton.Enabled);
+			Call(mf, "zoomResetToolStripButton_Click");
+			Assert.Equal(100, prj.settings->zoom_lvl);
+			for (int i = 0; i < 30; i++) Call(mf, "decreaseFontToolStripButton_Click");
+			Assert.Equal(8, prj.settings->base_font_size);
+			Assert.False(mf.decreaseFontToolStripButton.Enabled);
+			Assert.True(GCM.w_box < w0);
+			for (int i = 0; i < 30; i++) Call(mf, "increaseFontToolStripButton_Click");
+			Assert.Equal(24, prj.settings->base_font_size);
+			Assert.False(mf.increaseFontToolStripButton.Enabled);
+		});
+	}
+}
