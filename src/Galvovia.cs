@@ -1181,7 +1181,7 @@ namespace MELDANO
 			mainScrollPanel.Visible = false;
 			Module1.kby( mainScrollPanel );
 			ushort last_uid_pos = Module1.get_last_uid_pos( rp_ptr );
-			Module1.kcs( zoom_lvl, hwnd, last_uid_pos );
+			Module1.kcs( zoom_lvl, hwnd, Module1.kcr( rp_ptr ) );
 			GC.KeepAlive( this );
 		}
 		// 
