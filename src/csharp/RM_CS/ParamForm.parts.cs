@@ -54,6 +54,7 @@ public partial class ParamForm
 		{
 			this.poss_pars = new List<PossParManaged>();
 			this.InitializeComponents();
+			this.dataGridView.DefaultCellStyle.Font = this.dataGridView.Font;
 			this.temp_par = Module1.new_parameter_table(nd);
 			this.LoadData();
 		}
@@ -200,6 +201,7 @@ public partial class ShowParamForm
 		try
 		{
 			this.poss_pars = new List<PossParManaged>();
+			this.dataGridView.DefaultCellStyle.Font = this.dataGridView.Font;
 			this.temp_par = Module1.new_parameter_table((Node*)Module1.current_project);
 			this.LoadData();
 		}
@@ -238,6 +240,7 @@ internal partial class ShowReferencesForm
 	private unsafe void LoadData()
 	{
 		this.EmptyData();
+		this.dataGridView.DefaultCellStyle.Font = this.dataGridView.Font;
 		foreach (string h in new[] { "id", "text", "link", "" })
 		{
 			this.dataGridView.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = h, ReadOnly = true });
