@@ -134,6 +134,8 @@ public class AppearanceExportTests
 		marks[1].Bounds = new Rectangle(msp.Width - 90, msp.Height - 70, 60, 40);
 		marks[1].BackColor = Color.FromArgb(200, 30, 90);
 		msp.Controls.AddRange(marks);
+		marks[0].BringToFront();
+		marks[1].BringToFront();
 		Application.DoEvents();
 		return mf;
 	}
