@@ -56,16 +56,16 @@ public unsafe class ShowEvidenceReview : AppFormResizable
 			int h = Math.Min(fh * 30, fh * 4 + (evidence.Count + 1) * (fh + 8));
 			grid.Location = new Point(fh, label.Bottom + fh / 2);
 			grid.Size = new Size(w, Math.Max(h, fh * 6));
-			grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			Controls.Add(grid);
 
 			closeButton = new AppButton(this, "Close", fh, grid.Bottom + fh / 2);
 			closeButton.DialogResult = DialogResult.Cancel;
-			closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			CancelButton = closeButton;
 			AcceptButton = closeButton;
 
 			ClientSize = new Size(grid.Right + fh, closeButton.Bottom + fh);
+			grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+			closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 			Module1.kco(this, location, fh);
 			GC.KeepAlive(this);
 		}

@@ -55,6 +55,11 @@ unsafe partial class objComments
 		{
 			scrollablePanel.ScrollControlIntoView(newCommentTextBox);
 		}
+		if (Visible)
+		{
+			Activate();   // the focus check closes the window once another one is in front
+			newCommentTextBox.Focus();
+		}
 		GC.KeepAlive(this);
 	}
 
