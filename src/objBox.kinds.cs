@@ -153,7 +153,7 @@ partial class objBoxDPR
 				"The design problem has no parent requirement.");
 			if (r != null && BoxAsk.unlink_keeping_a_parent(r, d))
 			{
-				Module1.record_change(d);
+				Module1.record_box_change(d);
 			}
 		}
 		GC.KeepAlive(this);
@@ -169,7 +169,7 @@ partial class objBoxDPR
 			if (r != null)
 			{
 				Module1.link(r, d);
-				Module1.record_change(d);
+				Module1.record_box_change(d);
 			}
 		}
 		GC.KeepAlive(this);
@@ -183,7 +183,7 @@ partial class objBoxDPR
 			string s = BoxAsk.non_empty_text(GCM.objBoxDPRAddChildOption_txt, "Subject of the new option:", "", get_diaLoc());
 			if (s != null)
 			{
-				Module1.record_change(Module1.add_option(d, s));
+				Module1.record_box_change(Module1.new_option(d, s));
 			}
 		}
 		GC.KeepAlive(this);
@@ -204,7 +204,7 @@ partial class objBoxDPR
 		ModelNode d = dpr_node;
 		if (d != null)
 		{
-			List<string> lines = Module1.text_lines(Clipboard.ContainsText() ? Clipboard.GetText() : "");
+			List<string> lines = Module1.non_empty_lines(Clipboard.ContainsText() ? Clipboard.GetText() : "");
 			if (lines.Count == 0)
 			{
 				using (new AppMessageBoxWarning("The clipboard holds no text: copy the AI's answer (one option per line) first.")) { }
@@ -214,9 +214,9 @@ partial class objBoxDPR
 				ModelNode last = null;
 				foreach (string l in lines)
 				{
-					last = Module1.add_option(d, l.TrimStart('-', '*', ' ', '\t'));
+					last = Module1.new_option(d, l.TrimStart('-', '*', ' ', '\t'));
 				}
-				Module1.record_change(last);
+				Module1.record_box_change(last);
 			}
 		}
 		GC.KeepAlive(this);
@@ -243,7 +243,7 @@ partial class objBoxEVD
 				if (dia.ShowDialog() == DialogResult.OK && dia.result_combo_index(0) >= 0 && dia.result_combo_index(0) != n.readiness_level)
 				{
 					n.readiness_level = dia.result_combo_index(0);
-					Module1.record_change(n);
+					Module1.record_box_change(n);
 				}
 			}
 		}
@@ -268,7 +268,7 @@ partial class objBoxEVD
 				{
 					Module1.set_evidence_reference(n, s);
 				}
-				Module1.record_change(n);
+				Module1.record_box_change(n);
 			}
 		}
 		GC.KeepAlive(this);
@@ -283,7 +283,7 @@ partial class objBoxEVD
 			if (s != null && s != n.remark)
 			{
 				n.remark = s;
-				Module1.record_change(n);
+				Module1.record_box_change(n);
 			}
 		}
 		GC.KeepAlive(this);
@@ -374,7 +374,7 @@ partial class objBoxARG
 			if (s != null && s.Trim() != a.validates)
 			{
 				a.validates = s.Trim();
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -390,7 +390,7 @@ partial class objBoxARG
 			if (r != null)
 			{
 				Module1.link(a, r);
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -405,7 +405,7 @@ partial class objBoxARG
 				Module1.children_of_kind(a, NodeKind.Requirement), "The argument has no child requirement.");
 			if (r != null && BoxAsk.unlink_keeping_a_parent(a, r))
 			{
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -419,9 +419,9 @@ partial class objBoxARG
 			string s = BoxAsk.non_empty_text(GCM.objBoxARGAddEv_txt, "Evidence:", "", get_diaLoc());
 			if (s != null)
 			{
-				ModelNode ev = Module1.add_evidence(a);
+				ModelNode ev = Module1.new_evidence(a);
 				ev.remark = s;
-				Module1.record_change(ev);
+				Module1.record_box_change(ev);
 			}
 		}
 		GC.KeepAlive(this);
@@ -437,7 +437,7 @@ partial class objBoxARG
 			if (ev != null)
 			{
 				Module1.link(a, ev);
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -452,7 +452,7 @@ partial class objBoxARG
 				Module1.children_of_kind(a, NodeKind.Evidence), "The argument has no evidence.");
 			if (ev != null && BoxAsk.unlink_keeping_a_parent(a, ev))
 			{
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -463,7 +463,7 @@ partial class objBoxARG
 		ModelNode a = arg_node;
 		if (a != null)
 		{
-			Module1.record_change(Module1.add_requirement(a, false));
+			Module1.record_box_change(Module1.new_argument_requirement(a, false));
 		}
 		GC.KeepAlive(this);
 	}
@@ -473,7 +473,7 @@ partial class objBoxARG
 		ModelNode a = arg_node;
 		if (a != null)
 		{
-			Module1.record_change(Module1.add_requirement(a, true));
+			Module1.record_box_change(Module1.new_argument_requirement(a, true));
 		}
 		GC.KeepAlive(this);
 	}
@@ -488,7 +488,7 @@ partial class objBoxARG
 			if (s != null && s != a.remark)
 			{
 				a.remark = s;
-				Module1.record_change(a);
+				Module1.record_box_change(a);
 			}
 		}
 		GC.KeepAlive(this);
@@ -567,7 +567,7 @@ partial class objBoxOPT
 			if (s != null && s != o.name)
 			{
 				o.name = s;
-				Module1.record_change(o);
+				Module1.record_box_change(o);
 			}
 		}
 		GC.KeepAlive(this);
@@ -581,7 +581,7 @@ partial class objBoxOPT
 			string s = BoxAsk.non_empty_text(GCM.objBoxOPTAddSubOption_txt, "Subject of the sub-option:", "", get_diaLoc());
 			if (s != null)
 			{
-				Module1.record_change(Module1.add_option(o, s));
+				Module1.record_box_change(Module1.new_option(o, s));
 			}
 		}
 		GC.KeepAlive(this);
@@ -592,7 +592,7 @@ partial class objBoxOPT
 		ModelNode o = opt_node;
 		if (o != null)
 		{
-			Module1.record_change(Module1.add_integration_requirement(o, 1));
+			Module1.record_box_change(Module1.new_integration_requirement(o, 1));
 		}
 		GC.KeepAlive(this);
 	}
@@ -602,7 +602,7 @@ partial class objBoxOPT
 		ModelNode o = opt_node;
 		if (o != null)
 		{
-			Module1.record_change(Module1.add_integration_requirement(o, 2));
+			Module1.record_box_change(Module1.new_integration_requirement(o, 2));
 		}
 		GC.KeepAlive(this);
 	}
@@ -615,7 +615,7 @@ partial class objBoxOPT
 			string s = BoxAsk.non_empty_text(GCM.objBoxOPTAddChildArgument_txt, "Argument:", "", get_diaLoc());
 			if (s != null)
 			{
-				Module1.record_change(Module1.add_argument(o, s));
+				Module1.record_box_change(Module1.new_argument(o, s));
 			}
 		}
 		GC.KeepAlive(this);
@@ -627,7 +627,7 @@ partial class objBoxOPT
 		if (o != null)
 		{
 			string s = BoxAsk.text(GCM.objBoxOPTAddChildArguments_txt, "Arguments, one per line:", "", get_diaLoc());
-			List<string> lines = Module1.text_lines(s);
+			List<string> lines = Module1.non_empty_lines(s);
 			if (s != null && lines.Count == 0)
 			{
 				using (new AppMessageBoxWarning("The text must not be empty.")) { }
@@ -637,9 +637,9 @@ partial class objBoxOPT
 				ModelNode last = null;
 				foreach (string l in lines)
 				{
-					last = Module1.add_argument(o, l);
+					last = Module1.new_argument(o, l);
 				}
-				Module1.record_change(last);
+				Module1.record_box_change(last);
 			}
 		}
 		GC.KeepAlive(this);

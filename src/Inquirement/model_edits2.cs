@@ -17,7 +17,7 @@ public class TreeElData
 internal unsafe partial class Module1
 {
 	// the tail of every change a box makes: memento, unsaved, tree and panel rebuilt
-	internal static void record_change(ModelNode n)
+	internal static void record_box_change(ModelNode n)
 	{
 		if (n == null)
 		{
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
 	}
 
 	// the non-empty, trimmed lines of a text
-	internal static List<string> text_lines(string text)
+	internal static List<string> non_empty_lines(string text)
 	{
 		List<string> lines = new List<string>();
 		foreach (string l in (text ?? "").Split('\n'))
@@ -65,7 +65,7 @@ internal unsafe partial class Module1
 	}
 
 	// ---- design problems
-	internal static ModelNode add_option(ModelNode parent, string subject)
+	internal static ModelNode new_option(ModelNode parent, string subject)
 	{
 		ModelNode o = add_node(parent.project, NodeKind.Option, parent);
 		o.name = subject;
@@ -101,7 +101,7 @@ internal unsafe partial class Module1
 	}
 
 	// ---- options
-	internal static ModelNode add_integration_requirement(ModelNode opt, int int_req_kind)
+	internal static ModelNode new_integration_requirement(ModelNode opt, int int_req_kind)
 	{
 		ModelNode r = add_node(opt.project, NodeKind.Requirement, opt);
 		r.int_req_kind = int_req_kind;
@@ -111,7 +111,7 @@ internal unsafe partial class Module1
 		return r;
 	}
 
-	internal static ModelNode add_argument(ModelNode parent, string text)
+	internal static ModelNode new_argument(ModelNode parent, string text)
 	{
 		ModelNode a = add_node(parent.project, NodeKind.Argument, parent);
 		a.remark = text;
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
 	}
 
 	// ---- arguments
-	internal static ModelNode add_requirement(ModelNode parent, bool is_goal)
+	internal static ModelNode new_argument_requirement(ModelNode parent, bool is_goal)
 	{
 		ModelNode r = add_node(parent.project, NodeKind.Requirement, parent);
 		r.is_goal = is_goal;
@@ -129,7 +129,7 @@ internal unsafe partial class Module1
 		return r;
 	}
 
-	internal static ModelNode add_evidence(ModelNode parent)
+	internal static ModelNode new_evidence(ModelNode parent)
 	{
 		ModelNode e = add_node(parent.project, NodeKind.Evidence, parent);
 		e.remark = "New evidence";
