@@ -204,6 +204,8 @@ public unsafe class BoxKindTests
 			Call(bx, "MenuItemShowRelatedObj_Click");
 			ShowRelatedObjects sro = mf.rel_obj_forms.Single();
 			Assert.Equal(2, sro.related_box_count);   // the design problem above, the argument below
+			Ui.Answering(() => Call(Box(p.opt), "MenuItemAddChildArgument_Click"), Ui.Type("light"));
+			Assert.Equal(3, sro.related_box_count);   // updated with the main panel
 			sro.Close();
 			Assert.Empty(mf.rel_obj_forms);
 			int boxes = 0;
