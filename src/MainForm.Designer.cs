@@ -186,6 +186,7 @@ namespace MELDANO
 			this.comment_delete_10 = (Image)resources.GetObject( "comment_delete_10" );
 			this.comment_delete_75 = (Image)resources.GetObject( "comment_delete_75" );
 			this.Resize += new EventHandler( mainResize );
+			this.Shown += new EventHandler( mainResize );
 			this.ResumeLayout( false );
 		}
 
