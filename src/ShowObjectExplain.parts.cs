@@ -103,12 +103,13 @@ partial class ShowObjectExplain
 		// the explanation: bold title and text
 		headerLabel = new AppLabel(layoutPanel, "", bolt_font, text_x, top, GCM.panel_text_color);
 		explainLabel = new AppLabel(layoutPanel, "", font, text_x, headerLabel.Top + bolt_font.Height + obj_dist, GCM.panel_text_color);
-		explainLabel.MaximumSize = new Size(Math.Max(w_button, width - text_x - left_pos * 2), 0);
+		explainLabel.AutoSize = false;
+		explainLabel.Size = new Size(Math.Max(w_button, width - text_x - left_pos * 2), Math.Max(fhp * 4, buttons_bottom - explainLabel.Top - fhp * 4));
 
 		// the two kinds of integration requirement, shown with that explanation
-		int iy = top + fhp * 12;
+		int iy = explainLabel.Bottom + obj_dist;
 		AppLabel ir1 = new AppLabel(layoutPanel, "Option  →  sub-option integration requirement", int_req_obj_font, text_x, iy, GCM.panel_text_color);
-		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement  →  design problem", int_req_obj_font, text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
+		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement\n        →  design problem", int_req_obj_font, text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
 		int_req_controls.Add(ir1);
 		int_req_controls.Add(ir2);
 

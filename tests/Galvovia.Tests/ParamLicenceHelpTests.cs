@@ -166,6 +166,9 @@ public class ParamLicenceHelpTests
 			Assert.False(ir.Visible);
 			Ui.All<Button>(ex).Single(b => b.Text == "Integration req.").PerformClick();
 			Assert.True(ir.Visible);
+			ex.WindowState = FormWindowState.Maximized;
+			Application.DoEvents();
+			Assert.Contains("• a requirement an option brings with it", Ui.TextOf(ex));
 		});
 	}
 }

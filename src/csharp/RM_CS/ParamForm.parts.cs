@@ -67,6 +67,8 @@ public partial class ParamForm
 
 	private unsafe void LoadData()
 	{
+		this.dataGridView.EndEdit();
+		this.dataGridView.CurrentCell = null;
 		this.EmptyData();
 		DataGridView dgv = this.dataGridView;
 		string[] headers = { "", "type", "unit symbol", "factor", "delta", "target", "" };
@@ -214,6 +216,8 @@ public partial class ShowParamForm
 
 	private unsafe void LoadData()
 	{
+		this.dataGridView.EndEdit();
+		this.dataGridView.CurrentCell = null;
 		this.EmptyData();
 		foreach (string h in new[] { "", "type", "unit symbol", "factor", "delta", "target" })
 		{
@@ -239,6 +243,8 @@ internal partial class ShowReferencesForm
 {
 	private unsafe void LoadData()
 	{
+		this.dataGridView.EndEdit();
+		this.dataGridView.CurrentCell = null;
 		this.EmptyData();
 		this.dataGridView.DefaultCellStyle.Font = this.dataGridView.Font;
 		foreach (string h in new[] { "id", "text", "link", "" })
