@@ -529,6 +529,7 @@ namespace MELDANO
 			if (font_delta != 0)
 			{
 				_implement_font_scaling();
+				mainResize( this, EventArgs.Empty );
 			}
 			else
 			{
