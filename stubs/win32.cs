@@ -45,9 +45,20 @@ internal unsafe partial class Module1
 		return 0;
 	}
 
+	// the active form; with no window manager (bare X) none is active: the form holding the focus
 	internal static HWND__* GetForegroundWindow()
 	{
 		Form f = Form.ActiveForm;
+		if (f == null)
+		{
+			foreach (Form o in Application.OpenForms)
+			{
+				if (o.Visible && o.ContainsFocus)
+				{
+					f = o;
+				}
+			}
+		}
 		return f == null ? null : (HWND__*)f.Handle;
 	}
 }
