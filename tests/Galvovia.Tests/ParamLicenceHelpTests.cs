@@ -166,9 +166,10 @@ public class ParamLicenceHelpTests
 			Assert.False(ir.Visible);
 			Ui.All<Button>(ex).Single(b => b.Text == "Integration req.").PerformClick();
 			Assert.True(ir.Visible);
-			ex.WindowState = FormWindowState.Maximized;
-			Application.DoEvents();
-			Assert.Contains("• a requirement an option brings with it", Ui.TextOf(ex));
+			// a new layout (resize) keeps the explanation shown
+			Handler(ex, "MyForm_Resize");
+			Assert.Contains("brings with it", Ui.TextOf(ex));
+			Assert.Equal(9, Ui.All<Button>(ex).Count(b => b is AppButton));
 		});
 	}
 }
