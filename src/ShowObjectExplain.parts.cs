@@ -1,11 +1,14 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 partial class ShowObjectExplain
 {
 	// the object kind shown (index into explain_texts), kept across layouts
 	private int shown_kind;
+
+	private System.Collections.Generic.List<Control> old_controls = new System.Collections.Generic.List<Control>();
 
 	// title, normal text, bullet text (maximised window)
 	private static readonly string[][] explain_texts =
@@ -66,6 +69,12 @@ partial class ShowObjectExplain
 	// lays everything out for a window of width `width`, fonts of height unit `f`; returns the height needed
 	private int layout(float f, int width)
 	{
+		// the controls of the layout before are gone from the panel: free them
+		foreach (Control c in this.old_controls)
+		{
+			c.Dispose();
+		}
+		this.old_controls.Clear();
 		this.bolt_font = new Font(GCM.app_font.Name, f * 1.3f, FontStyle.Bold, GraphicsUnit.Pixel);
 		this.int_req_obj_font = new Font(GCM.app_font.Name, f * 0.9f, FontStyle.Italic, GraphicsUnit.Pixel);
 		Font font = new Font(GCM.app_font.Name, f, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -101,15 +110,15 @@ partial class ShowObjectExplain
 		int text_x = x + half_lwr_shift * 7 + w_button + lwr_shift;
 
 		// the explanation: bold title and text
-		headerLabel = new AppLabel(layoutPanel, "", bolt_font, text_x, top, GCM.panel_text_color);
+		headerLabel = new AppLabel(layoutPanel, "", (Font)bolt_font.Clone(), text_x, top, GCM.panel_text_color);
 		explainLabel = new AppLabel(layoutPanel, "", font, text_x, headerLabel.Top + bolt_font.Height + obj_dist, GCM.panel_text_color);
 		explainLabel.AutoSize = false;
 		explainLabel.Size = new Size(Math.Max(w_button, width - text_x - left_pos * 2), Math.Max(fhp * 4, buttons_bottom - explainLabel.Top - fhp * 4));
 
 		// the two kinds of integration requirement, shown with that explanation
 		int iy = explainLabel.Bottom + obj_dist;
-		AppLabel ir1 = new AppLabel(layoutPanel, "Option  →  sub-option integration requirement", int_req_obj_font, text_x, iy, GCM.panel_text_color);
-		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement\n        →  design problem", int_req_obj_font, text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
+		AppLabel ir1 = new AppLabel(layoutPanel, "Option  →  sub-option integration requirement", (Font)int_req_obj_font.Clone(), text_x, iy, GCM.panel_text_color);
+		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement\n        →  design problem", (Font)int_req_obj_font.Clone(), text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
 		int_req_controls.Add(ir1);
 		int_req_controls.Add(ir2);
 
@@ -133,6 +142,7 @@ partial class ShowObjectExplain
 		numberLabel = new AppLabel(layoutPanel, "9 object kinds", font, left_pos, y_pos + fhp + obj_dist, GCM.panel_text_color);
 
 		show_kind(this.shown_kind);
+		this.old_controls.AddRange(this.layoutPanel.Controls.Cast<Control>());
 		GC.KeepAlive(this);
 		return Math.Max(numberLabel.Bottom, explainLabel.Bottom) + lwr_shift * 2;
 	}

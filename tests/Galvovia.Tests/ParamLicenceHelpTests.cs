@@ -167,7 +167,8 @@ public class ParamLicenceHelpTests
 			Ui.All<Button>(ex).Single(b => b.Text == "Integration req.").PerformClick();
 			Assert.True(ir.Visible);
 			// a new layout (resize) keeps the explanation shown
-			Handler(ex, "MyForm_Resize");
+			ex.Width += 100;
+			Application.DoEvents();
 			Assert.Contains("brings with it", Ui.TextOf(ex));
 			Assert.Equal(9, Ui.All<Button>(ex).Count(b => b is AppButton));
 		});
