@@ -98,9 +98,12 @@ public class ParamLicenceHelpTests
 			Assert.Contains(seen, s => s.Contains("exists already"));
 			Assert.Single(prj.param_types);
 
-			// delete type
+			// delete type, then close with the button cell current
 			ClickCell(f, 0, 6);
 			Assert.Empty(prj.param_types);
+			f.dataGridView.CurrentCell = f.dataGridView.Rows[0].Cells[6];
+			f.Close();
+			Assert.True(f.IsDisposed);
 		});
 	}
 

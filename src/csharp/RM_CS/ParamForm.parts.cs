@@ -48,6 +48,8 @@ internal class ParamTableState
 
 public partial class ParamForm
 {
+	private FormClosingEventHandler fc_eh;
+
 	public unsafe ParamForm(Node* nd) : base("Parameters")
 	{
 		try
@@ -55,6 +57,8 @@ public partial class ParamForm
 			this.poss_pars = new List<PossParManaged>();
 			this.InitializeComponents();
 			this.dataGridView.DefaultCellStyle.Font = this.dataGridView.Font;
+			this.fc_eh = new FormClosingEventHandler(this.ParamForm_FormClosing);
+			this.FormClosing += this.fc_eh;
 			this.temp_par = Module1.new_parameter_table(nd);
 			this.LoadData();
 		}
@@ -111,6 +115,14 @@ public partial class ParamForm
 		this.StyleButtonCell(add);
 		add_row.Cells.Add(add);
 		dgv.Rows.Add(add_row);
+		GC.KeepAlive(this);
+	}
+
+	// Mono's grid fails when its columns are cleared while a button cell is current
+	private void ParamForm_FormClosing(object sender, FormClosingEventArgs e)
+	{
+		this.dataGridView.EndEdit();
+		this.dataGridView.CurrentCell = null;
 		GC.KeepAlive(this);
 	}
 
