@@ -6,6 +6,8 @@ using System.Windows.Forms;
 // the base of every object box: title, text, comment and validity buttons, the common right-click menu
 public partial class objBox
 {
+	private Font box_font;
+
 	private unsafe void InitializeComponents()
 	{
 		ModelNode n = Module1.get_node(repr_node);
@@ -62,7 +64,11 @@ public partial class objBox
 		this.ctb_mc = new MouseEventHandler(objBox_MouseClick);
 		this.content_txt_box.MouseClick += this.ctb_mc;
 
-		set_font(GCM.mp_font);
+		// a font of its own: the main panel disposes GCM.mp_font whenever it is rebuilt,
+		// while boxes in other windows (related objects, search results) live on
+		this.box_font = (Font)GCM.mp_font.Clone();
+		this.Disposed += (s, e) => { if (box_font != null) { box_font.Dispose(); box_font = null; } };
+		set_font(this.box_font);
 		set_colors(ref back_color, ref fore_color, ref border_color);
 
 		GC.KeepAlive(this);

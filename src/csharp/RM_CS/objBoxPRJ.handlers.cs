@@ -1,10 +1,67 @@
 using System;
 
-// issue 5
+// the project box: name, description, user stories
 internal partial class objBoxPRJ
 {
-	private void MenuItemChangeName_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemChangeDescription_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemAddUserStory_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void objBoxPRJ_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
+	private unsafe void MenuItemChangeName_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n == null)
+		{
+			return;
+		}
+		string t = this.ask_text(GCM.objBoxPRJChangeName_txt, "Name of the project:", n.name);
+		if (t != null)
+		{
+			t = t.Trim();
+			if (t.Length == 0)
+			{
+				using (new AppMessageBoxWarning(GCM.objBoxPRJEmptyName_txt)) { }
+			}
+			else if (t != n.name)
+			{
+				n.name = t;
+				this.record_box_change(n);
+			}
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void MenuItemChangeDescription_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n == null)
+		{
+			return;
+		}
+		string t = this.ask_text(GCM.objBoxPRJChangeDescription_txt, "Description of the project:", n.description);
+		if (t != null && t.Trim() != n.description)
+		{
+			n.description = t.Trim();
+			this.record_box_change(n);
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void MenuItemAddUserStory_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n != null)
+		{
+			ModelNode u = Module1.new_user_story(n.project);
+			this.record_box_change(u);
+		}
+		GC.KeepAlive(this);
+	}
+
+	private void objBoxPRJ_DoubleClick(object sender, EventArgs e)
+	{
+		MenuItemChangeName_Click(sender, e);
+		GC.KeepAlive(this);
+	}
+}
+
+internal static partial class GCM
+{
+	public static string objBoxPRJEmptyName_txt = "The project needs a name: an empty name is not taken.";
 }

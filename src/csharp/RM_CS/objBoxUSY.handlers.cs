@@ -1,12 +1,94 @@
 using System;
 
-// issue 5
+// the user story box: description, mandate, requirements and goals under the mandate
 internal partial class objBoxUSY
 {
-	private void MenuItemEditDescription_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemAddMandate_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemDeriveReq_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemAddReq_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void MenuItemAddGoal_Click(object sender, EventArgs e) { throw new NotImplementedException(); }
-	private void objBoxUSY_DoubleClick(object sender, EventArgs e) { throw new NotImplementedException(); }
+	private unsafe void MenuItemEditDescription_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n == null)
+		{
+			return;
+		}
+		string t = this.ask_text(GCM.objBoxUSYEditDescription_txt, "Description of the user story:", n.description);
+		if (t != null && t.Trim() != n.description)
+		{
+			n.description = t.Trim();
+			this.record_box_change(n);
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void MenuItemAddMandate_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n == null)
+		{
+			return;
+		}
+		if (Module1.kle(this.usy_ptr) != null)
+		{
+			using (new AppMessageBoxWarning(GCM.objBoxUSYHasMandate_txt)) { }
+		}
+		else
+		{
+			this.record_box_change(Module1.new_mandate(n));
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void MenuItemDeriveReq_Click(object sender, EventArgs e)
+	{
+		ModelNode n = this.box_node();
+		if (n == null)
+		{
+			return;
+		}
+		ModelNode r = Module1.derive_requirement_from_story(n);
+		if (r == null)
+		{
+			using (new AppMessageBoxWarning(GCM.objBoxUSYCannotDerive_txt)) { }
+		}
+		else
+		{
+			this.record_box_change(r);
+		}
+		GC.KeepAlive(this);
+	}
+
+	private unsafe void add_requirement_or_goal(bool is_goal)
+	{
+		ModelNode m = Module1.get_node(Module1.kle(this.usy_ptr));
+		if (m == null)
+		{
+			using (new AppMessageBoxWarning(GCM.objBoxUSYNoMandate_txt)) { }
+			return;
+		}
+		this.record_box_change(Module1.new_mandate_requirement(m, is_goal));
+	}
+
+	private void MenuItemAddReq_Click(object sender, EventArgs e)
+	{
+		add_requirement_or_goal(false);
+		GC.KeepAlive(this);
+	}
+
+	private void MenuItemAddGoal_Click(object sender, EventArgs e)
+	{
+		add_requirement_or_goal(true);
+		GC.KeepAlive(this);
+	}
+
+	private void objBoxUSY_DoubleClick(object sender, EventArgs e)
+	{
+		MenuItemEditDescription_Click(sender, e);
+		GC.KeepAlive(this);
+	}
+}
+
+internal static partial class GCM
+{
+	public static string objBoxUSYHasMandate_txt = "The user story has a mandate already.";
+	public static string objBoxUSYNoMandate_txt = "The user story has no mandate yet: add a mandate first.";
+	public static string objBoxUSYCannotDerive_txt = "A requirement can be derived only once, and only when the user story has a mandate.";
 }

@@ -1,0 +1,217 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// jobs 16 .. 20: the base box menu, project, user story, mandate, requirement and verb/cap/param boxes
+public unsafe class BoxTests
+{
+	class P
+	{
+		public ModelProject prj;
+		public ModelNode usy, man, req, dpr;
+	}
+
+	static P Build(MELDANO.MainForm mf)
+	{
+		P p = new P();
+		p.prj = Module1.get_project(mf.rp_ptr);
+		p.usy = Module1.new_user_story(p.prj);
+		p.man = Module1.new_mandate(p.usy);
+		p.req = Module1.new_mandate_requirement(p.man, false);
+		p.dpr = Module1.new_design_problem(p.req, "How?");
+		Module1.add_node(p.prj, NodeKind.Evidence, Module1.add_node(p.prj, NodeKind.Argument, Module1.add_node(p.prj, NodeKind.Option, p.dpr)));
+		mf.populate_mainTreeView();
+		mf.populate_mainPanel(false);
+		return p;
+	}
+
+	// a box of its own, on a panel of its own (the handlers rebuild the main panel)
+	static objBox Box(ModelNode n)
+	{
+		Panel pnl = new Panel();
+		GCM.mf.Controls.Add(pnl);
+		return Helpers.create_obj_box(n.node, pnl, GCM.w_box, GCM.h_box, 10, 10);
+	}
+
+	// the main panel is rebuilt after every change, so each click goes to a new box
+	static void Click(ModelNode n, string handler)
+	{
+		objBox bx = Box(n);
+		for (Type t = bx.GetType(); t != null; t = t.BaseType)
+		{
+			MethodInfo m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (m != null)
+			{
+				m.Invoke(bx, new object[] { bx, EventArgs.Empty });
+				return;
+			}
+		}
+		throw new MissingMethodException(handler);
+	}
+
+	static string Ask(ModelNode bx, string handler, params Action<Form>[] answers)
+	{
+		return string.Join("|", Ui.Answering(() => Click(bx, handler), answers));
+	}
+
+	static Action<Form> OK = Ui.Press(DialogResult.OK);
+
+	[Fact]
+	public void EveryBoxMenu()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			Assert.Contains(mf.mainScrollPanel.Controls.OfType<objBox>(), b => b is objBoxPRJ);
+			ModelNode bx = p.usy;
+			string[] texts = Box(bx).contextMenu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+			Assert.Contains("Copy Text", texts);
+			Assert.Contains("Hide or Show Nodes", texts);
+			Assert.False(Box(p.dpr).validityButton.Visible);
+			Assert.True(Box(p.man).validityButton.Visible);
+			Click(bx, "MenuItemCopyText_Click");
+			Assert.Equal(p.usy.description, Clipboard.GetText());
+			Click(bx, "MenuItemSelectObj_Click");
+			Assert.Single(mf.selectedNodes);
+			Click(bx, "MenuItemDeSelectObj_Click");
+			Assert.Empty(mf.selectedNodes);
+			Ask(bx, "MenuItemModifyTooltip_Click", Ui.Type("a tip"));
+			Assert.Equal("a tip", p.usy.tooltip);
+			Ask(bx, "MenuItemModifyTooltip_Click", Ui.Press(DialogResult.Cancel));
+			Assert.Equal("a tip", p.usy.tooltip);
+			Assert.Contains(p.usy.uid, Ask(bx, "MenuItemShowUID_Click", OK));
+			Click(bx, "MenuItemHideShowNodes_Click");
+			Assert.True(p.usy.hide_children);
+			Assert.Contains("cannot be deleted", Ask(p.prj, "MenuItemDelete_Click", OK));
+			objBox b = Box(bx);
+			Ask(bx, "MenuItemDelete_Click", Ui.Press(DialogResult.No));
+			Assert.True(b.is_alive());
+			Ask(bx, "MenuItemDelete_Click", Ui.Press(DialogResult.Yes));
+			Assert.False(b.is_alive());
+			Assert.Equal(new[] { NodeKind.Project }, p.prj.nodes.Select(n => n.kind).ToArray());
+		});
+	}
+
+	[Fact]
+	public void ProjectBox()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			ModelNode bx = p.prj;
+			Ask(bx, "MenuItemChangeName_Click", Ui.Type("Pump"));
+			Assert.Equal("Pump", p.prj.name);
+			Assert.Contains("needs a name", Ask(bx, "MenuItemChangeName_Click", Ui.Type("  "), OK));
+			Ask(bx, "objBoxPRJ_DoubleClick", Ui.Press(DialogResult.Cancel));
+			Assert.Equal("Pump", p.prj.name);
+			Ask(bx, "MenuItemChangeDescription_Click", Ui.Type("water"));
+			Assert.Equal("water", p.prj.description);
+			Click(bx, "MenuItemAddUserStory_Click");
+			Assert.Equal(2, Module1.children_of_kind(p.prj, NodeKind.UserStory).Count);
+			Assert.True(Module1.undo_project(mf.rp_ptr));
+			Assert.Single(Module1.children_of_kind(p.prj, NodeKind.UserStory));
+		});
+	}
+
+	[Fact]
+	public void UserStoryBox()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			ModelNode u = Module1.new_user_story(p.prj);
+			u.subject = "An operator";
+			ModelNode bx = u;
+			Assert.DoesNotContain(Box(bx).contextMenu.Items.Cast<ToolStripItem>(), i => i.Text == GCM.objBoxUSYDeriveReq_txt);
+			Click(bx, "MenuItemAddMandate_Click");
+			ModelNode m = Module1.children_of_kind(u, NodeKind.Mandate).Single();
+			Click(bx, "MenuItemDeriveReq_Click");
+			Assert.Equal("An operator", m.children.Single(c => c.derived).subject);
+			Assert.Contains("only once", Ask(bx, "MenuItemDeriveReq_Click", OK));
+			Click(bx, "MenuItemAddReq_Click");
+			Click(bx, "MenuItemAddGoal_Click");
+			Assert.Equal(3, m.children.Count);
+			Assert.Single(m.children, c => c.is_goal);
+			Ask(bx, "objBoxUSY_DoubleClick", Ui.Type("As an operator"));
+			Assert.Equal("As an operator", u.description);
+		});
+	}
+
+	[Fact]
+	public void MandateBox()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			ModelNode bx = p.man;
+			Ask(bx, "MenuItemChangeRemark_Click", Ui.Type("by June"));
+			Assert.Equal("by June", p.man.remark);
+			Ask(bx, "MenuItemChangeReadinessLvl_Click", Ui.Choose(6));
+			Assert.Equal(6, p.man.readiness_level);
+			Ask(bx, "MenuItemChangeReadinessLvl_Click", Ui.Press(DialogResult.Cancel));
+			Assert.Equal(6, p.man.readiness_level);
+			Click(bx, "MenuItemDeriveReq_Click");
+			Assert.Single(p.man.children, c => c.derived);
+		});
+	}
+
+	[Fact]
+	public void RequirementBox()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			ModelNode bx = p.req;
+			Click(bx, "MenuItemAIpromptOnClipboard_Click");
+			Assert.Contains("design problem", Clipboard.GetText());
+			Assert.Contains(p.req.capability, Clipboard.GetText());
+			Clipboard.SetText("How to pump?\n\n- How to seal?\n");
+			Click(bx, "MenuItemAIanswerFromClipboard_Click");
+			Assert.Equal(new[] { "How?", "How to pump?", "How to seal?" }, p.req.children.Where(c => c.kind == NodeKind.DesignProblem).Select(c => c.description).ToArray());
+			Clipboard.SetText(" ");
+			Assert.Contains("no text", Ask(bx, "MenuItemAIanswerFromClipboard_Click", OK));
+			ModelNode r2 = Module1.new_mandate_requirement(p.man, false);
+			Ask(r2, "MenuItemAddToDesignProblem_Click", Ui.Choose(1));
+			Assert.Contains(r2, p.req.children[1].parents);
+			Ask(bx, "MenuItemAddArgument_Click", Ui.Type("proven"));
+			Assert.Equal("proven", p.req.children.Single(c => c.kind == NodeKind.Argument).remark);
+			Ask(bx, "MenuItemEditAllocateReq_Click", Ui.Type("REQ-9"));
+			Assert.Equal("REQ-9", p.req.allocation);
+		});
+	}
+
+	[Fact]
+	public void VerbCapParamMenu()
+	{
+		Ui.Run(() =>
+		{
+			var mf = Ui.NewMainForm();
+			P p = Build(mf);
+			p.prj.param_types.Add(new PossParData { type = "flow", unit_symbol = "l/s" });
+			ModelNode bx = p.req;
+			Ask(bx, "MenuItemChangeSubject_Click", Ui.Type("The pump"));
+			Ask(bx, "MenuItemChangeVerb_Click", Ui.Type("must"));
+			Ask(bx, "MenuItemChangeCapability_Click", Ui.Type("deliver"));
+			Assert.Equal("The pump must deliver", Module1.get_node_text(p.req));
+			Assert.Contains("not taken", Ask(bx, "MenuItemChangeVerb_Click", Ui.Type(""), OK));
+			Assert.Equal("must", p.req.verb);
+			Ask(bx, "MenuItemChangeParam_Click", Ui.Type("5"), Ui.Choose(1));
+			Assert.Equal("5 flow", p.req.parameter + " " + p.req.param_type);
+			Click(bx, "MenuItemMakeGoal_Click");
+			Assert.True(p.req.is_goal);
+			Ask(bx, "MenuItemEditGoalWeight_Click", Ui.Type("2.5"));
+			Assert.Equal(2.5, p.req.goal_weight);
+			Assert.Contains("greater than 0", Ask(bx, "MenuItemEditGoalWeight_Click", Ui.Type("0"), OK));
+			Assert.Equal(2.5, p.req.goal_weight);
+			Click(bx, "MenuItemMakeFunctional_Click");
+			Assert.False(p.req.functional);
+		});
+	}
+}
