@@ -42,7 +42,8 @@ public partial class objBox
 
 		this.commentButton = new Button();
 		this.commentButton.FlatStyle = FlatStyle.Flat;
-		this.commentButton.FlatAppearance.BorderSize = 0;
+		this.commentButton.FlatAppearance.BorderSize = 1;
+		this.commentButton.FlatAppearance.BorderColor = GCM.box_border_color;
 		this.commentButton.BackColor = back_color;
 		this.commentButton.TabStop = false;
 		this.cbn_mc = new MouseEventHandler(commentButton_Click);

@@ -31,6 +31,7 @@ partial class objBoxVerbCapBase
 					this.menuItemChangeCapability.Click += this.bcc_eh;
 					this.menuItemChangeCapability.ToolTipText = GCM.objBoxVerbCapChangeCapability_ttt;
 				this.contextMenu.Items.Add(this.menuItemChangeCapability);
+				Module1.kcp(this.contextMenu.Items);
 			}
 			GC.KeepAlive(this);
 		}
