@@ -229,7 +229,9 @@ public partial class objBox
 		ModelNode n = box_node();
 		if (n != null && GCM.mf != null)
 		{
-			GCM.mf.select_node_with_uid(Module1.make_wstring(n.uid));
+			std.bw* uid = Module1.make_wstring(n.uid);
+			GCM.mf.select_node_with_uid(uid);
+			Module1.delete(uid, 8);
 		}
 		GC.KeepAlive(this);
 	}
@@ -239,7 +241,9 @@ public partial class objBox
 		ModelNode n = box_node();
 		if (n != null && GCM.mf != null)
 		{
-			GCM.mf.deselect_node_with_uid(Module1.make_wstring(n.uid));
+			std.bw* uid = Module1.make_wstring(n.uid);
+			GCM.mf.deselect_node_with_uid(uid);
+			Module1.delete(uid, 8);
 		}
 		GC.KeepAlive(this);
 	}

@@ -105,10 +105,11 @@ internal unsafe partial class Module1
 		}
 		Marshal.FreeHGlobal((IntPtr)prj.settings);
 		prj.settings = null;
+		// the blocks stay (zeroed) so that a window still holding a node of this project finds it dead, not freed memory
 		foreach (ModelNode n in prj.nodes)
 		{
-			delete((void*)n.ptr, 16);
-			n.ptr = IntPtr.Zero;
+			GCHandle.FromIntPtr((IntPtr)(*(long*)n.ptr)).Free();
+			*(long*)n.ptr = 0;
 		}
 		prj.nodes.Clear();
 	}
