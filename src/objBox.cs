@@ -155,22 +155,6 @@ public partial class objBox
 		GC.KeepAlive(this);
 	}
 
-	// ---- the tail of every change a box makes: memento, unsaved, tree and panel rebuilt
-	internal unsafe void record_box_change(ModelNode changed)
-	{
-		if (changed == null || changed.project == null)
-		{
-			return;
-		}
-		Module1.save_memento((MementoMixin*)changed.project.ptr, (Node*)(changed.ptr != IntPtr.Zero ? changed.ptr : changed.project.ptr));
-		if (GCM.mf != null)
-		{
-			GCM.mf.set_saved(false);
-			GCM.mf.populate_mainTreeView();
-			GCM.mf.populate_mainPanel(true);
-		}
-	}
-
 	// the node the box shows, or null when it is gone
 	internal unsafe ModelNode box_node()
 	{
@@ -270,7 +254,7 @@ public partial class objBox
 		{
 			ModelProject prj = n.project;
 			Module1.delete_node(n);
-			record_box_change(prj);
+			Module1.record_box_change(prj);
 		}
 		GC.KeepAlive(this);
 	}
@@ -286,7 +270,7 @@ public partial class objBox
 		if (t != null && t != n.tooltip)
 		{
 			n.tooltip = t.Trim();
-			record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -307,7 +291,7 @@ public partial class objBox
 		if (n != null)
 		{
 			n.hide_children = !n.hide_children;
-			record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}

@@ -64,7 +64,7 @@ partial class objBoxVerbCapBase
 		if (t != get(n))
 		{
 			set(n, t);
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 	}
 
@@ -174,7 +174,7 @@ partial class objBoxVerbCapParBase
 		{
 			n.parameter = t;
 			n.param_type = type;
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -185,7 +185,7 @@ partial class objBoxVerbCapParBase
 		if (n != null)
 		{
 			n.is_goal = !n.is_goal;
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -210,7 +210,7 @@ partial class objBoxVerbCapParBase
 		else if (w != n.goal_weight)
 		{
 			n.goal_weight = w;
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -221,7 +221,7 @@ partial class objBoxVerbCapParBase
 		if (n != null)
 		{
 			n.functional = !n.functional;
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}

@@ -107,9 +107,9 @@ internal unsafe partial class Module1
 	internal static List<ModelNode> design_problems_from_answer(ModelNode req, string answer)
 	{
 		List<ModelNode> made = new List<ModelNode>();
-		foreach (string l in (answer ?? "").Split('\n'))
+		foreach (string l in non_empty_lines(answer))
 		{
-			string s = l.Trim().TrimStart('-', '*', '\u2022').Trim();
+			string s = l.TrimStart('-', '*', '\u2022').Trim();
 			if (s.Length > 0)
 			{
 				made.Add(new_design_problem(req, s));

@@ -69,7 +69,7 @@ internal partial class objBoxMAN
 		if (t != null && t.Trim() != n.remark)
 		{
 			n.remark = t.Trim();
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -90,7 +90,7 @@ internal partial class objBoxMAN
 		if (idx >= 0 && idx != n.readiness_level)
 		{
 			n.readiness_level = idx;
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -106,7 +106,7 @@ internal partial class objBoxMAN
 		}
 		else
 		{
-			this.record_box_change(r);
+			Module1.record_box_change(r);
 		}
 		GC.KeepAlive(this);
 	}

@@ -21,7 +21,7 @@ internal partial class objBoxPRJ
 			else if (t != n.name)
 			{
 				n.name = t;
-				this.record_box_change(n);
+				Module1.record_box_change(n);
 			}
 		}
 		GC.KeepAlive(this);
@@ -38,7 +38,7 @@ internal partial class objBoxPRJ
 		if (t != null && t.Trim() != n.description)
 		{
 			n.description = t.Trim();
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -49,7 +49,7 @@ internal partial class objBoxPRJ
 		if (n != null)
 		{
 			ModelNode u = Module1.new_user_story(n.project);
-			this.record_box_change(u);
+			Module1.record_box_change(u);
 		}
 		GC.KeepAlive(this);
 	}

@@ -98,7 +98,7 @@ internal partial class objBoxREQ
 		List<ModelNode> made = Module1.design_problems_from_answer(n, answer);
 		if (made.Count > 0)
 		{
-			this.record_box_change(made[0]);
+			Module1.record_box_change(made[0]);
 		}
 		GC.KeepAlive(this);
 	}
@@ -127,7 +127,7 @@ internal partial class objBoxREQ
 		if (idx >= 0)
 		{
 			Module1.link(n, dps[idx]);
-			this.record_box_change(dps[idx]);
+			Module1.record_box_change(dps[idx]);
 		}
 		GC.KeepAlive(this);
 	}
@@ -153,7 +153,7 @@ internal partial class objBoxREQ
 		}
 		ModelNode a = Module1.add_node(n.project, NodeKind.Argument, n);
 		a.remark = t;
-		this.record_box_change(a);
+		Module1.record_box_change(a);
 		GC.KeepAlive(this);
 	}
 
@@ -168,7 +168,7 @@ internal partial class objBoxREQ
 		if (t != null && t.Trim() != n.allocation)
 		{
 			n.allocation = t.Trim();
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}

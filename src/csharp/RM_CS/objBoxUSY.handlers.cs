@@ -14,7 +14,7 @@ internal partial class objBoxUSY
 		if (t != null && t.Trim() != n.description)
 		{
 			n.description = t.Trim();
-			this.record_box_change(n);
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -32,7 +32,7 @@ internal partial class objBoxUSY
 		}
 		else
 		{
-			this.record_box_change(Module1.new_mandate(n));
+			Module1.record_box_change(Module1.new_mandate(n));
 		}
 		GC.KeepAlive(this);
 	}
@@ -51,7 +51,7 @@ internal partial class objBoxUSY
 		}
 		else
 		{
-			this.record_box_change(r);
+			Module1.record_box_change(r);
 		}
 		GC.KeepAlive(this);
 	}
@@ -64,7 +64,7 @@ internal partial class objBoxUSY
 			using (new AppMessageBoxWarning(GCM.objBoxUSYNoMandate_txt)) { }
 			return;
 		}
-		this.record_box_change(Module1.new_mandate_requirement(m, is_goal));
+		Module1.record_box_change(Module1.new_mandate_requirement(m, is_goal));
 	}
 
 	private void MenuItemAddReq_Click(object sender, EventArgs e)
