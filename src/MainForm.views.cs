@@ -77,7 +77,7 @@ namespace MELDANO
 		{
 			init_pop( Module1.get_zoom( rp_ptr ), retain_scroll );
 			List<ModelNode> roots = nodes_in_tree_order().Where( n => n.kind == NodeKind.UserStory ).ToList();
-			lay_out_tree( roots, n => n.children.Where( c => v_column( c ) > v_column( n ) ), v_column );
+			lay_out_tree( roots, n => n.children.Where( c => v_column( c ) >= 0 ), v_column );
 			exit_pop();
 			GC.KeepAlive( this );
 		}
@@ -161,7 +161,8 @@ namespace MELDANO
 		}
 
 		// the one layout of every view: a tree of boxes, top-down (column == null, the level is the depth)
-		// or left to right (the level is column(node)); lines and an arrow lead from a parent to each child
+		// or left to right (the level is column(node), each node in a row of its own above its children);
+		// lines and an arrow lead from a parent to each child
 		private void lay_out_tree(List<ModelNode> roots, Func<ModelNode, IEnumerable<ModelNode>> kids, Func<ModelNode, int> column)
 		{
 			int w = GCM.w_box;
@@ -173,11 +174,16 @@ namespace MELDANO
 			int next_slot = 0;
 			HashSet<ModelNode> path = new HashSet<ModelNode>();
 
-			// places n and its subtree; returns the box's rectangle
-			Rectangle place(ModelNode n, int level)
+			// places n and its subtree; returns the box
+			objBox place(ModelNode n, int level)
 			{
+				int cross = next_slot;
+				if (horizontal)
+				{
+					next_slot += cross_step;
+				}
 				path.Add( n );
-				List<Rectangle> kid_rects = new List<Rectangle>();
+				List<objBox> kid_boxes = new List<objBox>();
 				if (!n.hide_children)
 				{
 					foreach (ModelNode c in kids( n ).ToList())
@@ -186,30 +192,25 @@ namespace MELDANO
 						{
 							continue;
 						}
-						kid_rects.Add( place( c, horizontal ? column( c ) : level + 1 ) );
+						kid_boxes.Add( place( c, horizontal ? column( c ) : level + 1 ) );
 					}
 				}
 				path.Remove( n );
 
-				int cross;
-				if (kid_rects.Count == 0)
+				if (!horizontal && kid_boxes.Count == 0)
 				{
-					cross = next_slot;
 					next_slot += cross_step;
 				}
-				else
+				else if (!horizontal)
 				{
-					int first = horizontal ? kid_rects[0].Y : kid_rects[0].X;
-					int last = horizontal ? kid_rects[kid_rects.Count - 1].Y : kid_rects[kid_rects.Count - 1].X;
-					cross = ( first + last ) / 2 - margin;
+					cross = ( kid_boxes[0].x_loc + kid_boxes[kid_boxes.Count - 1].x_loc ) / 2 - margin;
 				}
 				int x = margin + ( horizontal ? level * level_step : cross );
 				int y = margin + ( horizontal ? cross : level * level_step );
-				add_box( n, x, y, w, h );
-				Rectangle r = new Rectangle( x, y, w, h );
-				foreach (Rectangle kr in kid_rects)
+				objBox r = add_box( n, x, y, w, h );
+				foreach (objBox kb in kid_boxes)
 				{
-					connect( r, kr, horizontal );
+					connect( r, kb, horizontal );
 				}
 				return r;
 			}
@@ -221,48 +222,44 @@ namespace MELDANO
 			}
 		}
 
-		private unsafe void add_box(ModelNode n, int x, int y, int w, int h)
+		private unsafe objBox add_box(ModelNode n, int x, int y, int w, int h)
 		{
 			objBox bx = Helpers.create_obj_box( n.node, mainScrollPanel, w, h, x, y );
 			if (bx != null && bx.Parent != mainScrollPanel)
 			{
 				mainScrollPanel.Controls.Add( bx );
 			}
+			return bx;
 		}
 
-		// lines from the parent box p to the child box c, an arrow head at the child
-		private void connect(Rectangle p, Rectangle c, bool horizontal)
+		// lines from the parent box p to the child box c, an arrow head at the child; left to right,
+		// a child in the parent's column or left of it is reached from the parent's right side
+		private void connect(objBox p, objBox c, bool horizontal)
 		{
 			int t = Math.Max( 2, GCM.box_border_thickness );
 			Color col = GCM.box_connect_color;
 			if (horizontal)
 			{
-				int py = p.Y + p.Height / 2;
-				int cy = c.Y + c.Height / 2;
-				int mid = c.X - Math.Max( 20, ( c.X - p.Right ) / 2 );
-				if (mid < p.Right)
-				{
-					mid = p.Right;
-				}
-				new AppPanel( mainScrollPanel, p.Right, py - t / 2, Math.Max( t, mid - p.Right ), t, col );
-				new AppPanel( mainScrollPanel, mid - t / 2, Math.Min( py, cy ) - t / 2, t, Math.Abs( cy - py ) + t, col );
-				new AppPanel( mainScrollPanel, mid, cy - t / 2, Math.Max( t, c.X - 14 - mid ), t, col );
-				ArrowHead ah = new ArrowHead( mainScrollPanel, c.X, cy, 1 );
+				Point ps = p.get_rh_pt();
+				bool back = c.x_loc <= p.x_loc;
+				Point cs = back ? c.get_rh_pt() : c.get_lh_pt();
+				int mid = back ? ps.X + 20 : Math.Max( ps.X, cs.X - Math.Max( 20, ( cs.X - ps.X ) / 2 ) );
+				int end = back ? cs.X + 14 : cs.X - 14;
+				new AppPanel( mainScrollPanel, ps.X, ps.Y - t / 2, Math.Max( t, mid - ps.X ), t, col );
+				new AppPanel( mainScrollPanel, mid - t / 2, Math.Min( ps.Y, cs.Y ) - t / 2, t, Math.Abs( cs.Y - ps.Y ) + t, col );
+				new AppPanel( mainScrollPanel, Math.Min( mid, end ), cs.Y - t / 2, Math.Max( t, Math.Abs( end - mid ) ), t, col );
+				ArrowHead ah = new ArrowHead( mainScrollPanel, cs.X, cs.Y, back ? 3 : 1 );
 				ah.ArrowSize = ah.ArrowSize;
 			}
 			else
 			{
-				int px = p.X + p.Width / 2;
-				int cx = c.X + c.Width / 2;
-				int mid = p.Bottom + ( c.Y - p.Bottom ) / 2;
-				if (c.Y <= p.Bottom)
-				{
-					mid = c.Y - 20;
-				}
-				new AppPanel( mainScrollPanel, px - t / 2, p.Bottom, t, Math.Max( t, mid - p.Bottom ), col );
-				new AppPanel( mainScrollPanel, Math.Min( px, cx ) - t / 2, mid - t / 2, Math.Abs( cx - px ) + t, t, col );
-				new AppPanel( mainScrollPanel, cx - t / 2, mid, t, Math.Max( t, c.Y - 14 - mid ), col );
-				ArrowHead ah = new ArrowHead( mainScrollPanel, cx, c.Y, 2 );
+				Point ps = p.get_lwr_pt();
+				Point cs = c.get_upr_pt();
+				int mid = cs.Y <= ps.Y ? cs.Y - 20 : ps.Y + ( cs.Y - ps.Y ) / 2;
+				new AppPanel( mainScrollPanel, ps.X - t / 2, ps.Y, t, Math.Max( t, mid - ps.Y ), col );
+				new AppPanel( mainScrollPanel, Math.Min( ps.X, cs.X ) - t / 2, mid - t / 2, Math.Abs( cs.X - ps.X ) + t, t, col );
+				new AppPanel( mainScrollPanel, cs.X - t / 2, mid, t, Math.Max( t, cs.Y - 14 - mid ), col );
+				ArrowHead ah = new ArrowHead( mainScrollPanel, cs.X, cs.Y, 2 );
 				ah.ArrowSize = ah.ArrowSize;
 			}
 		}

@@ -111,21 +111,20 @@ public unsafe partial class ShowRelatedObjects
 		using (Pen pen = new Pen(GCM.box_connect_color, 2))
 		{
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			Rectangle c = center_Box.Bounds;
+			e.Graphics.TranslateTransform(main_panel.AutoScrollPosition.X, main_panel.AutoScrollPosition.Y);
 			foreach (objBox bx in pc_Boxes)
 			{
 				if (bx.IsDisposed)
 				{
 					continue;
 				}
-				Rectangle b = bx.Bounds;
-				if (b.Bottom <= c.Top)
+				if (bx.y_loc < center_Box.y_loc)
 				{
-					e.Graphics.DrawLine(pen, b.Left + b.Width / 2, b.Bottom, c.Left + c.Width / 2, c.Top);
+					e.Graphics.DrawLine(pen, bx.get_lwr_pt(), center_Box.get_upr_pt());
 				}
 				else
 				{
-					e.Graphics.DrawLine(pen, c.Left + c.Width / 2, c.Bottom, b.Left + b.Width / 2, b.Top);
+					e.Graphics.DrawLine(pen, center_Box.get_lwr_pt(), bx.get_upr_pt());
 				}
 			}
 		}

@@ -77,7 +77,7 @@ public unsafe partial class ShowSearchResults : AppFormResizable
         return;
     }
 
-    private Panel create_panel(Panel pnl_in, int x_loc, int y_loc,
+    private Panel create_panel(Control pnl_in, int x_loc, int y_loc,
                                int width_in, int height_in, int scroll_width_in)
     {
         AppPanel ap = new AppPanel(pnl_in, Font.Height, y_loc, width_in, height_in, GCM.panel_color);

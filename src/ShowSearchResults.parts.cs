@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-// the boxes of the objects a Find matched, in rows; Escape or Close closes it
+// the boxes of the objects a Find matched, in one row that scrolls sideways; Escape or Close closes it
 public unsafe partial class ShowSearchResults
 {
 	public ShowSearchResults(string search_text, List<ManagedNode> found, Point location)
@@ -15,29 +15,21 @@ public unsafe partial class ShowSearchResults
 		box_w = fh * 12;
 		box_h = fh * 6;
 		int gap = fh;
-		int per_row = Math.Max(1, Math.Min(4, found.Count));
-		int rows = (found.Count + per_row - 1) / per_row;
-		int pnl_w = per_row * (box_w + gap) + gap;
-		int pnl_h = Math.Min(3, rows) * (box_h + gap) + gap;
+		int row_w = found.Count * (box_w + gap) + gap;
+		int pnl_w = Math.Min(row_w, Module1.kct(0.7, 1).X);
+		int pnl_h = box_h + gap * 2 + SystemInformation.HorizontalScrollBarHeight;
+		ClientSize = new Size(pnl_w + fh * 2, TitleBarHeight + fh / 2 + pnl_h + fh * 3);
 
 		obj_boxes = new List<objBox>();
-		nd_Panel = new Panel();
-		nd_Panel.Location = new Point(fh, TitleBarHeight + fh / 2);
-		nd_Panel.Size = new Size(pnl_w + SystemInformation.VerticalScrollBarWidth, pnl_h);
-		nd_Panel.AutoScroll = true;
-		nd_Panel.BackColor = GCM.panel_color;
-		nd_Panel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
-		Controls.Add(nd_Panel);
-
+		nd_Panel = create_panel(this, fh, TitleBarHeight + fh / 2, pnl_w, pnl_h, row_w);
 		closeButton = new AppButton(this, "Close", fh, nd_Panel.Bottom + fh / 2);
 		closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
 		closeButton.Click += (s, e) => Close();
-		Size = new Size(nd_Panel.Right + fh, closeButton.Bottom + fh / 2);
 
 		for (int i = 0; i < found.Count; i++)
 		{
-			int x = gap + (i % per_row) * (box_w + gap);
-			int y = gap + (i / per_row) * (box_h + gap);
+			int x = gap + i * (box_w + gap);
+			int y = gap;
 			objBox bx = Helpers.create_obj_box(found[i].nd, nd_Panel, box_w, box_h, x, y);
 			if (bx != null)
 			{

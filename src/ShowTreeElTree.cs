@@ -97,12 +97,10 @@ public unsafe class ShowTreeElTree : AppFormResizable
 		using (Pen pen = new Pen(GCM.box_connect_color, 2))
 		{
 			e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			e.Graphics.TranslateTransform(main_panel.AutoScrollPosition.X, main_panel.AutoScrollPosition.Y);
 			foreach (KeyValuePair<objBox, objBox> l in lines)
 			{
-				Rectangle a = l.Key.Bounds, b = l.Value.Bounds;
-				Point pa = show_why ? new Point(a.Left + a.Width / 2, a.Top) : new Point(a.Left + a.Width / 2, a.Bottom);
-				Point pb = show_why ? new Point(b.Left + b.Width / 2, b.Bottom) : new Point(b.Left + b.Width / 2, b.Top);
-				e.Graphics.DrawLine(pen, pa, pb);
+				e.Graphics.DrawLine(pen, show_why ? l.Key.get_upr_pt() : l.Key.get_lwr_pt(), show_why ? l.Value.get_lwr_pt() : l.Value.get_upr_pt());
 			}
 		}
 	}

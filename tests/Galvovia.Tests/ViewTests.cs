@@ -36,21 +36,34 @@ public unsafe class ViewTests
 		return (Panel)mf.GetType().GetField("mainScrollPanel", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(mf);
 	}
 
+	// each tab button shows its own kinds of the gate example; V shows every node, each with an arrow from its parent
 	[Fact]
-	public void every_tab_shows_boxes_lines_and_arrows()
+	public void every_tab_shows_its_own_view()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			Build(mf);
-			foreach (string v in new[] { "populate_projectPanel", "populate_problemsPanel", "populate_optionsPanel",
-				"populate_validationPanel", "populate_requirementsTreePanel", "populate_vPanel" })
+			Call(mf, "gateExampleToolStripMenuItem_Click");
+			NodeKind[][] kinds = {
+				new[] { NodeKind.Project, NodeKind.UserStory, NodeKind.Mandate, NodeKind.Requirement },
+				new[] { NodeKind.Requirement, NodeKind.DesignProblem, NodeKind.Option },
+				new[] { NodeKind.Option, NodeKind.Requirement, NodeKind.Argument },
+				new[] { NodeKind.Argument, NodeKind.Requirement, NodeKind.Evidence },
+				new[] { NodeKind.Requirement },
+				new[] { NodeKind.UserStory, NodeKind.Mandate, NodeKind.Requirement, NodeKind.DesignProblem, NodeKind.Option, NodeKind.Argument, NodeKind.Evidence } };
+			for (int i = 0; i < 6; i++)
 			{
-				typeof(MELDANO.MainForm).GetMethod(v).Invoke(mf, new object[] { false });
+				mf.topToolStripTabPageButtons.buttons[i].PerformClick();
 				Control.ControlCollection cs = Scroll(mf).Controls;
-				Assert.True(cs.OfType<objBox>().Count() >= 2, v);
-				Assert.True(cs.OfType<ArrowHead>().Any(), v);
-				Assert.True(cs.OfType<AppPanel>().Any(), v);
+				var shown = cs.OfType<objBox>().Select(b => Module1.get_node(b.repr_node)).ToList();
+				Assert.Equal(kinds[i].OrderBy(k => k), shown.Select(n => n.kind).Distinct().OrderBy(k => k));
+				Assert.True(cs.OfType<ArrowHead>().Any() && cs.OfType<AppPanel>().Any(), "tab " + i);
+				if (i == 5)
+				{
+					var all = Module1.get_project(mf.rp_ptr).nodes.Where(n => n.kind != NodeKind.Project).Select(n => n.uid);
+					Assert.Equal(all.OrderBy(u => u), shown.Select(n => n.uid).Distinct().OrderBy(u => u));
+					Assert.Equal(shown.Count - 1, cs.OfType<ArrowHead>().Count());
+				}
 			}
 		});
 	}
@@ -96,12 +109,27 @@ public unsafe class ViewTests
 		{
 			var mf = Ui.NewMainForm();
 			Build(mf);
-			Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type("PUMP"));
-			Assert.NotNull(mf.search_res_form);
-			Assert.Single(Ui.All<objBox>(mf.search_res_form));
-			mf.search_res_form.Close();
-			Application.DoEvents();
-			Assert.Null(mf.search_res_form);
+			// one match (closed with Close) and the gate example's nine (closed with Escape): whole boxes, Close in the window
+			foreach (var find in new[] { Tuple.Create("PUMP", 1), Tuple.Create("gate", 9) })
+			{
+				Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type(find.Item1));
+				Form res = mf.search_res_form;
+				Assert.Equal(find.Item2, Ui.All<objBox>(res).Count());
+				Assert.All(Ui.All<objBox>(res), b => Assert.True(b.Bottom <= b.Parent.ClientSize.Height && res.ClientRectangle.Contains(b.Parent.Bounds)));
+				Button close = Ui.All<AppButton>(res).Single();
+				Assert.True(res.ClientRectangle.Contains(close.Bounds));
+				if (find.Item2 == 1)
+				{
+					close.PerformClick();
+				}
+				else
+				{
+					res.GetType().GetMethod("OnFormKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(res, new object[] { res, new KeyEventArgs(Keys.Escape) });
+				}
+				Application.DoEvents();
+				Assert.Null(mf.search_res_form);
+				Call(mf, "gateExampleToolStripMenuItem_Click");
+			}
 			var seen = Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type("nothing-like-this"), Ui.Press(DialogResult.OK));
 			Assert.Contains(seen, s => s.Contains("No object matches"));
 			Assert.Null(mf.search_res_form);
