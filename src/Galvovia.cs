@@ -821,8 +821,7 @@ namespace MELDANO
 		{
 			create_new_project();
 			Module1.create_explain_obj_example( rp_ptr );
-			populate_mainTreeView();
-			populate_mainPanel( false );
+			after_project_restored();
 			set_saved( false );
 
 		}
@@ -833,8 +832,7 @@ namespace MELDANO
 		{
 			create_new_project();
 			Module1.create_gate_example( rp_ptr );
-			populate_mainTreeView();
-			populate_mainPanel( false );
+			after_project_restored();
 			set_saved( false );
 
 		}
@@ -1228,8 +1226,7 @@ namespace MELDANO
 				Module1.init_new_file( (FileNode*)rp );
 			}
 
-			populate_mainTreeView();
-			populate_mainPanel( false );
+			after_project_restored();
 			set_saved( true );
 
 		}

@@ -156,7 +156,7 @@ public class CustomToolStripRenderer : ToolStripProfessionalRenderer
 
 	protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
 	{
-		e.TextColor = e.Item.Selected ? GCM.panel_text_color_sel : e.Item.IsOnDropDown ? item_text_color : text_color;
+		e.TextColor = !e.Item.Enabled ? GCM.btn_border_color : e.Item.Selected ? GCM.panel_text_color_sel : e.Item.IsOnDropDown ? item_text_color : text_color;
 		base.OnRenderItemText(e);
 	}
 }

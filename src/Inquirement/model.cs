@@ -307,9 +307,12 @@ internal unsafe partial class Module1
 		return r;
 	}
 
+	// the colours the program starts with
+	private static readonly ProjectSettings start_settings = settings_from_gcm();
+
 	internal static ProjectSettings default_settings()
 	{
-		ProjectSettings s = settings_from_gcm();
+		ProjectSettings s = start_settings;
 		s.base_font_size = 13;
 		s.zoom_lvl = 100;
 		return s;

@@ -26,9 +26,16 @@ public class ModelFileTests
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			Invoke(mf, "gateExampleToolStripMenuItem_Click", null, EventArgs.Empty);
 			Assert.True(Project(mf).nodes.Count > 10);
+			int panel = mf.mainPanel.BackColor.ToArgb();
+			float size = mf.mainTreeView.Font.Size;
+			Invoke(mf, "increaseFontToolStripButton_Click", null, EventArgs.Empty);
+			GCM.panel_color = System.Drawing.Color.Black;
+			mf.set_colors();
 			Invoke(mf, "newToolStripMenuItem_Click", null, EventArgs.Empty);
 			Assert.Single(Project(mf).nodes);
 			Assert.Single(mf.mainTreeView.Nodes);
+			Assert.Equal(panel, mf.mainPanel.BackColor.ToArgb());
+			Assert.Equal(size, mf.mainTreeView.Font.Size);
 		});
 	}
 

@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -19,6 +21,11 @@ public class StartTests
 			Assert.False(mf.valid_license);
 			Assert.False(mf.saveToolStripButton.Enabled);
 			Assert.False(mf.saveAsToolStripButton.Enabled);
+			Bitmap bmp = new Bitmap(mf.standardToolStrip.Width, mf.standardToolStrip.Height);
+			mf.standardToolStrip.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+			Func<ToolStripItem, bool> text_drawn = it => Enumerable.Range(it.Bounds.Left, it.Width).Any(x => Enumerable.Range(it.Bounds.Top, it.Height).Any(y => bmp.GetPixel(x, y).ToArgb() == GCM.panel_text_color.ToArgb()));
+			Assert.True(text_drawn(mf.newToolStripButton));
+			Assert.False(text_drawn(mf.saveToolStripButton));
 			Assert.Single(mf.mainTreeView.Nodes);
 			Assert.Single(mf.mainScrollPanel.Controls.OfType<objBoxPRJ>());
 		});
