@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-// issue 6: the screen-grab overlay. It covers the whole screen with a dimmed picture of it (so it needs no
+// The screen-grab overlay. It covers the whole screen with a dimmed picture of it (so it needs no
 // window translucency, which X11 without a compositor lacks); the user drags a rectangle with the left
 // mouse button. `selection` is in screen coordinates, `done` is true once the button is released;
 // Escape (or the right button) cancels.

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-// issue 6: the state ExportImage changes while it captures the object panel, and how it gives it back
+// The state ExportImage changes while it captures the object panel, and how it gives it back
 internal unsafe partial class ExportImage
 {
 	private const int max_export_zoom = 400;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-// issue 6: the Appearance window (View menu). Colour changes go to GCM at once (and are shown in the
+// The Appearance window (View menu). Colour changes go to GCM at once (and are shown in the
 // samples); Apply stores them in the project's settings and recolours the program, Cancel (or closing
 // without Apply) restores the settings taken when the window opened (gs_old).
 internal unsafe partial class InputAppearance
