@@ -83,27 +83,10 @@ namespace MELDANO
 
 internal unsafe partial class Module1
 {
-	internal const string default_licence_server = "http://127.0.0.1:8931/";
-
-	// the "licence_server" setting of Galvovia.exe.config (App.config)
+	// the "licence_server" setting of Galvovia.exe.config (App.config); without it the server cannot be reached
 	internal static string licence_server_url()
 	{
-		string url = null;
-		try
-		{
-			url = ConfigurationManager.AppSettings["licence_server"];
-			if (string.IsNullOrEmpty(url))
-			{
-				Configuration cfg = ConfigurationManager.OpenExeConfiguration(typeof(MELDANO.MainForm).Assembly.Location);
-				KeyValueConfigurationElement el = cfg.AppSettings.Settings["licence_server"];
-				url = el == null ? null : el.Value;
-			}
-		}
-		catch (Exception)
-		{
-			url = null;
-		}
-		return string.IsNullOrEmpty(url) ? default_licence_server : url;
+		return ConfigurationManager.AppSettings["licence_server"];
 	}
 
 	// true when the licence server's host answers a TCP connect within 2 s

@@ -1,7 +1,9 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -118,7 +120,15 @@ public class ParamLicenceHelpTests
 			Assert.Contains(seen, s => s.Contains("cannot be verified"));
 
 			string script = System.IO.Path.Combine(RepoRoot(), "stubs", "licence_server.py");
-			Process server = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" 8931") { UseShellExecute = false });
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Process server = Process.Start(new ProcessStartInfo("python3", "\"" + script + "\" " + port) { UseShellExecute = false });
+			// this run's "licence_server" setting, in the configuration ConfigurationManager has loaded (Mono reloads none)
+			object sys = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Configuration cfg = (Configuration)sys.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sys);
+			cfg.AppSettings.Settings.Add("licence_server", "http://127.0.0.1:" + port + "/");
 			try
 			{
 				for (int i = 0; i < 50 && !Module1.has_internet_access(); i++)
@@ -134,6 +144,7 @@ public class ParamLicenceHelpTests
 			{
 				server.Kill();
 				server.WaitForExit();
+				cfg.AppSettings.Settings.Remove("licence_server");
 			}
 		});
 	}
