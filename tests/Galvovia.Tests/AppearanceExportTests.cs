@@ -140,9 +140,11 @@ public class AppearanceExportTests
 		return mf;
 	}
 
+	// in a folder of its own: Mono's file dialog fails when closed while it makes thumbnails of its folder's images
 	private static string temp_png()
 	{
-		return Path.Combine(Path.GetTempPath(), "galvovia_" + Guid.NewGuid().ToString("N") + ".png");
+		string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "galvovia_shots")).FullName;
+		return Path.Combine(dir, Guid.NewGuid().ToString("N") + ".png");
 	}
 
 	// the pixel at the middle of `mark` (in the image, whose origin is `origin` in panel coordinates)
@@ -172,6 +174,15 @@ public class AppearanceExportTests
 				}
 				Assert.True(mf.mainPanel.AutoScroll);
 				Assert.Equal(whole, mf.mainScrollPanel.Size);
+
+				// high quality (file type 2) of the gate example: taken at a higher zoom, larger than the panel at its zoom
+				call(mf, "gateExampleToolStripMenuItem_Click");
+				File.Delete(path);
+				Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path, 2));
+				using (Bitmap bmp = new Bitmap(path))
+				{
+					Assert.True(bmp.Width > mf.mainScrollPanel.Width);
+				}
 			}
 			finally
 			{
@@ -231,28 +242,6 @@ public class AppearanceExportTests
 			Assert.Contains(seen, s => s.Contains("No PDF printer found."));
 			Assert.False(File.Exists(path));
 			Assert.True(mf.mainPanel.AutoScroll);
-		});
-	}
-
-	[Fact]
-	public unsafe void HighQualityPngIsTakenAtHigherZoomAndZoomComesBack()
-	{
-		Ui.Run(() =>
-		{
-			MELDANO.MainForm mf = Ui.NewMainForm();
-			call(mf, "mainResize");
-			string path = temp_png();
-			try
-			{
-				Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path, 2));
-				Assert.True(File.Exists(path));
-				Assert.Equal(100, Module1.get_zoom(mf.rp_ptr));
-				Assert.True(mf.mainPanel.AutoScroll);
-			}
-			finally
-			{
-				File.Delete(path);
-			}
 		});
 	}
 
