@@ -180,15 +180,18 @@ public unsafe class BoxKindTests
 			var mf = Ui.NewMainForm();
 			P p = Build(mf);
 			objBox bx = Box(p.req);
-			var dia = new objComments(bx, p.req.node, new System.Drawing.Point(10, 10));
+			bx.cbn_mc(bx, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));   // the box's comment button
+			var dia = Application.OpenForms.OfType<objComments>().Single();
 			((TextBox)Get(dia, "newCommentTextBox")).Text = "check units";
 			Call(dia, "OnAddClick");
 			Assert.Equal("check units", p.req.comments.Single().text);
 			((TextBox)Get(dia, "newCommentTextBox")).Text = "second";
 			Call(dia, "OnAddClick");
-			var del = Ui.All<Button>(dia).First(b => b.Tag is int i && i == 0);
+			// the first comment edited in its box, the second deleted
+			Ui.All<TextBox>(dia).Single(t => t.Text == "check units").Text = "check SI units";
+			var del = Ui.All<Button>(dia).First(b => b.Tag is int i && i == 1);
 			Call(dia, "OnDeleteClick", del);
-			Assert.Equal("second", p.req.comments.Single().text);
+			Assert.Equal("check SI units", p.req.comments.Single().text);
 			dia.Close();
 		});
 	}

@@ -41,12 +41,14 @@ public class ParamLicenceHelpTests
 		row.Cells[4].Value = delta;
 	}
 
-	static unsafe ParamForm OpenParams(MELDANO.MainForm mf)
+	// Tools > Customize parameters: `work` runs in the parameter table while it is shown, then it is closed
+	static void OpenParams(MELDANO.MainForm mf, Action<ParamForm> work)
 	{
-		ParamForm f = new ParamForm((Node*)mf.rp_ptr);
-		f.Show();
-		Application.DoEvents();
-		return f;
+		Ui.Answering(() => Handler(mf, "customizeParametersToolStripMenuItem_Click"), f =>
+		{
+			work((ParamForm)f);
+			f.Close();
+		});
 	}
 
 	// job 12: add a type, edit its target, undo both with Ctrl+Z
@@ -57,25 +59,27 @@ public class ParamLicenceHelpTests
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			ModelProject prj = Module1.get_project(mf.rp_ptr);
-			ParamForm f = OpenParams(mf);
-			TypeNewRow(f, "mass", "kg", "1000", "0.5");
-			ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
-			Assert.Single(prj.param_types);
-			Assert.Equal(1000.0, prj.param_types[0].factor);
-			Assert.Equal(2, f.dataGridView.Rows.Count);
-			Assert.Equal("mass", f.dataGridView.Rows[0].Cells[1].Value);
+			OpenParams(mf, f =>
+			{
+				TypeNewRow(f, "mass", "kg", "1000", "0.5");
+				ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
+				Assert.Single(prj.param_types);
+				Assert.Equal(1000.0, prj.param_types[0].factor);
+				Assert.Equal(2, f.dataGridView.Rows.Count);
+				Assert.Equal("mass", f.dataGridView.Rows[0].Cells[1].Value);
 
-			Ui.Answering(() => ClickCell(f, 0, 5), Ui.Type("below 5 t"));
-			Assert.Equal("below 5 t", prj.param_types[0].target);
+				Ui.Answering(() => ClickCell(f, 0, 5), Ui.Type("below 5 t"));
+				Assert.Equal("below 5 t", prj.param_types[0].target);
 
-			Message m = new Message();
-			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
-			Assert.Equal("", prj.param_types[0].target);
-			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
-			Assert.Empty(prj.param_types);
-			Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Y);
-			Assert.Single(prj.param_types);
-			Assert.Equal(2, f.dataGridView.Rows.Count);
+				Message m = new Message();
+				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+				Assert.Equal("", prj.param_types[0].target);
+				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+				Assert.Empty(prj.param_types);
+				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Y);
+				Assert.Single(prj.param_types);
+				Assert.Equal(2, f.dataGridView.Rows.Count);
+			});
 		});
 	}
 
@@ -87,25 +91,25 @@ public class ParamLicenceHelpTests
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			ModelProject prj = Module1.get_project(mf.rp_ptr);
-			ParamForm f = OpenParams(mf);
-			TypeNewRow(f, "force", "N", "0", "0");
-			var seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
-			Assert.Contains(seen, s => s.Contains("non-zero factor"));
-			Assert.Empty(prj.param_types);
+			OpenParams(mf, f =>
+			{
+				TypeNewRow(f, "force", "N", "0", "0");
+				var seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
+				Assert.Contains(seen, s => s.Contains("non-zero factor"));
+				Assert.Empty(prj.param_types);
 
-			TypeNewRow(f, "force", "N", "1", "0");
-			ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
-			TypeNewRow(f, "Force", "kN", "1000", "0");
-			seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
-			Assert.Contains(seen, s => s.Contains("exists already"));
-			Assert.Single(prj.param_types);
+				TypeNewRow(f, "force", "N", "1", "0");
+				ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
+				TypeNewRow(f, "Force", "kN", "1000", "0");
+				seen = Ui.Answering(() => ClickCell(f, f.dataGridView.Rows.Count - 1, 6), Ui.Press(DialogResult.OK));
+				Assert.Contains(seen, s => s.Contains("exists already"));
+				Assert.Single(prj.param_types);
 
-			// delete type, then close with the button cell current
-			ClickCell(f, 0, 6);
-			Assert.Empty(prj.param_types);
-			f.dataGridView.CurrentCell = f.dataGridView.Rows[0].Cells[6];
-			f.Close();
-			Assert.True(f.IsDisposed);
+				// delete type, then close with the button cell current
+				ClickCell(f, 0, 6);
+				Assert.Empty(prj.param_types);
+				f.dataGridView.CurrentCell = f.dataGridView.Rows[0].Cells[6];
+			});
 		});
 	}
 
