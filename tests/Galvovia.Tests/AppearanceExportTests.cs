@@ -2,22 +2,15 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 // jobs 9 (Appearance) and 11 (screenshot / screen grab / export)
 public class AppearanceExportTests
 {
-	private static void call(object o, string name)
-	{
-		o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-			.Invoke(o, new object[] { o, EventArgs.Empty });
-	}
-
 	private static InputAppearance open_appearance(MELDANO.MainForm mf)
 	{
-		call(mf, "appearanceToolStripMenuItem_Click");
+		Ui.Call(mf, "appearanceToolStripMenuItem_Click");
 		Application.DoEvents();
 		return Application.OpenForms.OfType<InputAppearance>().Single();
 	}
@@ -64,11 +57,11 @@ public class AppearanceExportTests
 				InputAppearance ia = open_appearance(mf);
 				Assert.True(ia.Visible);
 				Color c = Color.FromArgb(10, 200, 30);
-				Ui.Answering(() => call(ia, "prjModifyColorButton_Click"), pick(c));
+				Ui.Answering(() => Ui.Call(ia, "prjModifyColorButton_Click"), pick(c));
 				Assert.Equal(c.ToArgb(), GCM.box_color_prj.ToArgb());
-				Ui.Answering(() => call(ia, "pnlModifyColorButton_Click"), pick(Color.FromArgb(40, 40, 40)));
+				Ui.Answering(() => Ui.Call(ia, "pnlModifyColorButton_Click"), pick(Color.FromArgb(40, 40, 40)));
 				int mementos = Module1.get_project(mf.rp_ptr).mementos.Count;
-				call(ia, "applyButton_Click");
+				Ui.Call(ia, "applyButton_Click");
 				Application.DoEvents();
 				ModelProject prj = Module1.get_project(mf.rp_ptr);
 				Assert.Equal(200, prj.settings->box_color_prj.g);
@@ -99,16 +92,16 @@ public class AppearanceExportTests
 				Color old_panel = GCM.panel_color;
 				Color old_req = GCM.box_color_req;
 				InputAppearance ia = open_appearance(mf);
-				call(ia, "allToDarkButton_Click");
+				Ui.Call(ia, "allToDarkButton_Click");
 				Assert.True(Module1.kcq(GCM.panel_color));
-				call(ia, "cancelButton_Click");
+				Ui.Call(ia, "cancelButton_Click");
 				Application.DoEvents();
 				Assert.Equal(old_panel.ToArgb(), GCM.panel_color.ToArgb());
 				Assert.Equal(old_panel.ToArgb(), mf.mainPanel.BackColor.ToArgb());
 				Assert.Equal(old_panel.ToArgb(), Module1.to_color(Module1.get_project(mf.rp_ptr).settings->panel_color).ToArgb());
 
 				ia = open_appearance(mf);
-				Ui.Answering(() => call(ia, "reqModifyColorButton_Click"), pick(Color.Red));
+				Ui.Answering(() => Ui.Call(ia, "reqModifyColorButton_Click"), pick(Color.Red));
 				Assert.Equal(Color.Red.ToArgb(), GCM.box_color_req.ToArgb());
 				ia.Close();
 				Application.DoEvents();
@@ -125,7 +118,7 @@ public class AppearanceExportTests
 	private static MELDANO.MainForm window_with_marks(out Panel[] marks)
 	{
 		MELDANO.MainForm mf = Ui.NewMainForm();
-		call(mf, "mainResize");
+		Ui.Call(mf, "mainResize");
 		Panel msp = mf.mainScrollPanel;
 		msp.Size = new Size(mf.mainPanel.ClientSize.Width + 300, mf.mainPanel.ClientSize.Height + 200);
 		marks = new Panel[] { new Panel(), new Panel() };
@@ -164,7 +157,7 @@ public class AppearanceExportTests
 			string path = temp_png();
 			try
 			{
-				Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path));
+				Ui.Answering(() => Ui.Call(mf, "screenshotButton_Click"), save_as(path));
 				using (Bitmap bmp = new Bitmap(path))
 				{
 					Assert.Equal(whole, bmp.Size);
@@ -176,9 +169,9 @@ public class AppearanceExportTests
 				Assert.Equal(whole, mf.mainScrollPanel.Size);
 
 				// high quality (file type 2) of the gate example: taken at a higher zoom, larger than the panel at its zoom
-				call(mf, "gateExampleToolStripMenuItem_Click");
+				Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 				File.Delete(path);
-				Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path, 2));
+				Ui.Answering(() => Ui.Call(mf, "screenshotButton_Click"), save_as(path, 2));
 				using (Bitmap bmp = new Bitmap(path))
 				{
 					Assert.True(bmp.Width > mf.mainScrollPanel.Width);
@@ -208,7 +201,7 @@ public class AppearanceExportTests
 					c.done = true;
 					f.DialogResult = DialogResult.OK;
 				};
-				Ui.Answering(() => call(mf, "screengrabButton_Click"), drag, save_as(path));
+				Ui.Answering(() => Ui.Call(mf, "screengrabButton_Click"), drag, save_as(path));
 				using (Bitmap bmp = new Bitmap(path))
 				{
 					Assert.Equal(new Size(100, 80), bmp.Size);
@@ -221,7 +214,7 @@ public class AppearanceExportTests
 					((CropOverlayForm)f).done = true;
 					f.DialogResult = DialogResult.OK;
 				};
-				var seen = Ui.Answering(() => call(mf, "screengrabButton_Click"), away, Ui.Press(DialogResult.OK));
+				var seen = Ui.Answering(() => Ui.Call(mf, "screengrabButton_Click"), away, Ui.Press(DialogResult.OK));
 				Assert.Contains(seen, s => s.Contains("Please select image within the tabpage."));
 			}
 			finally
@@ -238,7 +231,7 @@ public class AppearanceExportTests
 		{
 			MELDANO.MainForm mf = window_with_marks(out Panel[] marks);
 			string path = Path.ChangeExtension(temp_png(), ".pdf");
-			var seen = Ui.Answering(() => call(mf, "screenshotButton_Click"), save_as(path, 7), Ui.Press(DialogResult.OK));
+			var seen = Ui.Answering(() => Ui.Call(mf, "screenshotButton_Click"), save_as(path, 7), Ui.Press(DialogResult.OK));
 			Assert.Contains(seen, s => s.Contains("No PDF printer found."));
 			Assert.False(File.Exists(path));
 			Assert.True(mf.mainPanel.AutoScroll);

@@ -1,17 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 public class ModelFileTests
 {
-	private static void Invoke(object target, string method, params object[] args)
-	{
-		target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-	}
-
 	private static unsafe ModelProject Project(MELDANO.MainForm mf)
 	{
 		return Module1.get_project(mf.rp_ptr);
@@ -24,14 +18,14 @@ public class ModelFileTests
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			Invoke(mf, "gateExampleToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 			Assert.True(Project(mf).nodes.Count > 10);
 			int panel = mf.mainPanel.BackColor.ToArgb();
 			float size = mf.mainTreeView.Font.Size;
-			Invoke(mf, "increaseFontToolStripButton_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "increaseFontToolStripButton_Click");
 			GCM.panel_color = System.Drawing.Color.Black;
 			mf.set_colors();
-			Invoke(mf, "newToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "newToolStripMenuItem_Click");
 			Assert.Single(Project(mf).nodes);
 			Assert.Single(mf.mainTreeView.Nodes);
 			Assert.Equal(panel, mf.mainPanel.BackColor.ToArgb());
@@ -48,7 +42,7 @@ public class ModelFileTests
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			foreach (string item in new[] { "createExplainObjToolStripMenuItem_Click", "gateExampleToolStripMenuItem_Click" })
 			{
-				Invoke(mf, item, null, EventArgs.Empty);
+				Ui.Call(mf, item);
 				ModelProject prj = Project(mf);
 				foreach (NodeKind k in Enum.GetValues(typeof(NodeKind)))
 				{
@@ -73,14 +67,14 @@ public class ModelFileTests
 			Module1.save_memento((MementoMixin*)prj.ptr, usy.node);
 			usy.description = "second";
 			Module1.save_memento((MementoMixin*)prj.ptr, usy.node);
-			Invoke(mf, "undoButton_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "undoButton_Click");
 			Assert.Equal("first", Module1.find_uid(prj, usy.uid).description);
 			Assert.Same(usy, Module1.find_uid(prj, usy.uid));
-			Invoke(mf, "undoButton_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "undoButton_Click");
 			Assert.Null(Module1.find_uid(prj, usy.uid));
-			Invoke(mf, "undoButton_Click", null, EventArgs.Empty); // nothing left to undo
-			Invoke(mf, "redoButton_Click", null, EventArgs.Empty);
-			Invoke(mf, "redoButton_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "undoButton_Click"); // nothing left to undo
+			Ui.Call(mf, "redoButton_Click");
+			Ui.Call(mf, "redoButton_Click");
 			Assert.Equal("second", Module1.find_uid(prj, usy.uid).description);
 			Assert.Equal(1, mf.mainTreeView.Nodes[0].GetNodeCount(true));
 		});
@@ -93,18 +87,18 @@ public class ModelFileTests
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			Invoke(mf, "gateExampleToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 			ModelProject prj = Project(mf);
 			prj.settings->zoom_lvl = 120;
 			string before = Module1.project_to_xml(prj).OuterXml;
 			string path = Path.Combine(Path.GetTempPath(), "gate_" + Guid.NewGuid() + ".gvp");
 			Module1.write_project_file(mf.rp_ptr, path);
-			Invoke(mf, "newToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "newToolStripMenuItem_Click");
 			mf.open_file_path(path);
 			Assert.Equal(before, Module1.project_to_xml(Project(mf)).OuterXml);
 			Assert.Throws<IOException>(() => File.WriteAllText(path, "x"));
 			Assert.Equal(path, MELDANO.MainForm.read_recent_files()[0]);
-			Invoke(mf, "closeToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "closeToolStripMenuItem_Click");
 			File.Delete(path);
 		});
 	}
@@ -116,7 +110,7 @@ public class ModelFileTests
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			Invoke(mf, "gateExampleToolStripMenuItem_Click", null, EventArgs.Empty);
+			Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 			Project* rp = mf.rp_ptr;
 			int count = Project(mf).nodes.Count;
 			string path = Path.GetTempFileName();

@@ -12,16 +12,6 @@ using Xunit;
 
 public class ParamLicenceHelpTests
 {
-	static object Call(object target, string name, params object[] args)
-	{
-		return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
-	}
-
-	static void Handler(object target, string name)
-	{
-		Call(target, name, null, EventArgs.Empty);
-	}
-
 	// a click on a cell of the parameter table, as the user makes it
 	static void ClickCell(ParamForm f, int row, int col)
 	{
@@ -29,7 +19,7 @@ public class ParamLicenceHelpTests
 		Rectangle r = dgv.GetCellDisplayRectangle(col, row, false);
 		Cursor.Position = dgv.PointToScreen(new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
 		Application.DoEvents();
-		Handler(f, "dataGridView_Click");
+		Ui.Call(f, "dataGridView_Click");
 	}
 
 	static void TypeNewRow(ParamForm f, string type, string unit, string factor, string delta)
@@ -44,7 +34,7 @@ public class ParamLicenceHelpTests
 	// Tools > Customize parameters: `work` runs in the parameter table while it is shown, then it is closed
 	static void OpenParams(MELDANO.MainForm mf, Action<ParamForm> work)
 	{
-		Ui.Answering(() => Handler(mf, "customizeParametersToolStripMenuItem_Click"), f =>
+		Ui.Answering(() => Ui.Call(mf, "customizeParametersToolStripMenuItem_Click"), f =>
 		{
 			work((ParamForm)f);
 			f.Close();
@@ -72,11 +62,11 @@ public class ParamLicenceHelpTests
 				Assert.Equal("below 5 t", prj.param_types[0].target);
 
 				Message m = new Message();
-				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+				Ui.Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
 				Assert.Equal("", prj.param_types[0].target);
-				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
+				Ui.Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Z);
 				Assert.Empty(prj.param_types);
-				Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Y);
+				Ui.Call(f, "ProcessCmdKey", m, Keys.Control | Keys.Y);
 				Assert.Single(prj.param_types);
 				Assert.Equal(2, f.dataGridView.Rows.Count);
 			});
@@ -120,7 +110,7 @@ public class ParamLicenceHelpTests
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			var seen = Ui.Answering(() => Handler(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
+			var seen = Ui.Answering(() => Ui.Call(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
 			Assert.Contains(seen, s => s.Contains("cannot be verified"));
 
 			string script = System.IO.Path.Combine(RepoRoot(), "stubs", "licence_server.py");
@@ -139,7 +129,7 @@ public class ParamLicenceHelpTests
 				{
 					Thread.Sleep(100);
 				}
-				seen = Ui.Answering(() => Handler(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
+				seen = Ui.Answering(() => Ui.Call(mf, "renewLicensesToolStripMenuItem_Click"), Ui.Press(DialogResult.OK));
 				Assert.Contains(seen, s => s.Contains("licence refused"));
 				Assert.False(mf.valid_license);
 				Assert.False(mf.saveToolStripButton.Enabled);
@@ -170,12 +160,12 @@ public class ParamLicenceHelpTests
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			var seen = Ui.Answering(() => Handler(mf, "aboutToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
+			var seen = Ui.Answering(() => Ui.Call(mf, "aboutToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
 			Assert.Contains(seen, s => s.Contains("About Galvovia") && s.Contains("design rationale"));
-			seen = Ui.Answering(() => Handler(mf, "privacyPolicyToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
+			seen = Ui.Answering(() => Ui.Call(mf, "privacyPolicyToolStripMenuItem_Click"), Ui.Press(DialogResult.Cancel));
 			Assert.Contains(seen, s => s.Contains("sends no project data"));
 
-			Handler(mf, "explainToolStripMenuItem_Click");
+			Ui.Call(mf, "explainToolStripMenuItem_Click");
 			Form ex = Application.OpenForms.Cast<Form>().Single(f => f is ShowObjectExplain);
 			Assert.Contains("The project holds", Ui.TextOf(ex));
 			Ui.All<Button>(ex).Single(b => b.Text == "Design problem").PerformClick();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -121,6 +122,59 @@ public static class Ui
 				yield return d;
 			}
 		}
+	}
+
+	// calls the method `name` of `target` (or of a base class); a handler called without arguments gets (target, EventArgs.Empty)
+	public static object Call(object target, string name, params object[] args)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (m != null)
+			{
+				return m.Invoke(target, args.Length == 0 && m.GetParameters().Length == 2 ? new object[] { target, EventArgs.Empty } : args);
+			}
+		}
+		throw new MissingMethodException(name);
+	}
+
+	public static object Get(object target, string field)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null)
+			{
+				return f.GetValue(target);
+			}
+		}
+		throw new MissingFieldException(field);
+	}
+
+	public class Built
+	{
+		public ModelProject prj;
+		public ModelNode usy, man, req, req3, dpr, opt, arg, req2, evd;
+	}
+
+	// a project with every kind of node: prj -> usy -> man -> (req "pump" -> dpr -> opt -> arg -> (req2, evd)), req3
+	public static unsafe Built Build(MELDANO.MainForm mf)
+	{
+		Built p = new Built();
+		p.prj = Module1.get_project(mf.rp_ptr);
+		p.usy = Module1.add_node(p.prj, NodeKind.UserStory, p.prj);
+		p.man = Module1.add_node(p.prj, NodeKind.Mandate, p.usy);
+		p.req = Module1.add_node(p.prj, NodeKind.Requirement, p.man);
+		p.req.subject = "pump";
+		p.req3 = Module1.add_node(p.prj, NodeKind.Requirement, p.man);
+		p.dpr = Module1.add_node(p.prj, NodeKind.DesignProblem, p.req);
+		p.opt = Module1.add_node(p.prj, NodeKind.Option, p.dpr);
+		p.arg = Module1.add_node(p.prj, NodeKind.Argument, p.opt);
+		p.req2 = Module1.add_node(p.prj, NodeKind.Requirement, p.arg);
+		p.evd = Module1.add_node(p.prj, NodeKind.Evidence, p.arg);
+		mf.populate_mainTreeView();
+		mf.populate_mainPanel(false);
+		return p;
 	}
 
 	// dialog answers

@@ -1,49 +1,18 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 public unsafe class ViewTests
 {
-	static void Call(object o, string name)
-	{
-		o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-			.Invoke(o, new object[] { o, EventArgs.Empty });
-	}
-
-	// a project with every kind of node: prj -> usy -> man -> req -> dpr -> opt -> arg -> (req2, evd)
-	static ModelProject Build(MELDANO.MainForm mf)
-	{
-		ModelProject prj = Module1.get_project(mf.rp_ptr);
-		ModelNode usy = Module1.add_node(prj, NodeKind.UserStory, prj);
-		ModelNode man = Module1.add_node(prj, NodeKind.Mandate, usy);
-		ModelNode req = Module1.add_node(prj, NodeKind.Requirement, man);
-		req.subject = "pump";
-		ModelNode dpr = Module1.add_node(prj, NodeKind.DesignProblem, req);
-		ModelNode opt = Module1.add_node(prj, NodeKind.Option, dpr);
-		ModelNode arg = Module1.add_node(prj, NodeKind.Argument, opt);
-		ModelNode req2 = Module1.add_node(prj, NodeKind.Requirement, arg);
-		Module1.add_node(prj, NodeKind.Evidence, arg);
-		Module1.add_node(prj, NodeKind.Argument, req);
-		mf.populate_mainTreeView();
-		mf.populate_mainPanel(false);
-		return prj;
-	}
-
-	static Panel Scroll(MELDANO.MainForm mf)
-	{
-		return (Panel)mf.GetType().GetField("mainScrollPanel", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(mf);
-	}
-
 	// each tab button shows its own kinds of the gate example; V shows every node, each with an arrow from its parent
 	[Fact]
-	public void every_tab_shows_its_own_view()
+	public void EveryTabShowsItsOwnView()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			Call(mf, "gateExampleToolStripMenuItem_Click");
+			Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 			NodeKind[][] kinds = {
 				new[] { NodeKind.Project, NodeKind.UserStory, NodeKind.Mandate, NodeKind.Requirement },
 				new[] { NodeKind.Requirement, NodeKind.DesignProblem, NodeKind.Option },
@@ -54,7 +23,7 @@ public unsafe class ViewTests
 			for (int i = 0; i < 6; i++)
 			{
 				mf.topToolStripTabPageButtons.buttons[i].PerformClick();
-				Control.ControlCollection cs = Scroll(mf).Controls;
+				Control.ControlCollection cs = mf.mainScrollPanel.Controls;
 				var shown = cs.OfType<objBox>().Select(b => Module1.get_node(b.repr_node)).ToList();
 				Assert.Equal(kinds[i].OrderBy(k => k), shown.Select(n => n.kind).Distinct().OrderBy(k => k));
 				Assert.True(cs.OfType<ArrowHead>().Any() && cs.OfType<AppPanel>().Any(), "tab " + i);
@@ -69,28 +38,28 @@ public unsafe class ViewTests
 	}
 
 	[Fact]
-	public void hidden_children_are_not_shown()
+	public void HiddenChildrenAreNotShown()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			ModelProject prj = Build(mf);
+			ModelProject prj = Ui.Build(mf).prj;
 			mf.populate_projectPanel(false);
-			int all = Scroll(mf).Controls.OfType<objBox>().Count();
+			int all = mf.mainScrollPanel.Controls.OfType<objBox>().Count();
 			prj.hide_children = true;
 			mf.populate_projectPanel(false);
-			Assert.Equal(4, all);
-			Assert.Single(Scroll(mf).Controls.OfType<objBox>());
+			Assert.Equal(5, all);
+			Assert.Single(mf.mainScrollPanel.Controls.OfType<objBox>());
 		});
 	}
 
 	[Fact]
-	public void tree_lists_every_node_and_keeps_selection()
+	public void TreeListsEveryNodeAndKeepsSelection()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			ModelProject prj = Build(mf);
+			ModelProject prj = Ui.Build(mf).prj;
 			Assert.Equal(prj.nodes.Count, mf.allNodes.Count);
 			Assert.Contains(mf.allNodes, tn => tn.Text.Contains("pump"));
 			ModelNode req = prj.nodes.First(n => n.kind == NodeKind.Requirement);
@@ -103,16 +72,16 @@ public unsafe class ViewTests
 	}
 
 	[Fact]
-	public void find_lists_matches_and_says_when_none()
+	public void FindListsMatchesAndSaysWhenNone()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			Build(mf);
+			Ui.Build(mf);
 			// one match (closed with Close) and the gate example's nine (closed with Escape): whole boxes, Close in the window
 			foreach (var find in new[] { Tuple.Create("PUMP", 1), Tuple.Create("gate", 9) })
 			{
-				Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type(find.Item1));
+				Ui.Answering(() => Ui.Call(mf, "findButton_Click"), Ui.Type(find.Item1));
 				Form res = mf.search_res_form;
 				Assert.Equal(find.Item2, Ui.All<objBox>(res).Count());
 				Assert.All(Ui.All<objBox>(res), b => Assert.True(b.Bottom <= b.Parent.ClientSize.Height && res.ClientRectangle.Contains(b.Parent.Bounds)));
@@ -124,40 +93,40 @@ public unsafe class ViewTests
 				}
 				else
 				{
-					res.GetType().GetMethod("OnFormKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(res, new object[] { res, new KeyEventArgs(Keys.Escape) });
+					Ui.Call(res, "OnFormKeyDown", res, new KeyEventArgs(Keys.Escape));
 				}
 				Application.DoEvents();
 				Assert.Null(mf.search_res_form);
-				Call(mf, "gateExampleToolStripMenuItem_Click");
+				Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
 			}
-			var seen = Ui.Answering(() => Call(mf, "findButton_Click"), Ui.Type("nothing-like-this"), Ui.Press(DialogResult.OK));
+			var seen = Ui.Answering(() => Ui.Call(mf, "findButton_Click"), Ui.Type("nothing-like-this"), Ui.Press(DialogResult.OK));
 			Assert.Contains(seen, s => s.Contains("No object matches"));
 			Assert.Null(mf.search_res_form);
 		});
 	}
 
 	[Fact]
-	public void font_and_zoom_change_boxes_and_stop_at_limits()
+	public void FontAndZoomChangeBoxesAndStopAtLimits()
 	{
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			ModelProject prj = Build(mf);
+			ModelProject prj = Ui.Build(mf).prj;
 			int w0 = GCM.w_box;
-			Call(mf, "zoomInToolStripButton_Click");
+			Ui.Call(mf, "zoomInToolStripButton_Click");
 			Assert.Equal(110, prj.settings->zoom_lvl);
 			Assert.True(GCM.w_box > w0);
 			Assert.False(mf.is_saved);
-			for (int i = 0; i < 30; i++) Call(mf, "zoomInToolStripButton_Click");
+			for (int i = 0; i < 30; i++) Ui.Call(mf, "zoomInToolStripButton_Click");
 			Assert.Equal(200, prj.settings->zoom_lvl);
 			Assert.False(mf.zoomInToolStripButton.Enabled);
-			Call(mf, "zoomResetToolStripButton_Click");
+			Ui.Call(mf, "zoomResetToolStripButton_Click");
 			Assert.Equal(100, prj.settings->zoom_lvl);
-			for (int i = 0; i < 30; i++) Call(mf, "decreaseFontToolStripButton_Click");
+			for (int i = 0; i < 30; i++) Ui.Call(mf, "decreaseFontToolStripButton_Click");
 			Assert.Equal(8, prj.settings->base_font_size);
 			Assert.False(mf.decreaseFontToolStripButton.Enabled);
 			Assert.True(GCM.w_box < w0);
-			for (int i = 0; i < 30; i++) Call(mf, "increaseFontToolStripButton_Click");
+			for (int i = 0; i < 30; i++) Ui.Call(mf, "increaseFontToolStripButton_Click");
 			Assert.Equal(24, prj.settings->base_font_size);
 			Assert.False(mf.increaseFontToolStripButton.Enabled);
 		});
