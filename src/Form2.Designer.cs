@@ -240,7 +240,7 @@ public partial class objBox : System.Windows.Forms.Panel
 	{
 		if (e.Button == System.Windows.Forms.MouseButtons.Right)
 		{
-			this.contextMenu.Show (this, e.Location) ;
+			this.contextMenu.Show ((Control) sender, e.Location) ;
 		}
 		GC.KeepAlive (this) ;
 	}

@@ -22,6 +22,7 @@ internal class InputDialog : AppFormBase
 		cb.SelectedIndex = combo_items.Count == 0 ? -1 : Math.Max(0, combo_items.IndexOf(default_item));
 		Controls.Add(cb);
 		combos.Add(cb);
+		ActiveControl = cb;
 		int ypos = cb.Bottom + fh;
 		AppButton ok = new AppButton(this, "OK", fh, ypos);
 		ok.DialogResult = DialogResult.OK;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 // the menu texts of the option and argument boxes
@@ -125,6 +126,33 @@ internal static class BoxAsk
 		return Module1.nodes_of_kind(n.project, kind).FindAll(p => !below.Contains(p) && !n.parents.Contains(p));
 	}
 
+	// the clipboard's text, "" when it holds none or cannot be read. Mono's Clipboard throws on a text another
+	// program put there once this one has put a text itself (it asks for every format it knows, System.String
+	// as serialized data too): then its X clipboard is asked for the text alone
+	internal static string clipboard_text()
+	{
+		try
+		{
+			return Clipboard.ContainsText() ? Clipboard.GetText() : "";
+		}
+		catch (Exception)
+		{
+			try
+			{
+				BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Static;
+				Type xp = typeof(Clipboard).Assembly.GetType("System.Windows.Forms.XplatUI");
+				object h = xp.GetMethod("ClipboardOpen", bf).Invoke(null, new object[] { false });
+				object t = xp.GetMethod("ClipboardRetrieve", bf).Invoke(null, new object[] { h, DataFormats.GetFormat(DataFormats.UnicodeText).Id, null });
+				xp.GetMethod("ClipboardClose", bf).Invoke(null, new object[] { h });
+				return t as string ?? "";
+			}
+			catch (Exception)
+			{
+				return "";
+			}
+		}
+	}
+
 	// unlinks `child` from `parent` unless `parent` is its last parent (refused with a warning)
 	internal static bool unlink_keeping_a_parent(ModelNode parent, ModelNode child)
 	{
@@ -204,7 +232,7 @@ partial class objBoxDPR
 		ModelNode d = dpr_node;
 		if (d != null)
 		{
-			List<string> lines = Module1.non_empty_lines(Clipboard.ContainsText() ? Clipboard.GetText() : "");
+			List<string> lines = Module1.non_empty_lines(BoxAsk.clipboard_text());
 			if (lines.Count == 0)
 			{
 				using (new AppMessageBoxWarning("The clipboard holds no text: copy the AI's answer (one option per line) first.")) { }

@@ -204,7 +204,8 @@ internal unsafe partial class Module1
 			case NodeKind.Project:
 				return n.name + (n.description.Length > 0 ? "\n" + n.description : "");
 			case NodeKind.UserStory:
-				return n.description;
+				string usv = (n.subject + " " + n.verb + " " + n.capability).Trim();
+				return n.description + (usv.Length > 0 ? "\n" + usv : "");
 			case NodeKind.Mandate:
 				return n.remark;
 			case NodeKind.Requirement:

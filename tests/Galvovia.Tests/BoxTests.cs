@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -72,8 +74,12 @@ public unsafe class BoxTests
 			Assert.Contains("Hide or Show Nodes", texts);
 			Assert.False(Box(p.dpr).validityButton.Visible);
 			Assert.True(Box(p.man).validityButton.Visible);
+			objBox rb = Box(bx);
+			typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rb.content_txt_box, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+			Assert.Equal(rb.content_txt_box.PointToScreen(new Point(5, 5)), rb.contextMenu.Bounds.Location);
+			rb.contextMenu.Close();
 			Click(bx, "MenuItemCopyText_Click");
-			Assert.Equal(p.usy.description, Clipboard.GetText());
+			Assert.Equal(Module1.get_node_text(p.usy), Clipboard.GetText());
 			Click(bx, "MenuItemSelectObj_Click");
 			Assert.Single(mf.selectedNodes);
 			Click(bx, "MenuItemDeSelectObj_Click");
@@ -127,6 +133,7 @@ public unsafe class BoxTests
 			ModelNode u = Module1.new_user_story(p.prj);
 			u.subject = "An operator";
 			ModelNode bx = u;
+			Assert.Equal(u.description + "\nAn operator can do something", Box(bx).content_txt_box.text);
 			Assert.DoesNotContain(Box(bx).contextMenu.Items.Cast<ToolStripItem>(), i => i.Text == GCM.objBoxUSYDeriveReq_txt);
 			Click(bx, "MenuItemAddMandate_Click");
 			ModelNode m = Module1.children_of_kind(u, NodeKind.Mandate).Single();
@@ -152,7 +159,9 @@ public unsafe class BoxTests
 			ModelNode bx = p.man;
 			Ask(bx, "MenuItemChangeRemark_Click", Ui.Type("by June"));
 			Assert.Equal("by June", p.man.remark);
-			Ask(bx, "MenuItemChangeReadinessLvl_Click", Ui.Choose(6));
+			bool combo_focused = false;
+			Ask(bx, "MenuItemChangeReadinessLvl_Click", f => { combo_focused = f.ActiveControl is ComboBox; Ui.Choose(6)(f); });
+			Assert.True(combo_focused);
 			Assert.Equal(6, p.man.readiness_level);
 			Ask(bx, "MenuItemChangeReadinessLvl_Click", Ui.Press(DialogResult.Cancel));
 			Assert.Equal(6, p.man.readiness_level);
@@ -172,7 +181,19 @@ public unsafe class BoxTests
 			Click(bx, "MenuItemAIpromptOnClipboard_Click");
 			Assert.Contains("design problem", Clipboard.GetText());
 			Assert.Contains(p.req.capability, Clipboard.GetText());
-			Clipboard.SetText("How to pump?\n\n- How to seal?\n");
+			// the answer put on the clipboard by another program
+			ProcessStartInfo xclip = new ProcessStartInfo("xclip", "-selection clipboard") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+			using (Process x = Process.Start(xclip))
+			{
+				x.StandardInput.Write("How to pump?\n\n- How to seal?\n");
+				x.StandardInput.Close();
+				x.WaitForExit();
+			}
+			for (int i = 0; i < 10; i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				Application.DoEvents();
+			}
 			Click(bx, "MenuItemAIanswerFromClipboard_Click");
 			Assert.Equal(new[] { "How?", "How to pump?", "How to seal?" }, p.req.children.Where(c => c.kind == NodeKind.DesignProblem).Select(c => c.description).ToArray());
 			Clipboard.SetText(" ");

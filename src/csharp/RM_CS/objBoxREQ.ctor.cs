@@ -88,7 +88,7 @@ internal partial class objBoxREQ
 		{
 			return;
 		}
-		string answer = Clipboard.ContainsText() ? Clipboard.GetText() : "";
+		string answer = BoxAsk.clipboard_text();
 		if (answer.Trim().Length == 0)
 		{
 			using (new AppMessageBoxWarning(GCM.objBoxREQEmptyClipboard_txt)) { }
