@@ -5,6 +5,7 @@ internal static partial class GCM
 {
 	public static MELDANO.MainForm mf;
 	public static string mainform_name = "Galvovia";
+	public static string empty_text_txt = "An empty text is not taken.";
 
 	public static Font app_font;
 	public static Font mp_font;

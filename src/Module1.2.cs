@@ -300,13 +300,13 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 	 protected override unsafe bool ProcessCmdKey(ref Message msg, Keys keyData)
 	{
 		if (keyData == (Keys.Control | Keys.Z)) {
-			Module1.undo_parameter(temp_par);
+			Module1.lfv(temp_par);
 			LoadData();
 			_has_undo_redo_happened = true;
 			return true;
 		}
 		else if (keyData == (Keys.Control | Keys.Y)) {
-			Module1.redo_parameter(temp_par);
+			Module1.lfw(temp_par);
 			LoadData();
 			_has_undo_redo_happened = true;
 			return true;

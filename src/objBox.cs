@@ -161,35 +161,6 @@ public partial class objBox
 		return repr_node == null ? null : Module1.get_node(repr_node);
 	}
 
-	// asks for a text; null on Cancel
-	internal string ask_text(string caption, string label, string text)
-	{
-		int fh = (GCM.app_font ?? SystemFonts.DefaultFont).Height;
-		Point loc = parent_panel != null && !IsDisposed ? get_diaLoc() : Module1.kct(0.3, 0.3);
-		using (InputTextBoxDialog dia = new InputTextBoxDialog(caption, label, text ?? "", loc, false, fh * 30, fh * 12))
-		{
-			if (dia.ShowDialog() != DialogResult.OK)
-			{
-				return null;
-			}
-			return dia.ResultText;
-		}
-	}
-
-	// asks for one of `items`; -1 on Cancel
-	internal int ask_choice(string title, string text, string default_item, List<string> items)
-	{
-		Point loc = parent_panel != null && !IsDisposed ? get_diaLoc() : Module1.kct(0.3, 0.3);
-		using (InputDialog dia = new InputDialog(loc, title, text, default_item, items))
-		{
-			if (dia.ShowDialog() != DialogResult.OK)
-			{
-				return -1;
-			}
-			return dia.result_combo_index(0);
-		}
-	}
-
 	private unsafe void MenuItemCopyText_Click(object sender, EventArgs e)
 	{
 		ModelNode n = box_node();
@@ -266,7 +237,7 @@ public partial class objBox
 		{
 			return;
 		}
-		string t = ask_text(GCM.objBoxModifyTooltip_txt, "Tooltip of " + n.uid + ":", n.tooltip);
+		string t = BoxAsk.text(GCM.objBoxModifyTooltip_txt, "Tooltip of " + n.uid + ":", n.tooltip, get_diaLoc());
 		if (t != null && t != n.tooltip)
 		{
 			n.tooltip = t.Trim();

@@ -66,7 +66,7 @@ internal static class BoxAsk
 		s = s.Trim();
 		if (s.Length == 0)
 		{
-			using (new AppMessageBoxWarning("The text must not be empty.")) { }
+			using (new AppMessageBoxWarning(GCM.empty_text_txt)) { }
 			return null;
 		}
 		return s;
@@ -81,14 +81,36 @@ internal static class BoxAsk
 			return null;
 		}
 		List<string> items = nodes.ConvertAll(n => Module1.node_choice_text(n));
-		using (InputDialog dia = new InputDialog(loc, title, label, items[0], items))
+		int i = choice(loc, title, label, items[0], items);
+		return i < 0 ? null : nodes[i];
+	}
+
+	// the index of the one of `items` chosen, -1 on Cancel
+	internal static int choice(Point loc, string title, string label, string default_item, List<string> items)
+	{
+		using (InputDialog dia = new InputDialog(loc, title, label, default_item, items))
 		{
 			if (dia.ShowDialog() != DialogResult.OK)
 			{
-				return null;
+				return -1;
 			}
-			int i = dia.result_combo_index(0);
-			return i < 0 ? null : nodes[i];
+			return dia.result_combo_index(0);
+		}
+	}
+
+	// asks for the readiness level (0 .. 9) of `n`; a new one is set and recorded
+	internal static void readiness_level(Point loc, string title, string label, ModelNode n)
+	{
+		List<string> levels = new List<string>();
+		for (int i = 0; i <= 9; i++)
+		{
+			levels.Add(i.ToString());
+		}
+		int idx = choice(loc, title, label, n.readiness_level.ToString(), levels);
+		if (idx >= 0 && idx != n.readiness_level)
+		{
+			n.readiness_level = idx;
+			Module1.record_box_change(n);
 		}
 	}
 
@@ -153,6 +175,18 @@ internal static class BoxAsk
 		}
 	}
 
+	// one object under `n` for each line of the AI's answer on the clipboard; a warning when there is none
+	internal static void answer_from_clipboard(ModelNode n)
+	{
+		List<ModelNode> made = Module1.objects_from_answer(n, clipboard_text());
+		if (made.Count == 0)
+		{
+			using (new AppMessageBoxWarning(GCM.objBoxREQEmptyClipboard_txt)) { }
+			return;
+		}
+		Module1.record_box_change(made[0]);
+	}
+
 	// unlinks `child` from `parent` unless `parent` is its last parent (refused with a warning)
 	internal static bool unlink_keeping_a_parent(ModelNode parent, ModelNode child)
 	{
@@ -169,11 +203,9 @@ internal static class BoxAsk
 
 partial class objBoxDPR
 {
-	private unsafe ModelNode dpr_node { get { return Module1.get_node(this.dpr_ptr); } }
-
 	private void MenuItemRemoveParentReq_Click(object sender, EventArgs e)
 	{
-		ModelNode d = dpr_node;
+		ModelNode d = box_node();
 		if (d != null)
 		{
 			List<ModelNode> reqs = d.parents.FindAll(p => p.kind == NodeKind.Requirement);
@@ -189,7 +221,7 @@ partial class objBoxDPR
 
 	private void MenuItemAddParentReq_Click(object sender, EventArgs e)
 	{
-		ModelNode d = dpr_node;
+		ModelNode d = box_node();
 		if (d != null)
 		{
 			ModelNode r = BoxAsk.node(get_diaLoc(), GCM.objBoxDPRAddParentReq_txt, "Requirement to add as a parent:",
@@ -205,7 +237,7 @@ partial class objBoxDPR
 
 	private void MenuItemAddChildOption_Click(object sender, EventArgs e)
 	{
-		ModelNode d = dpr_node;
+		ModelNode d = box_node();
 		if (d != null)
 		{
 			string s = BoxAsk.non_empty_text(GCM.objBoxDPRAddChildOption_txt, "Subject of the new option:", "", get_diaLoc());
@@ -219,7 +251,7 @@ partial class objBoxDPR
 
 	private void MenuItemAIpromptOnClipboard_Click(object sender, EventArgs e)
 	{
-		ModelNode d = dpr_node;
+		ModelNode d = box_node();
 		if (d != null)
 		{
 			Clipboard.SetText(Module1.design_problem_prompt(d));
@@ -229,23 +261,10 @@ partial class objBoxDPR
 
 	private void MenuItemAIanswerFromClipboard_Click(object sender, EventArgs e)
 	{
-		ModelNode d = dpr_node;
+		ModelNode d = box_node();
 		if (d != null)
 		{
-			List<string> lines = Module1.non_empty_lines(BoxAsk.clipboard_text());
-			if (lines.Count == 0)
-			{
-				using (new AppMessageBoxWarning("The clipboard holds no text: copy the AI's answer (one option per line) first.")) { }
-			}
-			else
-			{
-				ModelNode last = null;
-				foreach (string l in lines)
-				{
-					last = Module1.new_option(d, l.TrimStart('-', '*', ' ', '\t'));
-				}
-				Module1.record_box_change(last);
-			}
+			BoxAsk.answer_from_clipboard(d);
 		}
 		GC.KeepAlive(this);
 	}
@@ -253,34 +272,19 @@ partial class objBoxDPR
 
 partial class objBoxEVD
 {
-	private unsafe ModelNode evd_node { get { return Module1.get_node(this.evd_ptr); } }
-
 	private void MenuItemChangeReadinessLvl_Click(object sender, EventArgs e)
 	{
-		ModelNode n = evd_node;
+		ModelNode n = box_node();
 		if (n != null)
 		{
-			List<string> items = new List<string>();
-			for (int i = 0; i <= 9; i++)
-			{
-				items.Add(i.ToString());
-			}
-			using (InputDialog dia = new InputDialog(get_diaLoc(), GCM.objBoxEVDChangeReadyLvl_txt, "Readiness level the evidence shows:",
-				n.readiness_level.ToString(), items))
-			{
-				if (dia.ShowDialog() == DialogResult.OK && dia.result_combo_index(0) >= 0 && dia.result_combo_index(0) != n.readiness_level)
-				{
-					n.readiness_level = dia.result_combo_index(0);
-					Module1.record_box_change(n);
-				}
-			}
+			BoxAsk.readiness_level(get_diaLoc(), GCM.objBoxEVDChangeReadyLvl_txt, "Readiness level the evidence shows:", n);
 		}
 		GC.KeepAlive(this);
 	}
 
 	private void MenuItemChangeRef_Click(object sender, EventArgs e)
 	{
-		ModelNode n = evd_node;
+		ModelNode n = box_node();
 		if (n != null)
 		{
 			ReferenceData rd = Module1.get_reference_data(n);
@@ -304,7 +308,7 @@ partial class objBoxEVD
 
 	private void objBoxEVD_DoubleClick(object sender, EventArgs e)
 	{
-		ModelNode n = evd_node;
+		ModelNode n = box_node();
 		if (n != null)
 		{
 			string s = BoxAsk.non_empty_text("Edit Evidence", "Evidence:", n.remark, get_diaLoc());
@@ -391,11 +395,9 @@ partial class objBoxARG
 		}
 	}
 
-	private unsafe ModelNode arg_node { get { return Module1.get_node(this.arg_ptr); } }
-
 	private void MenuItemEditValidates_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			string s = BoxAsk.text(GCM.objBoxARGEditValidates_txt, "What the argument validates:", a.validates, get_diaLoc());
@@ -410,7 +412,7 @@ partial class objBoxARG
 
 	private void MenuItemLinkToExistReq_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			ModelNode r = BoxAsk.node(get_diaLoc(), GCM.objBoxARGLinkToExistReq_txt, "Requirement to link:",
@@ -426,7 +428,7 @@ partial class objBoxARG
 
 	private void MenuItemUnlinkChildReq_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			ModelNode r = BoxAsk.node(get_diaLoc(), GCM.objBoxARGUnlinkChildReq_txt, "Requirement to unlink:",
@@ -441,7 +443,7 @@ partial class objBoxARG
 
 	private void MenuItemAddEv_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			string s = BoxAsk.non_empty_text(GCM.objBoxARGAddEv_txt, "Evidence:", "", get_diaLoc());
@@ -457,7 +459,7 @@ partial class objBoxARG
 
 	private void MenuItemLinkEv_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			ModelNode ev = BoxAsk.node(get_diaLoc(), GCM.objBoxARGLinkEv_txt, "Evidence to link:",
@@ -473,7 +475,7 @@ partial class objBoxARG
 
 	private void MenuItemUnlinkEv_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			ModelNode ev = BoxAsk.node(get_diaLoc(), GCM.objBoxARGUnlinkEv_txt, "Evidence to unlink:",
@@ -488,20 +490,20 @@ partial class objBoxARG
 
 	private void MenuItemAddReq_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
-			Module1.record_box_change(Module1.new_argument_requirement(a, false));
+			Module1.record_box_change(Module1.new_mandate_requirement(a, false));
 		}
 		GC.KeepAlive(this);
 	}
 
 	private void MenuItemAddGoal_Click(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
-			Module1.record_box_change(Module1.new_argument_requirement(a, true));
+			Module1.record_box_change(Module1.new_mandate_requirement(a, true));
 		}
 		GC.KeepAlive(this);
 	}
@@ -509,7 +511,7 @@ partial class objBoxARG
 	// double click edits the argument's text
 	private void objBoxARG_DoubleClick(object sender, EventArgs e)
 	{
-		ModelNode a = arg_node;
+		ModelNode a = box_node();
 		if (a != null)
 		{
 			string s = BoxAsk.non_empty_text("Edit Argument", "Argument:", a.remark, get_diaLoc());
@@ -584,11 +586,9 @@ partial class objBoxOPT
 		}
 	}
 
-	private unsafe ModelNode opt_node { get { return Module1.get_node(this.opt_ptr); } }
-
 	private void MenuItemChangeSubject_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			string s = BoxAsk.non_empty_text(GCM.objBoxOPTChangeSubject_txt, "Subject of the option:", o.name, get_diaLoc());
@@ -603,7 +603,7 @@ partial class objBoxOPT
 
 	private void MenuItemAddSubOption_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			string s = BoxAsk.non_empty_text(GCM.objBoxOPTAddSubOption_txt, "Subject of the sub-option:", "", get_diaLoc());
@@ -617,7 +617,7 @@ partial class objBoxOPT
 
 	private void MenuItemAddSubOptIntReq_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			Module1.record_box_change(Module1.new_integration_requirement(o, 1));
@@ -627,7 +627,7 @@ partial class objBoxOPT
 
 	private void MenuItemAddDprIntReq_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			Module1.record_box_change(Module1.new_integration_requirement(o, 2));
@@ -637,7 +637,7 @@ partial class objBoxOPT
 
 	private void MenuItemAddChildArgument_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			string s = BoxAsk.non_empty_text(GCM.objBoxOPTAddChildArgument_txt, "Argument:", "", get_diaLoc());
@@ -651,14 +651,14 @@ partial class objBoxOPT
 
 	private void MenuItemAddChildArguments_Click(object sender, EventArgs e)
 	{
-		ModelNode o = opt_node;
+		ModelNode o = box_node();
 		if (o != null)
 		{
 			string s = BoxAsk.text(GCM.objBoxOPTAddChildArguments_txt, "Arguments, one per line:", "", get_diaLoc());
 			List<string> lines = Module1.non_empty_lines(s);
 			if (s != null && lines.Count == 0)
 			{
-				using (new AppMessageBoxWarning("The text must not be empty.")) { }
+				using (new AppMessageBoxWarning(GCM.empty_text_txt)) { }
 			}
 			else if (lines.Count > 0)
 			{

@@ -50,18 +50,8 @@ partial class objBoxVerbCapBase
 		{
 			return;
 		}
-		string t = this.ask_text(caption, label, get(n));
-		if (t == null)
-		{
-			return;
-		}
-		t = t.Trim();
-		if (t.Length == 0)
-		{
-			using (new AppMessageBoxWarning(GCM.objBoxVerbCapEmpty_txt)) { }
-			return;
-		}
-		if (t != get(n))
+		string t = BoxAsk.non_empty_text(caption, label, get(n), this.get_diaLoc());
+		if (t != null && t != get(n))
 		{
 			set(n, t);
 			Module1.record_box_change(n);
@@ -143,7 +133,7 @@ partial class objBoxVerbCapParBase
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxVerbCapParChangeParam_txt, "Parameter value (empty for none):", n.parameter);
+		string t = BoxAsk.text(GCM.objBoxVerbCapParChangeParam_txt, "Parameter value (empty for none):", n.parameter, this.get_diaLoc());
 		if (t == null)
 		{
 			return;
@@ -163,7 +153,7 @@ partial class objBoxVerbCapParBase
 				items.Add(pp.unit_symbol.Length > 0 ? pp.type + " [" + pp.unit_symbol + "]" : pp.type);
 			}
 			int cur = types.FindIndex(pp => pp.type == n.param_type);
-			int idx = this.ask_choice(GCM.objBoxVerbCapParChangeParam_txt, "Parameter type:", items[cur + 1], items);
+			int idx = BoxAsk.choice(this.get_diaLoc(), GCM.objBoxVerbCapParChangeParam_txt, "Parameter type:", items[cur + 1], items);
 			if (idx < 0)
 			{
 				return;
@@ -197,7 +187,7 @@ partial class objBoxVerbCapParBase
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxVerbCapParEditGoalWeight_txt, "Goal weight (a number greater than 0):", n.goal_weight.ToString(CultureInfo.InvariantCulture));
+		string t = BoxAsk.text(GCM.objBoxVerbCapParEditGoalWeight_txt, "Goal weight (a number greater than 0):", n.goal_weight.ToString(CultureInfo.InvariantCulture), this.get_diaLoc());
 		if (t == null)
 		{
 			return;
@@ -235,7 +225,6 @@ internal static partial class GCM
 	public static string objBoxVerbCapChangeVerb_ttt = "Change the verb (shall, should, can ...).";
 	public static string objBoxVerbCapChangeCapability_txt = "Change Capability";
 	public static string objBoxVerbCapChangeCapability_ttt = "Change what the subject is able to do.";
-	public static string objBoxVerbCapEmpty_txt = "An empty text is not taken: subject, verb and capability each need one.";
 	public static string objBoxVerbCapParChangeParam_txt = "Change Parameter";
 	public static string objBoxVerbCapParChangeParam_ttt = "Change the parameter value and its type.";
 	public static string objBoxVerbCapParNoType_txt = "(no type)";

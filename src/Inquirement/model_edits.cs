@@ -52,7 +52,7 @@ internal unsafe partial class Module1
 		return r;
 	}
 
-	// a new requirement or goal under the mandate
+	// a new requirement or goal under the mandate (or argument)
 	internal static ModelNode new_mandate_requirement(ModelNode man, bool is_goal)
 	{
 		ModelNode r = add_node(man.project, NodeKind.Requirement, man);
@@ -103,8 +103,8 @@ internal unsafe partial class Module1
 		return sb.ToString();
 	}
 
-	// one design problem under the requirement for each non-empty line; the new ones
-	internal static List<ModelNode> design_problems_from_answer(ModelNode req, string answer)
+	// one design problem under a requirement (option under a design problem) for each non-empty line; the new ones
+	internal static List<ModelNode> objects_from_answer(ModelNode parent, string answer)
 	{
 		List<ModelNode> made = new List<ModelNode>();
 		foreach (string l in non_empty_lines(answer))
@@ -112,7 +112,7 @@ internal unsafe partial class Module1
 			string s = l.TrimStart('-', '*', '\u2022').Trim();
 			if (s.Length > 0)
 			{
-				made.Add(new_design_problem(req, s));
+				made.Add(parent.kind == NodeKind.Requirement ? new_design_problem(parent, s) : new_option(parent, s));
 			}
 		}
 		return made;

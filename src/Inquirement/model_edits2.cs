@@ -119,16 +119,6 @@ internal unsafe partial class Module1
 	}
 
 	// ---- arguments
-	internal static ModelNode new_argument_requirement(ModelNode parent, bool is_goal)
-	{
-		ModelNode r = add_node(parent.project, NodeKind.Requirement, parent);
-		r.is_goal = is_goal;
-		r.subject = "The system";
-		r.verb = "shall";
-		r.capability = is_goal ? "reach a goal" : "do something";
-		return r;
-	}
-
 	internal static ModelNode new_evidence(ModelNode parent)
 	{
 		ModelNode e = add_node(parent.project, NodeKind.Evidence, parent);

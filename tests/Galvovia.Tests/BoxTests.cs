@@ -111,7 +111,7 @@ public unsafe class BoxTests
 			ModelNode bx = p.prj;
 			Ask(bx, "MenuItemChangeName_Click", Ui.Type("Pump"));
 			Assert.Equal("Pump", p.prj.name);
-			Assert.Contains("needs a name", Ask(bx, "MenuItemChangeName_Click", Ui.Type("  "), OK));
+			Assert.Contains(GCM.empty_text_txt, Ask(bx, "MenuItemChangeName_Click", Ui.Type("  "), OK));
 			Ask(bx, "objBoxPRJ_DoubleClick", Ui.Press(DialogResult.Cancel));
 			Assert.Equal("Pump", p.prj.name);
 			Ask(bx, "MenuItemChangeDescription_Click", Ui.Type("water"));

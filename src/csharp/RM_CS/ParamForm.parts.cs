@@ -414,16 +414,6 @@ internal unsafe partial class Module1
 		parameter_table_changed(s);
 	}
 
-	internal static void undo_parameter(Parameter* p)
-	{
-		lfv(p);
-	}
-
-	internal static void redo_parameter(Parameter* p)
-	{
-		lfw(p);
-	}
-
 	// native Reference blocks (128 bytes) of the references, made once each
 	private static Dictionary<ReferenceData, IntPtr> reference_blocks = new Dictionary<ReferenceData, IntPtr>();
 

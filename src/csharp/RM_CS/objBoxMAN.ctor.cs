@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -65,7 +64,7 @@ internal partial class objBoxMAN
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxMANChangeRemark_txt, "Remark of the mandate:", n.remark);
+		string t = BoxAsk.text(GCM.objBoxMANChangeRemark_txt, "Remark of the mandate:", n.remark, this.get_diaLoc());
 		if (t != null && t.Trim() != n.remark)
 		{
 			n.remark = t.Trim();
@@ -77,20 +76,9 @@ internal partial class objBoxMAN
 	private void MenuItemChangeReadinessLvl_Click(object sender, EventArgs e)
 	{
 		ModelNode n = this.box_node();
-		if (n == null)
+		if (n != null)
 		{
-			return;
-		}
-		List<string> levels = new List<string>();
-		for (int i = 0; i <= 9; i++)
-		{
-			levels.Add(i.ToString());
-		}
-		int idx = this.ask_choice(GCM.objBoxMANChangeReadinessLvl_txt, "Readiness level the mandate asks for:", n.readiness_level.ToString(), levels);
-		if (idx >= 0 && idx != n.readiness_level)
-		{
-			n.readiness_level = idx;
-			Module1.record_box_change(n);
+			BoxAsk.readiness_level(this.get_diaLoc(), GCM.objBoxMANChangeReadinessLvl_txt, "Readiness level the mandate asks for:", n);
 		}
 		GC.KeepAlive(this);
 	}

@@ -10,19 +10,11 @@ internal partial class objBoxPRJ
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxPRJChangeName_txt, "Name of the project:", n.name);
-		if (t != null)
+		string t = BoxAsk.non_empty_text(GCM.objBoxPRJChangeName_txt, "Name of the project:", n.name, this.get_diaLoc());
+		if (t != null && t != n.name)
 		{
-			t = t.Trim();
-			if (t.Length == 0)
-			{
-				using (new AppMessageBoxWarning(GCM.objBoxPRJEmptyName_txt)) { }
-			}
-			else if (t != n.name)
-			{
-				n.name = t;
-				Module1.record_box_change(n);
-			}
+			n.name = t;
+			Module1.record_box_change(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -34,7 +26,7 @@ internal partial class objBoxPRJ
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxPRJChangeDescription_txt, "Description of the project:", n.description);
+		string t = BoxAsk.text(GCM.objBoxPRJChangeDescription_txt, "Description of the project:", n.description, this.get_diaLoc());
 		if (t != null && t.Trim() != n.description)
 		{
 			n.description = t.Trim();
@@ -59,9 +51,4 @@ internal partial class objBoxPRJ
 		MenuItemChangeName_Click(sender, e);
 		GC.KeepAlive(this);
 	}
-}
-
-internal static partial class GCM
-{
-	public static string objBoxPRJEmptyName_txt = "The project needs a name: an empty name is not taken.";
 }

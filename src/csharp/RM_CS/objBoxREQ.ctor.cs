@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 // the requirement box: AI prompt and answer, why, design problems, arguments, allocation
@@ -84,21 +83,9 @@ internal partial class objBoxREQ
 	private void MenuItemAIanswerFromClipboard_Click(object sender, EventArgs e)
 	{
 		ModelNode n = this.box_node();
-		if (n == null)
+		if (n != null)
 		{
-			return;
-		}
-		string answer = BoxAsk.clipboard_text();
-		if (answer.Trim().Length == 0)
-		{
-			using (new AppMessageBoxWarning(GCM.objBoxREQEmptyClipboard_txt)) { }
-			GC.KeepAlive(this);
-			return;
-		}
-		List<ModelNode> made = Module1.design_problems_from_answer(n, answer);
-		if (made.Count > 0)
-		{
-			Module1.record_box_change(made[0]);
+			BoxAsk.answer_from_clipboard(n);
 		}
 		GC.KeepAlive(this);
 	}
@@ -110,24 +97,12 @@ internal partial class objBoxREQ
 		{
 			return;
 		}
-		List<ModelNode> dps = n.project.nodes.FindAll(d => d.kind == NodeKind.DesignProblem && !n.children.Contains(d));
-		if (dps.Count == 0)
+		ModelNode d = BoxAsk.node(this.get_diaLoc(), GCM.objBoxREQAddToDesignProblem_txt, "Design problem " + n.uid + " belongs to:",
+			BoxAsk.linkable_children(n, NodeKind.DesignProblem), GCM.objBoxREQNoDesignProblem_txt);
+		if (d != null)
 		{
-			using (new AppMessageBoxWarning(GCM.objBoxREQNoDesignProblem_txt)) { }
-			GC.KeepAlive(this);
-			return;
-		}
-		List<string> items = new List<string>();
-		foreach (ModelNode d in dps)
-		{
-			string t = Module1.get_node_text(d).Replace("\n", " ");
-			items.Add(d.uid + ": " + (t.Length > 70 ? t.Substring(0, 67) + "..." : t));
-		}
-		int idx = this.ask_choice(GCM.objBoxREQAddToDesignProblem_txt, "Design problem " + n.uid + " belongs to:", items[0], items);
-		if (idx >= 0)
-		{
-			Module1.link(n, dps[idx]);
-			Module1.record_box_change(dps[idx]);
+			Module1.link(n, d);
+			Module1.record_box_change(d);
 		}
 		GC.KeepAlive(this);
 	}
@@ -139,21 +114,11 @@ internal partial class objBoxREQ
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxREQAddArgument_txt, "Argument for " + n.uid + ":", "");
-		if (t == null)
+		string t = BoxAsk.non_empty_text(GCM.objBoxREQAddArgument_txt, "Argument for " + n.uid + ":", "", this.get_diaLoc());
+		if (t != null)
 		{
-			return;
+			Module1.record_box_change(Module1.new_argument(n, t));
 		}
-		t = t.Trim();
-		if (t.Length == 0)
-		{
-			using (new AppMessageBoxWarning(GCM.objBoxREQEmptyArgument_txt)) { }
-			GC.KeepAlive(this);
-			return;
-		}
-		ModelNode a = Module1.add_node(n.project, NodeKind.Argument, n);
-		a.remark = t;
-		Module1.record_box_change(a);
 		GC.KeepAlive(this);
 	}
 
@@ -164,7 +129,7 @@ internal partial class objBoxREQ
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxREQEditAllocateReq_txt, "Requirement allocated to " + n.uid + ":", n.allocation);
+		string t = BoxAsk.text(GCM.objBoxREQEditAllocateReq_txt, "Requirement allocated to " + n.uid + ":", n.allocation, this.get_diaLoc());
 		if (t != null && t.Trim() != n.allocation)
 		{
 			n.allocation = t.Trim();
@@ -192,5 +157,4 @@ internal static partial class GCM
 	public static string objBoxREQAIanswerFromClipboard_ttt = "Add one design problem for each line of the clipboard.";
 	public static string objBoxREQEmptyClipboard_txt = "The clipboard holds no text: copy the AI's answer first.";
 	public static string objBoxREQNoDesignProblem_txt = "There is no other design problem in the project.";
-	public static string objBoxREQEmptyArgument_txt = "An empty argument is not taken.";
 }

@@ -10,7 +10,7 @@ internal partial class objBoxUSY
 		{
 			return;
 		}
-		string t = this.ask_text(GCM.objBoxUSYEditDescription_txt, "Description of the user story:", n.description);
+		string t = BoxAsk.text(GCM.objBoxUSYEditDescription_txt, "Description of the user story:", n.description, this.get_diaLoc());
 		if (t != null && t.Trim() != n.description)
 		{
 			n.description = t.Trim();
