@@ -2,55 +2,15 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 // jobs 16 .. 20: the base box menu, project, user story, mandate, requirement and verb/cap/param boxes
 public unsafe class BoxTests
 {
-	class P
-	{
-		public ModelProject prj;
-		public ModelNode usy, man, req, dpr;
-	}
-
-	static P Build(MELDANO.MainForm mf)
-	{
-		P p = new P();
-		p.prj = Module1.get_project(mf.rp_ptr);
-		p.usy = Module1.new_user_story(p.prj);
-		p.man = Module1.new_mandate(p.usy);
-		p.req = Module1.new_mandate_requirement(p.man, false);
-		p.dpr = Module1.new_design_problem(p.req, "How?");
-		Module1.add_node(p.prj, NodeKind.Evidence, Module1.add_node(p.prj, NodeKind.Argument, Module1.add_node(p.prj, NodeKind.Option, p.dpr)));
-		mf.populate_mainTreeView();
-		mf.populate_mainPanel(false);
-		return p;
-	}
-
-	// a box of its own, on a panel of its own (the handlers rebuild the main panel)
-	static objBox Box(ModelNode n)
-	{
-		Panel pnl = new Panel();
-		GCM.mf.Controls.Add(pnl);
-		return Helpers.create_obj_box(n.node, pnl, GCM.w_box, GCM.h_box, 10, 10);
-	}
-
-	// the main panel is rebuilt after every change, so each click goes to a new box
 	static void Click(ModelNode n, string handler)
 	{
-		objBox bx = Box(n);
-		for (Type t = bx.GetType(); t != null; t = t.BaseType)
-		{
-			MethodInfo m = t.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-			if (m != null)
-			{
-				m.Invoke(bx, new object[] { bx, EventArgs.Empty });
-				return;
-			}
-		}
-		throw new MissingMethodException(handler);
+		Ui.Call(Ui.Box(n), handler);
 	}
 
 	static string Ask(ModelNode bx, string handler, params Action<Form>[] answers)
@@ -66,16 +26,16 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			Assert.Contains(mf.mainScrollPanel.Controls.OfType<objBox>(), b => b is objBoxPRJ);
 			ModelNode bx = p.usy;
-			string[] texts = Box(bx).contextMenu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+			string[] texts = Ui.Box(bx).contextMenu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
 			Assert.Contains("Copy Text", texts);
 			Assert.Contains("Hide or Show Nodes", texts);
-			Assert.False(Box(p.dpr).validityButton.Visible);
-			Assert.True(Box(p.man).validityButton.Visible);
-			objBox rb = Box(bx);
-			typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(rb.content_txt_box, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+			Assert.False(Ui.Box(p.dpr).validityButton.Visible);
+			Assert.True(Ui.Box(p.man).validityButton.Visible);
+			objBox rb = Ui.Box(bx);
+			Ui.Call(rb.content_txt_box, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
 			Assert.Equal(rb.content_txt_box.PointToScreen(new Point(5, 5)), rb.contextMenu.Bounds.Location);
 			rb.contextMenu.Close();
 			Click(bx, "MenuItemCopyText_Click");
@@ -92,7 +52,7 @@ public unsafe class BoxTests
 			Click(bx, "MenuItemHideShowNodes_Click");
 			Assert.True(p.usy.hide_children);
 			Assert.Contains("cannot be deleted", Ask(p.prj, "MenuItemDelete_Click", OK));
-			objBox b = Box(bx);
+			objBox b = Ui.Box(bx);
 			Ask(bx, "MenuItemDelete_Click", Ui.Press(DialogResult.No));
 			Assert.True(b.is_alive());
 			Ask(bx, "MenuItemDelete_Click", Ui.Press(DialogResult.Yes));
@@ -107,7 +67,7 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			ModelNode bx = p.prj;
 			Ask(bx, "MenuItemChangeName_Click", Ui.Type("Pump"));
 			Assert.Equal("Pump", p.prj.name);
@@ -129,12 +89,12 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			ModelNode u = Module1.new_user_story(p.prj);
 			u.subject = "An operator";
 			ModelNode bx = u;
-			Assert.Equal(u.description + "\nAn operator can do something", Box(bx).content_txt_box.text);
-			Assert.DoesNotContain(Box(bx).contextMenu.Items.Cast<ToolStripItem>(), i => i.Text == GCM.objBoxUSYDeriveReq_txt);
+			Assert.Equal(u.description + "\nAn operator can do something", Ui.Box(bx).content_txt_box.text);
+			Assert.DoesNotContain(Ui.Box(bx).contextMenu.Items.Cast<ToolStripItem>(), i => i.Text == GCM.objBoxUSYDeriveReq_txt);
 			Click(bx, "MenuItemAddMandate_Click");
 			ModelNode m = Module1.children_of_kind(u, NodeKind.Mandate).Single();
 			Click(bx, "MenuItemDeriveReq_Click");
@@ -155,7 +115,7 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			ModelNode bx = p.man;
 			Ask(bx, "MenuItemChangeRemark_Click", Ui.Type("by June"));
 			Assert.Equal("by June", p.man.remark);
@@ -176,7 +136,7 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			ModelNode bx = p.req;
 			Click(bx, "MenuItemAIpromptOnClipboard_Click");
 			Assert.Contains("design problem", Clipboard.GetText());
@@ -195,7 +155,7 @@ public unsafe class BoxTests
 				Application.DoEvents();
 			}
 			Click(bx, "MenuItemAIanswerFromClipboard_Click");
-			Assert.Equal(new[] { "How?", "How to pump?", "How to seal?" }, p.req.children.Where(c => c.kind == NodeKind.DesignProblem).Select(c => c.description).ToArray());
+			Assert.Equal(new[] { p.dpr.description, "How to pump?", "How to seal?" }, p.req.children.Where(c => c.kind == NodeKind.DesignProblem).Select(c => c.description).ToArray());
 			Clipboard.SetText(" ");
 			Assert.Contains("no text", Ask(bx, "MenuItemAIanswerFromClipboard_Click", OK));
 			ModelNode r2 = Module1.new_mandate_requirement(p.man, false);
@@ -214,7 +174,7 @@ public unsafe class BoxTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
-			P p = Build(mf);
+			var p = Ui.Build(mf);
 			p.prj.param_types.Add(new PossParData { type = "flow", unit_symbol = "l/s" });
 			ModelNode bx = p.req;
 			Ask(bx, "MenuItemChangeSubject_Click", Ui.Type("The pump"));

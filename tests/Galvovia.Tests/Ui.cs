@@ -177,6 +177,14 @@ public static class Ui
 		return p;
 	}
 
+	// a box of its own, on a panel of its own (the handlers rebuild the main panel)
+	public static unsafe objBox Box(ModelNode n)
+	{
+		Panel pnl = new Panel();
+		GCM.mf.Controls.Add(pnl);
+		return Helpers.create_obj_box(n.node, pnl, GCM.w_box, GCM.h_box, 10, 10);
+	}
+
 	// dialog answers
 	public static Action<Form> Press(DialogResult r)
 	{
