@@ -148,7 +148,7 @@ public class AppearanceExportTests
 	}
 
 	[Fact]
-	public void ScreenshotWritesPngOfTheWholePanel()
+	public unsafe void ScreenshotWritesPngOfTheWholePanel()
 	{
 		Ui.Run(() =>
 		{
@@ -176,6 +176,7 @@ public class AppearanceExportTests
 				{
 					Assert.True(bmp.Width > mf.mainScrollPanel.Width);
 				}
+				Assert.Equal(100, Module1.get_zoom(mf.rp_ptr));
 			}
 			finally
 			{
