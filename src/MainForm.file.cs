@@ -62,6 +62,10 @@ namespace MELDANO
 			}
 			catch (Exception ex)
 			{
+				if (m_lockedFile == null && prj.file_path != null)
+				{
+					lock_file( prj.file_path );
+				}
 				using (var mb = new AppMessageBoxError( "The project could not be saved: " + ex.Message ))
 				{
 				}

@@ -18,6 +18,8 @@ namespace MELDANO
 		public const int min_zoom_lvl = 50;
 		public const int max_zoom_lvl = 200;
 		public const int zoom_step = 10;
+		// the smallest box font (base size x zoom, in px) whose boxes still have room for their rounded corners
+		public const int min_box_font_px = 6;
 
 		// 
 		// the views of the object panel
@@ -208,9 +210,10 @@ namespace MELDANO
 				int x = margin + ( horizontal ? level * level_step : cross );
 				int y = margin + ( horizontal ? cross : level * level_step );
 				objBox r = add_box( n, x, y, w, h );
+				int lane = horizontal ? path.Count( a => Math.Max( 0, column( a ) ) == level ) : 0;
 				foreach (objBox kb in kid_boxes)
 				{
-					connect( r, kb, horizontal );
+					connect( r, kb, horizontal, lane );
 				}
 				return r;
 			}
@@ -233,8 +236,9 @@ namespace MELDANO
 		}
 
 		// lines from the parent box p to the child box c, an arrow head at the child; left to right,
-		// a child in the parent's column or left of it is reached from the parent's right side
-		private void connect(objBox p, objBox c, bool horizontal)
+		// the parent's lines run down its own lane right of its column (lane: the parent's ancestors
+		// in that column), a child in the parent's column or left of it is entered from above
+		private void connect(objBox p, objBox c, bool horizontal, int lane)
 		{
 			int t = Math.Max( 2, GCM.box_border_thickness );
 			Color col = GCM.box_connect_color;
@@ -242,13 +246,17 @@ namespace MELDANO
 			{
 				Point ps = p.get_rh_pt();
 				bool back = c.x_loc <= p.x_loc;
-				Point cs = back ? c.get_rh_pt() : c.get_lh_pt();
-				int mid = back ? ps.X + 20 : Math.Max( ps.X, cs.X - Math.Max( 20, ( cs.X - ps.X ) / 2 ) );
-				int end = back ? cs.X + 14 : cs.X - 14;
-				new AppPanel( mainScrollPanel, ps.X, ps.Y - t / 2, Math.Max( t, mid - ps.X ), t, col );
-				new AppPanel( mainScrollPanel, mid - t / 2, Math.Min( ps.Y, cs.Y ) - t / 2, t, Math.Abs( cs.Y - ps.Y ) + t, col );
-				new AppPanel( mainScrollPanel, Math.Min( mid, end ), cs.Y - t / 2, Math.Max( t, Math.Abs( end - mid ) ), t, col );
-				ArrowHead ah = new ArrowHead( mainScrollPanel, cs.X, cs.Y, back ? 3 : 1 );
+				Point cs = back ? c.get_upr_pt() : c.get_lh_pt();
+				int mid = ps.X + 10 + lane * 8;
+				int y = back ? cs.Y - Math.Max( 10, GCM.h_box / 4 ) / 2 : cs.Y; // a back line: halfway down the gap above the child
+				new AppPanel( mainScrollPanel, ps.X, ps.Y - t / 2, mid - ps.X, t, col );
+				new AppPanel( mainScrollPanel, mid - t / 2, ps.Y - t / 2, t, y - ps.Y + t, col );
+				new AppPanel( mainScrollPanel, Math.Min( mid, cs.X ), y - t / 2, Math.Abs( ( back ? cs.X : cs.X - 14 ) - mid ), t, col );
+				if (back)
+				{
+					new AppPanel( mainScrollPanel, cs.X - t / 2, y, t, Math.Max( t, cs.Y - 14 - y ), col );
+				}
+				ArrowHead ah = new ArrowHead( mainScrollPanel, cs.X, cs.Y, back ? 2 : 1 );
 				ah.ArrowSize = ah.ArrowSize;
 			}
 			else
@@ -505,7 +513,7 @@ namespace MELDANO
 			if (font_delta != 0)
 			{
 				int f = Math.Max( min_base_font_size, Math.Min( max_base_font_size, st->base_font_size + font_delta ) );
-				if (f == st->base_font_size)
+				if (f == st->base_font_size || !box_font_fits( f, st->zoom_lvl ))
 				{
 					_set_font_resize_button_enabled();
 					return;
@@ -515,7 +523,7 @@ namespace MELDANO
 			else
 			{
 				int z = zoom_reset ? 100 : Math.Max( min_zoom_lvl, Math.Min( max_zoom_lvl, st->zoom_lvl + zoom_delta ) );
-				if (z == st->zoom_lvl)
+				if (z == st->zoom_lvl || !box_font_fits( st->base_font_size, z ))
 				{
 					_set_font_resize_button_enabled();
 					return;
@@ -566,6 +574,11 @@ namespace MELDANO
 			GC.KeepAlive( this );
 		}
 
+		private static bool box_font_fits(int base_font_size, int zoom_lvl)
+		{
+			return base_font_size * zoom_lvl >= min_box_font_px * 100;
+		}
+
 		private unsafe void _set_font_resize_button_enabled()
 		{
 			ModelProject prj = Module1.get_project( rp_ptr );
@@ -575,9 +588,9 @@ namespace MELDANO
 			}
 			int f = prj.settings->base_font_size;
 			int z = prj.settings->zoom_lvl;
-			decreaseFontToolStripButton.Enabled = f > min_base_font_size;
+			decreaseFontToolStripButton.Enabled = f > min_base_font_size && box_font_fits( f - 1, z );
 			increaseFontToolStripButton.Enabled = f < max_base_font_size;
-			zoomOutToolStripButton.Enabled = z > min_zoom_lvl;
+			zoomOutToolStripButton.Enabled = z > min_zoom_lvl && box_font_fits( f, z - zoom_step );
 			zoomInToolStripButton.Enabled = z < max_zoom_lvl;
 			zoomResetToolStripButton.Enabled = z != 100;
 		}
