@@ -17,8 +17,6 @@ namespace MELDANO
 			build_rl_image_lists();
 			update_recent_files_menu();
 			make_new_file();
-			_set_font_scaling();
-			set_colors();
 			apply_lic_view( false );
 		}
 

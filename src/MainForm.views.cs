@@ -362,7 +362,7 @@ namespace MELDANO
 			il.ImageSize = new Size( size, size );
 			for (int i = 0; i < 13; i++)
 			{
-				Image src = i < current_rl_image_list.Count ? current_rl_image_list[i] : null;
+				Image src = Module1.kch( current_rl_image_list, i );
 				il.Images.Add( src != null ? new Bitmap( src, size, size ) : new Bitmap( size, size ) );
 			}
 			il.Images.Add( new Bitmap( size, size ) ); // 13: no readiness level
@@ -479,7 +479,9 @@ namespace MELDANO
 			}
 			if (found.Count == 0)
 			{
-				new AppMessageBoxInfo( "No object matches \"" + text + "\"." );
+				using (var mb = new AppMessageBoxInfo( "No object matches \"" + text + "\"." ))
+				{
+				}
 				GC.KeepAlive( this );
 				return;
 			}

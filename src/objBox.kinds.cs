@@ -148,9 +148,9 @@ internal static class BoxAsk
 		return Module1.nodes_of_kind(n.project, kind).FindAll(p => !below.Contains(p) && !n.parents.Contains(p));
 	}
 
-	// the clipboard's text, "" when it holds none or cannot be read. Mono's Clipboard throws on a text another
-	// program put there once this one has put a text itself (it asks for every format it knows, System.String
-	// as serialized data too): then its X clipboard is asked for the text alone
+	// the clipboard's text, "" when it holds none or cannot be read. Once this program has put a text there, Mono's
+	// Clipboard asks for System.String as serialized data too, and throws when the owner answers every format asked
+	// for with its text (as xclip does): then the X clipboard is asked for the text alone
 	internal static string clipboard_text()
 	{
 		try

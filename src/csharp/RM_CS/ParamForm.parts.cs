@@ -142,7 +142,7 @@ public partial class ParamForm
 			if (hit.ColumnIndex == 6)
 			{
 				dgv.EndEdit();
-				this.add_type(dgv.Rows[hit.RowIndex]);
+				this.add_type(Module1.kcj(dgv, hit.RowIndex));
 			}
 		}
 		else if (hit.ColumnIndex == 6)
