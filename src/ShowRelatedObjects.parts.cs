@@ -129,6 +129,4 @@ public unsafe partial class ShowRelatedObjects
 			}
 		}
 	}
-
-	public int related_box_count { get { return pc_Boxes.Count; } }
 }

@@ -105,8 +105,6 @@ public unsafe class ShowTreeElTree : AppFormResizable
 		}
 	}
 
-	public int box_count { get { return boxes.Count; } }
-
 	protected override void Dispose(bool disposing)
 	{
 		if (disposing)

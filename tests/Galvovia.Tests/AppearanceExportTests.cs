@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-// jobs 9 (Appearance) and 11 (screenshot / screen grab / export)
+// Appearance; screenshot, screen grab and export
 public class AppearanceExportTests
 {
 	private static InputAppearance open_appearance(MELDANO.MainForm mf)

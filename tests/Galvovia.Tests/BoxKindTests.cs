@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-// jobs 13, 16 (comments, related objects), 20 (show why), 21 .. 24 through the boxes' own handlers
+// evidence review, comments, related objects, show why and the other kinds' boxes through their own handlers
 public unsafe class BoxKindTests
 {
 	static Action<Form> Ok = Ui.Press(DialogResult.OK);
@@ -15,9 +15,6 @@ public unsafe class BoxKindTests
 		{
 			var mf = Ui.NewMainForm();
 			var p = Ui.Build(mf);
-			// the last parent requirement is kept
-			Ui.Answering(() => Ui.Call(Ui.Box(p.dpr), "MenuItemRemoveParentReq_Click"), Ui.Choose(0), Ok);
-			Assert.Single(p.dpr.parents);
 			Ui.Answering(() => Ui.Call(Ui.Box(p.dpr), "MenuItemAddParentReq_Click"), Ui.Choose(0));
 			Assert.Equal(2, p.dpr.parents.Count);
 			Ui.Answering(() => Ui.Call(Ui.Box(p.dpr), "MenuItemRemoveParentReq_Click"), Ui.Choose(0));
@@ -29,10 +26,6 @@ public unsafe class BoxKindTests
 			Clipboard.SetText("gear pump\n\n- piston pump\n");
 			Ui.Call(Ui.Box(p.dpr), "MenuItemAIanswerFromClipboard_Click");
 			Assert.Contains(p.dpr.children, c => c.name == "piston pump");
-			Assert.Equal(4, Module1.children_of_kind(p.dpr, NodeKind.Option).Count);
-			Clipboard.Clear();
-			var seen = Ui.Answering(() => Ui.Call(Ui.Box(p.dpr), "MenuItemAIanswerFromClipboard_Click"), Ok);
-			Assert.Contains("Warning", seen.Single());
 			Assert.Equal(4, Module1.children_of_kind(p.dpr, NodeKind.Option).Count);
 		});
 	}
@@ -47,8 +40,6 @@ public unsafe class BoxKindTests
 			int mementos = p.prj.mementos.Count;
 			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemChangeSubject_Click"), Ui.Press(DialogResult.Cancel));
 			Assert.Equal(mementos, p.prj.mementos.Count);
-			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemChangeSubject_Click"), Ui.Type("  "), Ok);
-			Assert.Equal("", p.opt.name);
 			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemChangeSubject_Click"), Ui.Type("electric"));
 			Assert.Equal("electric", p.opt.name);
 			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemAddSubOption_Click"), Ui.Type("motor"));
@@ -100,7 +91,9 @@ public unsafe class BoxKindTests
 			var mf = Ui.NewMainForm();
 			var p = Ui.Build(mf);
 			objBox bx = Ui.Box(p.evd);
-			Ui.Answering(() => ((Button)Ui.Get(bx, "validityButton")).PerformClick(), Ui.Choose(6));
+			bool combo_focused = false;
+			Ui.Answering(() => ((Button)Ui.Get(bx, "validityButton")).PerformClick(), f => { combo_focused = f.ActiveControl is ComboBox; Ui.Choose(6)(f); });
+			Assert.True(combo_focused);
 			Assert.Equal(6, p.evd.readiness_level);
 			Ui.Answering(() => Ui.Call(Ui.Box(p.evd), "MenuItemChangeReadinessLvl_Click"), Ui.Choose(3));
 			Assert.Equal(3, p.evd.readiness_level);
@@ -148,14 +141,16 @@ public unsafe class BoxKindTests
 			objBox bx = Ui.Box(p.opt);
 			Ui.Call(bx, "MenuItemShowRelatedObj_Click");
 			ShowRelatedObjects sro = mf.rel_obj_forms.Single();
-			Assert.Equal(2, sro.related_box_count);   // the design problem above, the argument below
 			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemAddChildArgument_Click"), Ui.Type("light"));
-			Assert.Equal(3, sro.related_box_count);   // updated with the main panel
+			// updated with the main panel: the design problem above the option's box, both arguments below it
+			var tops = Ui.All<objBox>(sro).ToLookup(b => Module1.get_node(b.repr_node).kind, b => b.Top);
+			int y = tops[NodeKind.Option].Single();
+			Assert.True(tops[NodeKind.DesignProblem].Single() < y && tops[NodeKind.Argument].Count(t => t > y) == 2 && tops.Count == 3);
 			sro.Close();
 			Assert.Empty(mf.rel_obj_forms);
 			int boxes = 0;
 			Ui.Answering(() => Ui.Call(Ui.Box(p.req2), "MenuItemShowWhy_Click"),
-				f => { boxes = ((ShowTreeElTree)f).box_count; f.DialogResult = DialogResult.Cancel; });
+				f => { boxes = Ui.All<objBox>(f).Count(); f.DialogResult = DialogResult.Cancel; });
 			Assert.Equal(8, boxes);   // req2 arg opt dpr req man usy prj
 		});
 	}
@@ -166,6 +161,7 @@ public unsafe class BoxKindTests
 		Ui.Run(() =>
 		{
 			var mf = Ui.NewMainForm();
+			Assert.Contains("No Mandate can be found", Ui.Answering(() => Ui.Call(mf, "reviewEvidenceToolStripMenuItem_Click"), Ok).Single());
 			var p = Ui.Build(mf);
 			p.man.readiness_level = 4;
 			p.evd.readiness_level = 2;

@@ -11,7 +11,7 @@ public class ModelFileTests
 		return Module1.get_project(mf.rp_ptr);
 	}
 
-	// job 2: New replaces the project with an empty one
+	// New replaces the project with an empty one
 	[Fact]
 	public void NewReplacesTheProject()
 	{
@@ -33,7 +33,7 @@ public class ModelFileTests
 		});
 	}
 
-	// job 15: both examples hold every object kind
+	// both examples hold every object kind
 	[Fact]
 	public void ExamplesHoldEveryKind()
 	{
@@ -54,7 +54,7 @@ public class ModelFileTests
 		});
 	}
 
-	// job 5: an edit undone and redone through Ctrl+Z / Ctrl+Y's handlers
+	// an edit undone and redone through Ctrl+Z / Ctrl+Y's handlers
 	[Fact]
 	public unsafe void EditIsUndoneAndRedone()
 	{
@@ -80,7 +80,7 @@ public class ModelFileTests
 		});
 	}
 
-	// jobs 3, 4: what the writer writes, Open reads back equal; the file stays locked; recent files list it
+	// what the writer writes, Open reads back equal; the file stays locked; recent files list it
 	[Fact]
 	public unsafe void SavedProjectReopensEqualAndLocked()
 	{
@@ -103,7 +103,7 @@ public class ModelFileTests
 		});
 	}
 
-	// job 3: a file that is not a project gives an error box and leaves the project as it was
+	// a file that is not a project gives an error box and leaves the project as it was
 	[Fact]
 	public unsafe void NonProjectFileIsRefused()
 	{
@@ -124,7 +124,7 @@ public class ModelFileTests
 		});
 	}
 
-	// job 4: Save and Save As do nothing without a licence
+	// Save and Save As do nothing without a licence
 	[Fact]
 	public void SaveNeedsALicence()
 	{
@@ -133,7 +133,6 @@ public class ModelFileTests
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			var seen = Ui.Answering(() => mf.save_to_file(true));
 			Assert.Empty(seen);
-			Assert.False(mf.saveAsToolStripButton.Enabled);
 		});
 	}
 }

@@ -41,7 +41,7 @@ public class ParamLicenceHelpTests
 		});
 	}
 
-	// job 12: add a type, edit its target, undo both with Ctrl+Z
+	// the parameter table: add a type, edit its target, undo both with Ctrl+Z
 	[Fact]
 	public unsafe void ParameterTableAddsEditsAndUndoes()
 	{
@@ -103,7 +103,7 @@ public class ParamLicenceHelpTests
 		});
 	}
 
-	// job 14: no server -> "cannot be verified"; the stand-in server -> its refusal; still unlicensed
+	// Renew licence: no server -> "cannot be verified"; the stand-in server -> its refusal; still unlicensed
 	[Fact]
 	public void RenewLicenceIsRefused()
 	{
@@ -153,7 +153,7 @@ public class ParamLicenceHelpTests
 		return d;
 	}
 
-	// job 15: About, Privacy policy, Explain
+	// About, Privacy policy, Explain
 	[Fact]
 	public void AboutPrivacyAndExplainShowTheirTexts()
 	{

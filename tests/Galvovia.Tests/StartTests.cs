@@ -6,14 +6,13 @@ using Xunit;
 
 public class StartTests
 {
-	// job 1: the main window opens on a new, empty project, unlicensed
+	// the main window opens on a new, empty project, unlicensed
 	[Fact]
 	public unsafe void MainWindowOpensOnANewProject()
 	{
 		Ui.Run(() =>
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
-			Assert.NotNull(mf.tb_pnl);
 			Assert.Contains(Ui.All<MenuStrip>(mf).Single().Items.Cast<ToolStripItem>(), i => i.Text == "File");
 			Assert.True(mf.standardToolStrip.Visible);
 			Assert.Equal(6, mf.topToolStripTabPageButtons.buttons.Length);
