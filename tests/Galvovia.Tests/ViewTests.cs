@@ -5,7 +5,8 @@ using Xunit;
 
 public unsafe class ViewTests
 {
-	// each tab button shows its own kinds of the gate example; V shows every node, each with an arrow from its parent
+	// each tab button shows its own kinds of the gate example; V shows every node, each with an arrow from its parent,
+	// no two parents' lines on one segment and no arrow where a box's lines leave it
 	[Fact]
 	public void EveryTabShowsItsOwnView()
 	{
@@ -13,6 +14,7 @@ public unsafe class ViewTests
 		{
 			var mf = Ui.NewMainForm();
 			Ui.Call(mf, "gateExampleToolStripMenuItem_Click");
+			Module1.new_option(Module1.get_project(mf.rp_ptr).nodes.First(n => n.kind == NodeKind.Option && n.parents.Any(p => p.kind == NodeKind.Option)), "stiffer spring");
 			NodeKind[][] kinds = {
 				new[] { NodeKind.Project, NodeKind.UserStory, NodeKind.Mandate, NodeKind.Requirement },
 				new[] { NodeKind.Requirement, NodeKind.DesignProblem, NodeKind.Option },
@@ -32,6 +34,9 @@ public unsafe class ViewTests
 					var all = Module1.get_project(mf.rp_ptr).nodes.Where(n => n.kind != NodeKind.Project).Select(n => n.uid);
 					Assert.Equal(all.OrderBy(u => u), shown.Select(n => n.uid).Distinct().OrderBy(u => u));
 					Assert.Equal(shown.Count - 1, cs.OfType<ArrowHead>().Count());
+					var lines = cs.OfType<AppPanel>().Select(p => p.Bounds).Distinct().ToList();
+					Assert.DoesNotContain(lines, a => lines.Any(b => a.Location != b.Location && a.IntersectsWith(b) && (a.Width > a.Height) == (b.Width > b.Height)));
+					Assert.DoesNotContain(cs.OfType<ArrowHead>(), a => cs.OfType<objBox>().Any(b => a.Bounds.Contains(b.get_rh_pt())));
 				}
 			}
 		});
@@ -120,11 +125,16 @@ public unsafe class ViewTests
 			for (int i = 0; i < 30; i++) Ui.Call(mf, "zoomInToolStripButton_Click");
 			Assert.Equal(200, prj.settings->zoom_lvl);
 			Assert.False(mf.zoomInToolStripButton.Enabled);
-			Ui.Call(mf, "zoomResetToolStripButton_Click");
-			Assert.Equal(100, prj.settings->zoom_lvl);
-			for (int i = 0; i < 30; i++) Ui.Call(mf, "decreaseFontToolStripButton_Click");
-			Assert.Equal(8, prj.settings->base_font_size);
-			Assert.False(mf.decreaseFontToolStripButton.Enabled);
+			// A- and Zoom- down to where the boxes are still drawn, in both orders
+			foreach (var order in new[] { new[] { "zoomOut", "decreaseFont", "12 50" }, new[] { "decreaseFont", "zoomOut", "8 80" } })
+			{
+				Ui.Call(mf, "zoomResetToolStripButton_Click");
+				for (int i = 0; i < 60; i++) Ui.Call(mf, order[i / 30] + "ToolStripButton_Click");
+				Assert.Equal(order[2], prj.settings->base_font_size + " " + prj.settings->zoom_lvl);
+				Assert.False(mf.decreaseFontToolStripButton.Enabled || mf.zoomOutToolStripButton.Enabled);
+				objBox bx = mf.mainScrollPanel.Controls.OfType<objBox>().First();
+				bx.DrawToBitmap(new System.Drawing.Bitmap(bx.Width, bx.Height), bx.ClientRectangle);
+			}
 			Assert.True(GCM.w_box < w0);
 			for (int i = 0; i < 30; i++) Ui.Call(mf, "increaseFontToolStripButton_Click");
 			Assert.Equal(24, prj.settings->base_font_size);
