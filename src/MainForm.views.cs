@@ -172,7 +172,8 @@ namespace MELDANO
 			int margin = GCM.mp_font != null ? GCM.mp_font.Height : 10;
 			bool horizontal = column != null;
 			int level_step = horizontal ? w + Math.Max( 40, w / 2 ) : h + Math.Max( 40, h / 2 );
-			int cross_step = horizontal ? h + Math.Max( 10, h / 4 ) : w + Math.Max( 10, w / 6 );
+			int row_gap = Math.Max( 10, h / 4 );
+			int cross_step = horizontal ? h + row_gap : w + Math.Max( 10, w / 6 );
 			int next_slot = 0;
 			HashSet<ModelNode> path = new HashSet<ModelNode>();
 
@@ -213,7 +214,7 @@ namespace MELDANO
 				int lane = horizontal ? path.Count( a => Math.Max( 0, column( a ) ) == level ) : 0;
 				foreach (objBox kb in kid_boxes)
 				{
-					connect( r, kb, horizontal, lane );
+					connect( r, kb, horizontal, lane, row_gap );
 				}
 				return r;
 			}
@@ -238,7 +239,7 @@ namespace MELDANO
 		// lines from the parent box p to the child box c, an arrow head at the child; left to right,
 		// the parent's lines run down its own lane right of its column (lane: the parent's ancestors
 		// in that column), a child in the parent's column or left of it is entered from above
-		private void connect(objBox p, objBox c, bool horizontal, int lane)
+		private void connect(objBox p, objBox c, bool horizontal, int lane, int row_gap)
 		{
 			int t = Math.Max( 2, GCM.box_border_thickness );
 			Color col = GCM.box_connect_color;
@@ -248,13 +249,13 @@ namespace MELDANO
 				bool back = c.x_loc <= p.x_loc;
 				Point cs = back ? c.get_upr_pt() : c.get_lh_pt();
 				int mid = ps.X + 10 + lane * 8;
-				int y = back ? cs.Y - Math.Max( 10, GCM.h_box / 4 ) / 2 : cs.Y; // a back line: halfway down the gap above the child
+				int y = back ? cs.Y - row_gap / 2 : cs.Y; // a back line: halfway down the gap above the child
 				new AppPanel( mainScrollPanel, ps.X, ps.Y - t / 2, mid - ps.X, t, col );
 				new AppPanel( mainScrollPanel, mid - t / 2, ps.Y - t / 2, t, y - ps.Y + t, col );
 				new AppPanel( mainScrollPanel, Math.Min( mid, cs.X ), y - t / 2, Math.Abs( ( back ? cs.X : cs.X - 14 ) - mid ), t, col );
-				if (back)
+				if (back && cs.Y - 14 > y)
 				{
-					new AppPanel( mainScrollPanel, cs.X - t / 2, y, t, Math.Max( t, cs.Y - 14 - y ), col );
+					new AppPanel( mainScrollPanel, cs.X - t / 2, y, t, cs.Y - 14 - y, col );
 				}
 				ArrowHead ah = new ArrowHead( mainScrollPanel, cs.X, cs.Y, back ? 2 : 1 );
 				ah.ArrowSize = ah.ArrowSize;
