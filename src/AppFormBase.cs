@@ -146,7 +146,7 @@ public class AppFormBase : Form
 
     private void tb_close_btn_MouseLeave(object sender, EventArgs e)
     {
-        this.tb_close_btn.ForeColor = GCM.panel_text_color;
+        this.tb_close_btn.ForeColor = this.tb_lbl.ForeColor;
         GC.KeepAlive(this);
     }
 

@@ -31,6 +31,7 @@ public class ShowColorPicker : AppFormBase
     EventHandler bsc_eh = null;
     EventHandler lsl_eh = null;
     bool updatingControls;
+    Font small_font;
 
     public ShowColorPicker(Color color_in, Point form_pos)
         : base("Pick a Color")
@@ -47,7 +48,7 @@ public class ShowColorPicker : AppFormBase
 
             // Conditionally adjust size if the screen size is small.
             if( GCM.app_font.Size > font_size_max )
-                this.Font = new Font( GCM.app_font.Name, font_size_max, FontStyle.Regular, GraphicsUnit.Pixel );
+                this.Font = small_font = new Font( GCM.app_font.Name, font_size_max, FontStyle.Regular, GraphicsUnit.Pixel );
             else
                 this.Font = GCM.app_font;
 
@@ -563,6 +564,7 @@ public class ShowColorPicker : AppFormBase
             finally
             {
                 base.Dispose(true);
+                small_font?.Dispose();
             }
     	}
         else

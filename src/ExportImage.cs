@@ -583,6 +583,11 @@ internal partial class ExportImage : IDisposable
             Point src = new Point(0, 0);
             gr.CopyFromScreen(screenPos, src, sz);
         }
+        catch
+        {
+            bmp.Dispose();
+            throw;
+        }
         finally
         {
             gr?.Dispose();

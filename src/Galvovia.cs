@@ -327,7 +327,10 @@ namespace MELDANO
 			}
 
 			base.OnFormClosing( e );
-			unlock_current_file();
+			if (!e.Cancel)
+			{
+				unlock_current_file();
+			}
 
 		}
 		// 
@@ -658,7 +661,10 @@ namespace MELDANO
 		// 
 		private unsafe void customizeParametersToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			new ParamForm( (Node*)rp_ptr ).ShowDialog();
+			using (var pf = new ParamForm( (Node*)rp_ptr ))
+			{
+				pf.ShowDialog();
+			}
 			set_saved( false );
 
 		}
@@ -1372,7 +1378,7 @@ namespace MELDANO
 		{
 			if (!this.is_saved && valid_license)
 			{
-				var mb = new AppMessageBoxQuestion( "Do you want to save the existing Project?", "save" );
+				using var mb = new AppMessageBoxQuestion( "Do you want to save the existing Project?", "save" );
 				if (mb.DialogResult == DialogResult.Yes)
 				{
 					save_to_file( true );

@@ -233,16 +233,22 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 		dataGridView.Rows.Add(row_item);
 		GC.KeepAlive(this);
 	}
-	private void DeleteTypeButton_Click(int RowIndexIn)
+	private unsafe void DeleteTypeButton_Click(int RowIndexIn)
 	{
 		DataGridViewCell cell = Module1.kcg(dataGridView, RowIndexIn, 0);
 		PossParManaged choosen_poss_par = (PossParManaged)cell.Tag;
 		if (choosen_poss_par != null) {
-			choosen_poss_par.get_type_int();
-			AppMessageBoxWarning a = new AppMessageBoxWarning("Possible Parameter could not be found.");
+			if (Module1.delete_parameter_type(temp_par, choosen_poss_par.get_type_int())) {
+				LoadData();
+			}
+			else {
+				AppMessageBoxWarning a = new AppMessageBoxWarning("Possible Parameter could not be found.");
+				a.Dispose();
+			}
 		}
 		else {
 			AppMessageBoxWarning a = new AppMessageBoxWarning("No possible parameter has been found in the row.");
+			a.Dispose();
 		}
 		GC.KeepAlive(this);
 	}

@@ -146,6 +146,10 @@ partial class ShowObjectExplain : AppFormResizable
             ((IDisposable)int_req_obj_font).Dispose();
         int_req_obj_font = null;
 
+        if (text_font != null)
+            text_font.Dispose();
+        text_font = null;
+
         Module1.kcl(explainPRJbutton, epb_eh);
 
         Module1.kcl(explainUSYbutton, eub_eh);

@@ -10,6 +10,9 @@ partial class ShowObjectExplain
 
 	private System.Collections.Generic.List<Control> old_controls = new System.Collections.Generic.List<Control>();
 
+	// the text font of the current layout (the bold and italic ones are bolt_font and int_req_obj_font)
+	private Font text_font;
+
 	// title, normal text, bullet text (maximised window)
 	private static readonly string[][] explain_texts =
 	{
@@ -75,9 +78,13 @@ partial class ShowObjectExplain
 			c.Dispose();
 		}
 		this.old_controls.Clear();
+		if (this.text_font != null)
+		{
+			this.text_font.Dispose();
+		}
 		this.bolt_font = new Font(GCM.app_font.Name, f * 1.3f, FontStyle.Bold, GraphicsUnit.Pixel);
 		this.int_req_obj_font = new Font(GCM.app_font.Name, f * 0.9f, FontStyle.Italic, GraphicsUnit.Pixel);
-		Font font = new Font(GCM.app_font.Name, f, FontStyle.Regular, GraphicsUnit.Pixel);
+		Font font = this.text_font = new Font(GCM.app_font.Name, f, FontStyle.Regular, GraphicsUnit.Pixel);
 		int fhp = font.Height;
 		this.h_button = fhp * 2;
 		this.half_h = this.h_button / 2;
@@ -110,15 +117,15 @@ partial class ShowObjectExplain
 		int text_x = x + half_lwr_shift * 7 + w_button + lwr_shift;
 
 		// the explanation: bold title and text
-		headerLabel = new AppLabel(layoutPanel, "", (Font)bolt_font.Clone(), text_x, top, GCM.panel_text_color);
+		headerLabel = new AppLabel(layoutPanel, "", bolt_font, text_x, top, GCM.panel_text_color);
 		explainLabel = new AppLabel(layoutPanel, "", font, text_x, headerLabel.Top + bolt_font.Height + obj_dist, GCM.panel_text_color);
 		explainLabel.AutoSize = false;
 		explainLabel.Size = new Size(Math.Max(w_button, width - text_x - left_pos * 2), Math.Max(fhp * 4, buttons_bottom - explainLabel.Top - fhp * 4));
 
 		// the two kinds of integration requirement, shown with that explanation
 		int iy = explainLabel.Bottom + obj_dist;
-		AppLabel ir1 = new AppLabel(layoutPanel, "Option  →  sub-option integration requirement", (Font)int_req_obj_font.Clone(), text_x, iy, GCM.panel_text_color);
-		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement\n        →  design problem", (Font)int_req_obj_font.Clone(), text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
+		AppLabel ir1 = new AppLabel(layoutPanel, "Option  →  sub-option integration requirement", int_req_obj_font, text_x, iy, GCM.panel_text_color);
+		AppLabel ir2 = new AppLabel(layoutPanel, "Option  →  design-problem integration requirement\n        →  design problem", int_req_obj_font, text_x, iy + int_req_obj_font.Height + obj_dist, GCM.panel_text_color);
 		int_req_controls.Add(ir1);
 		int_req_controls.Add(ir2);
 

@@ -43,7 +43,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         {
             center_Box = null;
             pc_Boxes.Clear();
-            main_panel.Controls.Clear();
+            Module1.kby(main_panel);
             add_ctr_box();
             add_parents();
             add_children();
@@ -61,7 +61,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
             {
                 if (!bx.is_alive())
                 {
-                    main_panel.Controls.Remove(bx);
+                    Helpers.dispose_obj_box(bx);
                     continue;
                 }
 
@@ -69,7 +69,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
                                         bx.x_loc, bx.y_loc);
                 new_bx.set_font(GCM.app_font);
                 pc_Boxes.Add(new_bx);
-                main_panel.Controls.Remove(bx);
+                Helpers.dispose_obj_box(bx);
             }
         }
         GC.KeepAlive(this);

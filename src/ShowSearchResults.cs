@@ -80,7 +80,7 @@ public unsafe partial class ShowSearchResults : AppFormResizable
     private Panel create_panel(Control pnl_in, int x_loc, int y_loc,
                                int width_in, int height_in, int scroll_width_in)
     {
-        AppPanel ap = new AppPanel(pnl_in, Font.Height, y_loc, width_in, height_in, GCM.panel_color);
+        AppPanel ap = new AppPanel(pnl_in, x_loc, y_loc, width_in, height_in, GCM.panel_color);
         ap.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
         if (scroll_width_in > width_in)
         {

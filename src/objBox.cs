@@ -8,6 +8,9 @@ public partial class objBox
 {
 	private Font box_font;
 
+	// the validity button's font, made anew with each readiness level shown
+	private Font validity_font;
+
 	private unsafe void InitializeComponents()
 	{
 		ModelNode n = Module1.get_node(repr_node);
@@ -68,7 +71,7 @@ public partial class objBox
 		// a font of its own: the main panel disposes GCM.mp_font whenever it is rebuilt,
 		// while boxes in other windows (related objects, search results) live on
 		this.box_font = (Font)GCM.mp_font.Clone();
-		this.Disposed += (s, e) => { if (box_font != null) { box_font.Dispose(); box_font = null; } };
+		this.Disposed += (s, e) => { if (box_font != null) { box_font.Dispose(); box_font = null; } validity_font?.Dispose(); };
 		set_font(this.box_font);
 		set_colors(ref back_color, ref fore_color, ref border_color);
 
@@ -296,7 +299,9 @@ public partial class objBox
 		int lvl = Math.Max(0, Math.Min(9, n.readiness_level));
 		validityButton.Visible = true;
 		validityButton.Text = lvl.ToString();
-		validityButton.Font = new Font(FontFamily.GenericSansSerif, Math.Max(5f, (tfh - 2) * 0.5f), FontStyle.Bold, GraphicsUnit.Pixel);
+		Font old_font = validity_font;
+		validityButton.Font = validity_font = new Font(FontFamily.GenericSansSerif, Math.Max(5f, (tfh - 2) * 0.5f), FontStyle.Bold, GraphicsUnit.Pixel);
+		old_font?.Dispose();
 		validityButton.Padding = new Padding(0);
 		// red (0) over yellow to green (9)
 		int r = lvl <= 4 ? 230 : 230 - (lvl - 4) * 40;

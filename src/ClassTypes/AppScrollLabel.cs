@@ -80,6 +80,7 @@ public class AppScrollLabel : Panel
     protected override void OnLayout(LayoutEventArgs e)
     {
         base.OnLayout(e);
+        update_size_needed();
         update_layout();
     }
     #endregion
@@ -218,6 +219,7 @@ public class AppScrollLabel : Panel
         if (string.IsNullOrEmpty(_text)) {
             maxScroll = 0;
             scrollOffset = 0;
+            this.Invalidate();
         } else {
             float max_scroll = Math.Max(0, size_needed.Height - this.ClientSize.Height);
             maxScroll = max_scroll;

@@ -184,6 +184,17 @@ internal unsafe partial class Module1
 			}
 		}
 		n.project.nodes.Remove(n);
+		release_node(n);
+	}
+
+	// frees the node's GCHandle; its block stays (zeroed) so that a window still holding it finds it dead
+	internal static void release_node(ModelNode n)
+	{
+		if (*(long*)n.ptr != 0)
+		{
+			GCHandle.FromIntPtr((IntPtr)(*(long*)n.ptr)).Free();
+			*(long*)n.ptr = 0;
+		}
 	}
 
 	internal static List<ModelNode> children_of_kind(ModelNode n, NodeKind kind)
@@ -220,7 +231,7 @@ internal unsafe partial class Module1
 			case NodeKind.Argument:
 				return n.validates.Length > 0 ? n.remark + "\nvalidates: " + n.validates : n.remark;
 			default:
-				return n.description + (n.remark.Length > 0 ? n.remark : "");
+				return n.description + (n.description.Length > 0 && n.remark.Length > 0 ? "\n" : "") + n.remark;
 		}
 	}
 
@@ -538,6 +549,13 @@ internal unsafe partial class Module1
 			foreach (XmlElement ce in e.GetElementsByTagName("child"))
 			{
 				link(n, by_uid[ce.GetAttribute("uid")]);
+			}
+		}
+		foreach (ModelNode n in prj.nodes)
+		{
+			if (!new_nodes.Contains(n))
+			{
+				release_node(n);
 			}
 		}
 		prj.nodes = new_nodes;

@@ -153,10 +153,15 @@ internal unsafe partial class Module1
 			prj.references.Add(rd);
 			evd.reference_id = id;
 		}
+		string old_text = rd.text;
 		rd.text = text;
 		if (text.StartsWith("http://") || text.StartsWith("https://"))
 		{
 			rd.link = text;
+		}
+		else if (rd.link == old_text)
+		{
+			rd.link = "";
 		}
 	}
 

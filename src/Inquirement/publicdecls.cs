@@ -561,7 +561,11 @@ internal unsafe partial class Module1
         for (int i_row = 0; i_row < a_text_newline_2.Length; i_row++)
         {
             string text_row = a_text_newline_2[i_row];
-            int width_parag = TextRenderer.MeasureText(Graphics.FromHwnd(IntPtr.Zero), text_row, font_in).Width;
+            int width_parag;
+            using (Graphics g_0 = Graphics.FromHwnd(IntPtr.Zero))
+            {
+                width_parag = TextRenderer.MeasureText(g_0, text_row, font_in).Width;
+            }
             if (b_extending && (width_parag > max_width))
             {
                 width_parag = max_width;
@@ -631,16 +635,17 @@ internal unsafe partial class Module1
     internal static void kco(Form form_in, Point target_pos, int edge_dist)
     {
         form_in.StartPosition = FormStartPosition.Manual;
-        int x_max = kct(1, 1).X - edge_dist - form_in.Width;
-        if (x_max < 0)
+        Rectangle work_area = Screen.FromPoint(Cursor.Position).WorkingArea;
+        int x_max = work_area.Right - edge_dist - form_in.Width;
+        if (x_max < work_area.X)
         {
-            x_max = 0;
+            x_max = work_area.X;
         }
 
-        int y_max = kct(1, 1).Y - edge_dist - form_in.Height;
-        if (y_max < 0)
+        int y_max = work_area.Bottom - edge_dist - form_in.Height;
+        if (y_max < work_area.Y)
         {
-            y_max = 0;
+            y_max = work_area.Y;
         }
 
         if (target_pos.X > x_max)

@@ -27,7 +27,7 @@ internal unsafe partial class InputAppearance
 		}
 		else
 		{
-			*gs_old = Module1.default_settings();
+			*gs_old = Module1.settings_from_gcm();
 		}
 		*settings_copy = *gs_old;
 

@@ -141,17 +141,24 @@ public unsafe class BoxKindTests
 			objBox bx = Ui.Box(p.opt);
 			Ui.Call(bx, "MenuItemShowRelatedObj_Click");
 			ShowRelatedObjects sro = mf.rel_obj_forms.Single();
+			var old_boxes = Ui.All<objBox>(sro).ToList();
 			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemAddChildArgument_Click"), Ui.Type("light"));
 			// updated with the main panel: the design problem above the option's box, both arguments below it
 			var tops = Ui.All<objBox>(sro).ToLookup(b => Module1.get_node(b.repr_node).kind, b => b.Top);
 			int y = tops[NodeKind.Option].Single();
 			Assert.True(tops[NodeKind.DesignProblem].Single() < y && tops[NodeKind.Argument].Count(t => t > y) == 2 && tops.Count == 3);
-			sro.Close();
-			Assert.Empty(mf.rel_obj_forms);
+			// the boxes an update replaces are freed
+			Assert.All(old_boxes, b => Assert.True(b.IsDisposed));
 			int boxes = 0;
 			Ui.Answering(() => Ui.Call(Ui.Box(p.req2), "MenuItemShowWhy_Click"),
 				f => { boxes = Ui.All<objBox>(f).Count(); f.DialogResult = DialogResult.Cancel; });
 			Assert.Equal(8, boxes);   // req2 arg opt dpr req man usy prj
+			// also when the option itself is deleted
+			old_boxes = Ui.All<objBox>(sro).ToList();
+			Ui.Answering(() => Ui.Call(Ui.Box(p.opt), "MenuItemDelete_Click"), Ui.Press(DialogResult.Yes));
+			Assert.All(old_boxes, b => Assert.True(b.IsDisposed));
+			sro.Close();
+			Assert.Empty(mf.rel_obj_forms);
 		});
 	}
 

@@ -218,13 +218,13 @@ public partial class ParamForm : AppFormResizable
         if (ppm != null)
         {
             if (!Module1.delete_parameter_type(this.temp_par, ppm.get_type_int()))
-                new AppMessageBoxWarning("Possible Parameter could not be found.");
+                using (new AppMessageBoxWarning("Possible Parameter could not be found.")) { }
             else
                 this.LoadData();
         }
         else
         {
-            new AppMessageBoxWarning("No possible parameter has been found in the row.");
+            using (new AppMessageBoxWarning("No possible parameter has been found in the row.")) { }
         }
 
         GC.KeepAlive(this);

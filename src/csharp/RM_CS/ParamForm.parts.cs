@@ -310,6 +310,7 @@ internal partial class ShowReferencesForm
 		else
 		{
 			prj.references.Remove(rd);
+			Module1.release_reference(rd);
 		}
 		GC.KeepAlive(this);
 	}
@@ -432,6 +433,17 @@ internal unsafe partial class Module1
 			reference_blocks[rd] = block;
 		}
 		return (Reference*)block;
+	}
+
+	// frees the native block of a reference that is no longer in its project
+	internal static void release_reference(ReferenceData rd)
+	{
+		IntPtr block;
+		if (reference_blocks.TryGetValue(rd, out block))
+		{
+			reference_blocks.Remove(rd);
+			delete((void*)block, 128);
+		}
 	}
 
 	// asks for the reference's text and link; true when one of them changed
