@@ -1245,6 +1245,13 @@ namespace MELDANO
 			var old_mp_font = GCM.mp_font;
 			Module1.retain_ui_and_selection( hwnd, rp_ptr );
 			_set_font_scaling();
+			foreach (Form f in Application.OpenForms)
+			{
+				if (f != this)
+				{
+					take_new_fonts( f, old_app_font, old_mp_font );
+				}
+			}
 			populate_mainTreeView();
 			populate_mainPanel( false );
 			if (old_app_font != null)
@@ -1259,6 +1266,24 @@ namespace MELDANO
 
 			set_saved( false );
 			_set_font_resize_button_enabled();
+		}
+		// 
+		// take_new_fonts: a control of another window that shows a font about to be freed takes its successor
+		// 
+		private static void take_new_fonts(Control c, Font old_app_font, Font old_mp_font)
+		{
+			if (c.Font == old_app_font)
+			{
+				c.Font = GCM.app_font;
+			}
+			else if (c.Font == old_mp_font)
+			{
+				c.Font = GCM.mp_font;
+			}
+			foreach (Control k in c.Controls)
+			{
+				take_new_fonts( k, old_app_font, old_mp_font );
+			}
 		}
 		// 
 		// _set_font_scaling

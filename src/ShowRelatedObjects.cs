@@ -72,6 +72,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
                 Helpers.dispose_obj_box(bx);
             }
         }
+        main_panel.Invalidate();
         GC.KeepAlive(this);
         return;
     }

@@ -8,7 +8,7 @@ public partial class objBox
 {
 	private Font box_font;
 
-	// the validity button's font, made anew with each readiness level shown
+	// the validity button's font, made anew each time the icon is set
 	private Font validity_font;
 
 	private unsafe void InitializeComponents()

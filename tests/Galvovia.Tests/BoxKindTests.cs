@@ -149,6 +149,9 @@ public unsafe class BoxKindTests
 			Assert.True(tops[NodeKind.DesignProblem].Single() < y && tops[NodeKind.Argument].Count(t => t > y) == 2 && tops.Count == 3);
 			// the boxes an update replaces are freed
 			Assert.All(old_boxes, b => Assert.True(b.IsDisposed));
+			// A+ frees the old fonts: the window draws with the new ones
+			Ui.Call(mf, "increaseFontToolStripButton_Click");
+			sro.DrawToBitmap(new System.Drawing.Bitmap(sro.Width, sro.Height), new System.Drawing.Rectangle(0, 0, sro.Width, sro.Height));
 			int boxes = 0;
 			Ui.Answering(() => Ui.Call(Ui.Box(p.req2), "MenuItemShowWhy_Click"),
 				f => { boxes = Ui.All<objBox>(f).Count(); f.DialogResult = DialogResult.Cancel; });
