@@ -985,6 +985,7 @@ namespace MELDANO
 			populate_mainTreeView();
 			UpdateSelectedNodesListFromProject();
 			_implement_font_scaling();
+			mainResize( this, EventArgs.Empty );
 
 		}
 		// 
