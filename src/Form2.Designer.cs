@@ -9,7 +9,7 @@ public partial class objBox : System.Windows.Forms.Panel
 {
 	public		 Panel parent_panel ;
 	public unsafe Node* repr_node ;
-	public		 List<ManagedNode> layered_box_nodes ;
+	public		 List<ManagedNode> layered_box_nodes = new List<ManagedNode> () ;
 	public		 string repr_node_uid ;
 	public		Button validityButton, commentButton;
 	public		ContextMenuStrip contextMenu ;
