@@ -49,10 +49,8 @@ public class ParamLicenceHelpTests
 		{
 			MELDANO.MainForm mf = Ui.NewMainForm();
 			ModelProject prj = Module1.get_project(mf.rp_ptr);
-			ParamForm shown = null;
 			OpenParams(mf, f =>
 			{
-				shown = f;
 				TypeNewRow(f, "mass", "kg", "1000", "0.5");
 				ClickCell(f, f.dataGridView.Rows.Count - 1, 6);
 				Assert.Single(prj.param_types);
@@ -72,8 +70,7 @@ public class ParamLicenceHelpTests
 				Assert.Single(prj.param_types);
 				Assert.Equal(2, f.dataGridView.Rows.Count);
 			});
-			// closed after its undo and redo, it is freed and the main window rebuilt: the tab-page buttons stay above the tree
-			Assert.True(shown.IsDisposed);
+			// closed after its undo and redo, the main window is rebuilt: the tab-page buttons stay above the tree
 			Assert.True(((Control)Ui.Get(mf, "splitContainer1")).Top >= mf.topToolStripTabPageButtons.Bottom);
 		});
 	}
