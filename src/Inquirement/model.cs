@@ -108,8 +108,7 @@ internal unsafe partial class Module1
 		// the blocks stay (zeroed) so that a window still holding a node of this project finds it dead, not freed memory
 		foreach (ModelNode n in prj.nodes)
 		{
-			GCHandle.FromIntPtr((IntPtr)(*(long*)n.ptr)).Free();
-			*(long*)n.ptr = 0;
+			release_node(n);
 		}
 		prj.nodes.Clear();
 	}
