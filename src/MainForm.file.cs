@@ -30,7 +30,6 @@ namespace MELDANO
 		{
 			Module1.settings_to_gcm( *Module1.get_project( rp_ptr ).settings );
 			rebuild_mainform_after_undo_or_redo();
-			mainResize( this, EventArgs.Empty );
 			set_saved( false );
 		}
 
