@@ -1,4 +1,4 @@
-// The object model's Module1 functions (the native half of the program, rewritten in C#).
+// The object model's Module1 functions (the native half of the program, in C#).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

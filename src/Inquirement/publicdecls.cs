@@ -7,7 +7,7 @@ using MELDANO;
 
 internal unsafe partial class Module1
 {
-#if STL_PUGIXML_INTERNALS // decompiled STL/pugixml internals: kept out of the build
+#if STL_PUGIXML_INTERNALS // STL/pugixml internals: kept out of the build
     internal static void jlr(std.xi* a)
     {
         jmg(a);
