@@ -21,7 +21,7 @@ public class AppFormBase : Form
 
     private unsafe void DetachTitleBarHandlers()
     {
-        Module1.kcl(this.tb_close_btn, this.tb_close_eh);
+        Module1.remove_click_handler(this.tb_close_btn, this.tb_close_eh);
         MouseEventHandler md_eh = this.tb_md_eh;
         Button button = this.tb_close_btn;
         if (button != null)
@@ -94,7 +94,7 @@ public class AppFormBase : Form
     {
         try
         {
-            if (Module1.kcq(GCM.panel_color))
+            if (Module1.is_color_dark(GCM.panel_color))
             {
                 this.tb_pnl.BackColor = tb_color_dark;
                 this.tb_lbl.ForeColor = tb_txt_color_dark;
@@ -222,7 +222,7 @@ public class AppFormBase : Form
         this.AutoScaleMode = AutoScaleMode.None;
         if (GCM.app_font == null || GCM.mp_font == null)
         {
-            Module1.kcu(this.hwnd, null);
+            Module1.init_fonts(this.hwnd, null);
         }
         this.ControlBox = false;
         this.DoubleBuffered = true;

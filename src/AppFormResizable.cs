@@ -47,8 +47,8 @@ public class AppFormResizable : AppFormBase
     {
             this._nearTop = false;
             this._currentMonitor = IntPtr.Zero;
-            Module1.kcl(this.tb_max_btn, this.tb_max_eh);
-            Module1.kcl(this.tb_min_btn, this.tb_min_eh);
+            Module1.remove_click_handler(this.tb_max_btn, this.tb_max_eh);
+            Module1.remove_click_handler(this.tb_min_btn, this.tb_min_eh);
             GC.KeepAlive(this);
     }
     public override void set_tb_size()
@@ -74,7 +74,7 @@ public class AppFormResizable : AppFormBase
         base.set_tb_color(tb_color_light, tb_color_dark, tb_txt_color_light, tb_txt_color_dark);
         try
         {
-            if (Module1.kcq(GCM.panel_color))
+            if (Module1.is_color_dark(GCM.panel_color))
             {
                 this.tb_min_btn.BackColor = tb_color_dark;
                 this.tb_min_btn.ForeColor = tb_txt_color_dark;

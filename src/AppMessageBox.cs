@@ -27,7 +27,7 @@ internal class AppMessageBox : AppFormBase
 			CancelButton = b;
 		}
 		ClientSize = new Size(Math.Max(xpos, text_lbl.Right) + fh, ypos + fh * 3);
-		Module1.kco(this, Module1.kct(0.4, 0.4), fh);
+		Module1.place_form(this, Module1.screen_fraction_to_pixels(0.4, 0.4), fh);
 		ShowDialog();
 	}
 }

@@ -706,7 +706,7 @@ internal partial class ExportImage : IDisposable
 
     private bool AskCustomPdfSize()
     {
-        Point InputLocation = Module1.kct(0.1, 0.1);
+        Point InputLocation = Module1.screen_fraction_to_pixels(0.1, 0.1);
         string InputTitle = "pdf paper size";
         string InputText = "Select the pdf paper size:";
         List<string> combo_items = new List<string>(0);

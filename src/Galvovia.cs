@@ -398,7 +398,7 @@ namespace MELDANO
 			treeViewMenuRenderer.set_to_btn_colors();
 			if (mtopMenuStripRenderer != null)
 			{
-				if (Module1.kcq( GCM.panel_color ))
+				if (Module1.is_color_dark( GCM.panel_color ))
 				{
 					mtopMenuStripRenderer.set_colors( GCM.btn_border_color, GCM.title_bar_color_dark, GCM.title_bar_txt_color_dark, GCM.button_color, GCM.panel_text_color );
 				}
@@ -653,7 +653,7 @@ namespace MELDANO
 		// 
 		private void appearanceToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			new InputAppearance( Module1.kct( 0.1, 0.1 ) );
+			new InputAppearance( Module1.screen_fraction_to_pixels( 0.1, 0.1 ) );
 			GC.KeepAlive( this );
 		}
 		// 
@@ -687,7 +687,7 @@ namespace MELDANO
 				}
 				else
 				{
-					Point p = Module1.kct( 0.1, 0.1 );
+					Point p = Module1.screen_fraction_to_pixels( 0.1, 0.1 );
 					using (var evf = new ShowEvidenceReview( p, m ))
 					{
 						evf.ShowDialog();
@@ -1184,9 +1184,9 @@ namespace MELDANO
 			}
 
 			mainScrollPanel.Visible = false;
-			Module1.kby( mainScrollPanel );
+			Module1.clear_panel( mainScrollPanel );
 			ushort last_uid_pos = Module1.get_last_uid_pos( rp_ptr );
-			Module1.kcs( zoom_lvl, hwnd, Module1.kcr( rp_ptr ) );
+			Module1.init_zoom_population( zoom_lvl, hwnd, Module1.get_base_font_size( rp_ptr ) );
 			GC.KeepAlive( this );
 		}
 		// 

@@ -345,7 +345,7 @@ internal unsafe partial class InputAppearance : AppFormBase
 	            int b = global_col.B;
 	            int g = global_col.G;
 	            int r = global_col.R;
-	            Module1.iwl(prj_sett_col, r, g, b);
+	            Module1.set_rgb(prj_sett_col, r, g, b);
 	        }
 	    }
 	    finally

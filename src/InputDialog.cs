@@ -31,7 +31,7 @@ internal class InputDialog : AppFormBase
 		AcceptButton = ok;
 		CancelButton = cancel;
 		ClientSize = new Size(Math.Max(cb.Right, label.Right) + fh, ok.Bottom + fh);
-		Module1.kco(this, location, fh);
+		Module1.place_form(this, location, fh);
 	}
 
 	// the index chosen in combo box `i_combo`, -1 for none

@@ -45,9 +45,9 @@ namespace MELDANO
 			this.components = new Container();
 			this.resources = new ComponentResourceManager( typeof( MainForm ) );
 			this.SuspendLayout();
-			Point wh = Module1.kct( 0.8, 0.8 );
+			Point wh = Module1.screen_fraction_to_pixels( 0.8, 0.8 );
 			this.Size = new Size( wh.X, wh.Y );
-			this.Location = Module1.kct( 0.1, 0.1 );
+			this.Location = Module1.screen_fraction_to_pixels( 0.1, 0.1 );
 			this.FormBorderStyle = FormBorderStyle.Sizable;
 			this.KeyPreview = true;
 

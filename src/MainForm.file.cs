@@ -184,7 +184,7 @@ namespace MELDANO
 		{
 			foreach (ToolStripMenuItem mi in recent_file_items)
 			{
-				Module1.kck( mi, RecentFile_Click );
+				Module1.dispose_menu_item( mi, RecentFile_Click );
 			}
 			recent_file_items.Clear();
 			foreach (string f in read_recent_files())

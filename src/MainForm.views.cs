@@ -363,7 +363,7 @@ namespace MELDANO
 			il.ImageSize = new Size( size, size );
 			for (int i = 0; i < 13; i++)
 			{
-				Image src = Module1.kch( current_rl_image_list, i );
+				Image src = Module1.image_at( current_rl_image_list, i );
 				il.Images.Add( src != null ? new Bitmap( src, size, size ) : new Bitmap( size, size ) );
 			}
 			il.Images.Add( new Bitmap( size, size ) ); // 13: no readiness level

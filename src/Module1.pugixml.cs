@@ -237,7 +237,7 @@ internal partial class Module1
 
 	internal static unsafe void LayoutTree(TreeEl* a, int box_dist, int box_w, int box_h)
 	{
-		Module1.nag(a, box_dist, box_w, box_h, 0, 0);
+		Module1.layout_subtree(a, box_dist, box_w, box_h, 0, 0);
 	}
 
 	internal static unsafe int GetTreeElId(TreeEl* a)

@@ -41,7 +41,7 @@ public partial class ParamForm : AppFormResizable
         if (a_th != null)
         {
             Parameter* mte_th = a_th;
-            Module1.lgj(mte_th);
+            Module1.destroy_parameter(mte_th);
             Module1.delete(mte_th, 40ul);
             this.temp_par = default;
         }
@@ -53,7 +53,7 @@ public partial class ParamForm : AppFormResizable
         if (a_th != null)
         {
             Parameter* mte_th = a_th;
-            Module1.lgj(mte_th);
+            Module1.destroy_parameter(mte_th);
             Module1.delete(mte_th, 40ul);
             this.temp_par = default;
         }
@@ -61,18 +61,18 @@ public partial class ParamForm : AppFormResizable
 
     void InitializeComponents()
     {
-        System.Drawing.Point point = Module1.kct(0.8, 0.8);
+        System.Drawing.Point point = Module1.screen_fraction_to_pixels(0.8, 0.8);
         int vSize = point.Y;
         int hSize = point.X;
         System.Drawing.Size size = new System.Drawing.Size(hSize, vSize);
         this.Size = size;
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        Module1.kcq(GCM.panel_color);
-        System.Drawing.Color color20 = Module1.kcv(GCM.panel_color, 20);
+        Module1.is_color_dark(GCM.panel_color);
+        System.Drawing.Color color20 = Module1.color_plus_kwhite(GCM.panel_color, 20);
         this.header_row_color = color20;
-        System.Drawing.Color color30 = Module1.kcv(GCM.panel_color, 30);
+        System.Drawing.Color color30 = Module1.color_plus_kwhite(GCM.panel_color, 30);
         this.btn_color = color30;
-        System.Drawing.Color color40 = Module1.kcv(GCM.panel_color, 40);
+        System.Drawing.Color color40 = Module1.color_plus_kwhite(GCM.panel_color, 40);
         this.btn_sel_color = color40;
         this.dataGridView = new System.Windows.Forms.DataGridView();
         this.ApplyGridTheme();
@@ -214,7 +214,7 @@ public partial class ParamForm : AppFormResizable
 
     private unsafe void DeleteTypeButton_Click(int RowIndexIn)
     {
-        PossParManaged ppm = (PossParManaged)Module1.kcg(this.dataGridView, RowIndexIn, 0).Tag;
+        PossParManaged ppm = (PossParManaged)Module1.get_cell(this.dataGridView, RowIndexIn, 0).Tag;
         if (ppm != null)
         {
             if (!Module1.delete_parameter_type(this.temp_par, ppm.get_type_int()))
@@ -248,7 +248,7 @@ public partial class ParamForm : AppFormResizable
     {
         try
         {
-            double factor_candidate = System.Convert.ToDouble(Module1.kci(row_in, 3));
+            double factor_candidate = System.Convert.ToDouble(Module1.get_row_value(row_in, 3));
             * factor_in = factor_candidate;
         }
         catch (System.FormatException fe)
@@ -280,7 +280,7 @@ public partial class ParamForm : AppFormResizable
 
         try
         {
-            double delta_candidate = System.Convert.ToDouble(Module1.kci(row_in, 4));
+            double delta_candidate = System.Convert.ToDouble(Module1.get_row_value(row_in, 4));
             * delta_in = (double)delta_candidate;
         }
         catch (System.FormatException fe)
@@ -309,7 +309,7 @@ public partial class ParamForm : AppFormResizable
     {
         if (keyData == (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Z))
         {
-            Module1.lfv(this.temp_par);
+            Module1.undo_parameter(this.temp_par);
             this.LoadData();
             this._has_undo_redo_happened = true;
             return true;
@@ -317,7 +317,7 @@ public partial class ParamForm : AppFormResizable
 
         if (keyData == (System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.Y))
         {
-            Module1.lfw(this.temp_par);
+            Module1.redo_parameter(this.temp_par);
             this.LoadData();
             this._has_undo_redo_happened = true;
             return true;

@@ -142,7 +142,7 @@ public partial class ParamForm
 			if (hit.ColumnIndex == 6)
 			{
 				dgv.EndEdit();
-				this.add_type(Module1.kcj(dgv, hit.RowIndex));
+				this.add_type(Module1.get_row(dgv, hit.RowIndex));
 			}
 		}
 		else if (hit.ColumnIndex == 6)
@@ -158,8 +158,8 @@ public partial class ParamForm
 
 	private unsafe void add_type(DataGridViewRow row)
 	{
-		string type = Module1.kci(row, 1).Trim();
-		string unit = Module1.kci(row, 2).Trim();
+		string type = Module1.get_row_value(row, 1).Trim();
+		string unit = Module1.get_row_value(row, 2).Trim();
 		double factor = 0;
 		double delta = 0;
 		if (type.Length == 0)
@@ -181,7 +181,7 @@ public partial class ParamForm
 		{
 			return;
 		}
-		PossParData added = new PossParData { type = type, unit_symbol = unit, factor = factor, delta = delta, target = Module1.kci(row, 5) };
+		PossParData added = new PossParData { type = type, unit_symbol = unit, factor = factor, delta = delta, target = Module1.get_row_value(row, 5) };
 		Module1.change_parameter_table(this.temp_par, () => types.Add(added));
 		this.LoadData();
 		GC.KeepAlive(this);
@@ -189,7 +189,7 @@ public partial class ParamForm
 
 	private unsafe void edit_target(int row_index, Point location)
 	{
-		PossParManaged ppm = (PossParManaged)Module1.kcg(this.dataGridView, row_index, 0).Tag;
+		PossParManaged ppm = (PossParManaged)Module1.get_cell(this.dataGridView, row_index, 0).Tag;
 		if (ppm == null)
 		{
 			return;
@@ -388,7 +388,7 @@ internal unsafe partial class Module1
 	}
 
 	// undo inside the parameter table
-	internal static void lfv(Parameter* p)
+	internal static void undo_parameter(Parameter* p)
 	{
 		ParamTableState s = get_managed(p) as ParamTableState;
 		if (s == null || s.undo.Count == 0)
@@ -402,7 +402,7 @@ internal unsafe partial class Module1
 	}
 
 	// redo inside the parameter table
-	internal static void lfw(Parameter* p)
+	internal static void redo_parameter(Parameter* p)
 	{
 		ParamTableState s = get_managed(p) as ParamTableState;
 		if (s == null || s.redo.Count == 0)

@@ -43,7 +43,7 @@ public class ShowColorPicker : AppFormBase
             SelectedColor = color_in;
 
             // Adjust font size
-            Point base_phys_size = Module1.kct(1d, 1d);
+            Point base_phys_size = Module1.screen_fraction_to_pixels(1d, 1d);
             float font_size_max = base_phys_size.Y / 42;
 
             // Conditionally adjust size if the screen size is small.
@@ -244,7 +244,7 @@ public class ShowColorPicker : AppFormBase
             setLabels();
 
             // Show it on the screen
-            Module1.kco(this, form_pos, 10);
+            Module1.place_form(this, form_pos, 10);
             updatingControls = false;
         }
         catch
@@ -626,7 +626,7 @@ internal class InputTextBoxDialog : AppFormBase
             }
             
             // Show it on the screen
-            Module1.kco(this, form_pos, fh);
+            Module1.place_form(this, form_pos, fh);
         }
         catch
         {

@@ -59,7 +59,7 @@ public class ShowDataGridViewForm: AppFormResizable {
 		if ((hit.RowIndex >= 0) && (hit.ColumnIndex >= 0)) {
 			col_in = hit.ColumnIndex;
 			row_in = hit.RowIndex;
-			clicked_cell = Module1.kcg(dataGridView, row_in, col_in);
+			clicked_cell = Module1.get_cell(dataGridView, row_in, col_in);
 			GC.KeepAlive(this);
 			return true;
 		}
@@ -71,15 +71,15 @@ public class ShowDataGridViewForm: AppFormResizable {
 	public void InitializeComponents() {
 		int width;
 		int height;
-		Point w_h = Module1.kct(0.8, 0.8);
+		Point w_h = Module1.screen_fraction_to_pixels(0.8, 0.8);
 		height = w_h.Y;
 		width = w_h.X;
 		Size = new Size(width, height);
 		StartPosition = FormStartPosition.CenterScreen;
-		Module1.kcq(GCM.panel_color);
-		header_row_color = Module1.kcv(GCM.panel_color, 20);
-		btn_color = Module1.kcv(GCM.panel_color, 30);
-		btn_sel_color = Module1.kcv(GCM.panel_color, 40);
+		Module1.is_color_dark(GCM.panel_color);
+		header_row_color = Module1.color_plus_kwhite(GCM.panel_color, 20);
+		btn_color = Module1.color_plus_kwhite(GCM.panel_color, 30);
+		btn_sel_color = Module1.color_plus_kwhite(GCM.panel_color, 40);
 		dataGridView = new DataGridView();
 		ApplyGridTheme();
 		dataGridView.Dock = DockStyle.Fill;
@@ -167,7 +167,7 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 		EmptyData();
 		Parameter* tmp_byte = temp_par;
 		if (tmp_byte != null) {
-			Module1.lgj(tmp_byte);
+			Module1.destroy_parameter(tmp_byte);
 			Module1.delete((void*)tmp_byte, 40);
 			temp_par = null;
 		}
@@ -176,7 +176,7 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 	{
 		Parameter* tmp_byte = temp_par;
 		if (tmp_byte != null) {
-			Module1.lgj(tmp_byte);
+			Module1.destroy_parameter(tmp_byte);
 			Module1.delete((void*)tmp_byte, 40);
 			temp_par = null;
 		}
@@ -235,7 +235,7 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 	}
 	private unsafe void DeleteTypeButton_Click(int RowIndexIn)
 	{
-		DataGridViewCell cell = Module1.kcg(dataGridView, RowIndexIn, 0);
+		DataGridViewCell cell = Module1.get_cell(dataGridView, RowIndexIn, 0);
 		PossParManaged choosen_poss_par = (PossParManaged)cell.Tag;
 		if (choosen_poss_par != null) {
 			if (Module1.delete_parameter_type(temp_par, choosen_poss_par.get_type_int())) {
@@ -268,7 +268,7 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 	private unsafe bool get_unit_fd(DataGridViewRow row_in, double* factor_in, double* delta_in)
 	{
 		try {
-			*factor_in = Convert.ToDouble(Module1.kci(row_in, 3));
+			*factor_in = Convert.ToDouble(Module1.get_row_value(row_in, 3));
 		}
 		catch (FormatException) {
 			AppMessageBoxWarning a = new AppMessageBoxWarning("Please provide a valid factor number.");
@@ -287,7 +287,7 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 			return false;
 		}
 		try {
-			*delta_in = Convert.ToDouble(Module1.kci(row_in, 4));
+			*delta_in = Convert.ToDouble(Module1.get_row_value(row_in, 4));
 		}
 		catch (FormatException) {
 			AppMessageBoxWarning a = new AppMessageBoxWarning("Please provide a valid delta number.");
@@ -306,13 +306,13 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 	 protected override unsafe bool ProcessCmdKey(ref Message msg, Keys keyData)
 	{
 		if (keyData == (Keys.Control | Keys.Z)) {
-			Module1.lfv(temp_par);
+			Module1.undo_parameter(temp_par);
 			LoadData();
 			_has_undo_redo_happened = true;
 			return true;
 		}
 		else if (keyData == (Keys.Control | Keys.Y)) {
-			Module1.lfw(temp_par);
+			Module1.redo_parameter(temp_par);
 			LoadData();
 			_has_undo_redo_happened = true;
 			return true;
@@ -410,7 +410,7 @@ internal partial class ShowReferencesForm: ShowDataGridViewForm {
 			return 0;
 		}
 		int row_in = hit.RowIndex;
-		DataGridViewCell id_cell = Module1.kcg(dataGridView, row_in, 0);
+		DataGridViewCell id_cell = Module1.get_cell(dataGridView, row_in, 0);
 		if ((id_cell != null) && (id_cell.Value != null) && !object.ReferenceEquals(id_cell.Value, DBNull.Value)) {
 			ulong result = (ulong)(id_cell.Value);
 			GC.KeepAlive(this);

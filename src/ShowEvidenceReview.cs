@@ -66,7 +66,7 @@ public unsafe class ShowEvidenceReview : AppFormResizable
 			ClientSize = new Size(grid.Right + fh, closeButton.Bottom + fh);
 			grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			closeButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			Module1.kco(this, location, fh);
+			Module1.place_form(this, location, fh);
 			GC.KeepAlive(this);
 		}
 		catch

@@ -50,7 +50,7 @@ internal class ShowInformationForm : AppFormResizable
 			this.Controls.Add(bottom);
 			this.Controls.SetChildIndex(middle, 0);
 
-			Module1.kco(this, Module1.kct(0.2, 0.15), fh);
+			Module1.place_form(this, Module1.screen_fraction_to_pixels(0.2, 0.15), fh);
 			this.ShowDialog();
 		}
 		catch

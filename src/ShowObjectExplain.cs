@@ -90,7 +90,7 @@ partial class ShowObjectExplain : AppFormResizable
 
             int_req_controls = new List<Control>(0);
 
-            Point pixels = Module1.kct(1.0, 1.0);
+            Point pixels = Module1.screen_fraction_to_pixels(1.0, 1.0);
             float f = (float)pixels.Y / (float)60;
             this.fh = f;
             Font f1 = new Font(GCM.app_font.Name, f, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -125,8 +125,8 @@ partial class ShowObjectExplain : AppFormResizable
 
             this.Resize += r_eh;
 
-            Point pt = Module1.kct(0.2, 0.1);
-            Module1.kco(this, pt, 20);
+            Point pt = Module1.screen_fraction_to_pixels(0.2, 0.1);
+            Module1.place_form(this, pt, 20);
             constructed = true;
         }
         finally
@@ -150,23 +150,23 @@ partial class ShowObjectExplain : AppFormResizable
             text_font.Dispose();
         text_font = null;
 
-        Module1.kcl(explainPRJbutton, epb_eh);
+        Module1.remove_click_handler(explainPRJbutton, epb_eh);
 
-        Module1.kcl(explainUSYbutton, eub_eh);
+        Module1.remove_click_handler(explainUSYbutton, eub_eh);
 
-        Module1.kcl(explainMANbutton, emb_eh);
+        Module1.remove_click_handler(explainMANbutton, emb_eh);
 
-        Module1.kcl(explainREQbutton, erb_eh);
+        Module1.remove_click_handler(explainREQbutton, erb_eh);
 
-        Module1.kcl(explainARGbutton, eab_eh);
+        Module1.remove_click_handler(explainARGbutton, eab_eh);
 
-        Module1.kcl(explainEVDbutton, eeb_eh);
+        Module1.remove_click_handler(explainEVDbutton, eeb_eh);
 
-        Module1.kcl(explainDPRbutton, edb_eh);
+        Module1.remove_click_handler(explainDPRbutton, edb_eh);
 
-        Module1.kcl(explainOPTbutton, eob_eh);
+        Module1.remove_click_handler(explainOPTbutton, eob_eh);
 
-        Module1.kcl(explainIntegrationRequirementbutton, eir_eh);
+        Module1.remove_click_handler(explainIntegrationRequirementbutton, eir_eh);
 
         if (link1 != null)
         {

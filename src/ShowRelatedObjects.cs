@@ -30,7 +30,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         if (main_panel != null)
         {
             main_panel.Visible = false;
-            Module1.kby(main_panel);
+            Module1.clear_panel(main_panel);
         }
 
         GC.KeepAlive(this);
@@ -43,7 +43,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         {
             center_Box = null;
             pc_Boxes.Clear();
-            Module1.kby(main_panel);
+            Module1.clear_panel(main_panel);
             add_ctr_box();
             add_parents();
             add_children();

@@ -54,7 +54,7 @@ public unsafe partial class ShowRelatedObjects
 			{
 				GCM.mf.rel_obj_forms.Add(this);
 			}
-			Module1.kco(this, location, GCM.app_font.Height);
+			Module1.place_form(this, location, GCM.app_font.Height);
 			GC.KeepAlive(this);
 		}
 		catch

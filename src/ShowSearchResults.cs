@@ -37,7 +37,7 @@ public unsafe partial class ShowSearchResults : AppFormResizable
         if (nd_Panel != null)
         {
             nd_Panel.Visible = false;
-            Module1.kby(nd_Panel);
+            Module1.clear_panel(nd_Panel);
         }
 
         if (obj_boxes != null)

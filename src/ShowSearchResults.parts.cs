@@ -16,7 +16,7 @@ public unsafe partial class ShowSearchResults
 		box_h = fh * 6;
 		int gap = fh;
 		int row_w = found.Count * (box_w + gap) + gap;
-		int pnl_w = Math.Min(row_w, Module1.kct(0.7, 1).X);
+		int pnl_w = Math.Min(row_w, Module1.screen_fraction_to_pixels(0.7, 1).X);
 		int pnl_h = box_h + gap * 2 + SystemInformation.HorizontalScrollBarHeight;
 		ClientSize = new Size(pnl_w + fh * 2, TitleBarHeight + fh / 2 + pnl_h + fh * 3);
 
@@ -45,7 +45,7 @@ public unsafe partial class ShowSearchResults
 		KeyPreview = true;
 		okd_keh = new KeyEventHandler(OnFormKeyDown);
 		KeyDown += okd_keh;
-		Module1.kco(this, location, fh);
+		Module1.place_form(this, location, fh);
 		GC.KeepAlive(this);
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-// a tree of nodes (Module1.mev: the why-tree of a requirement) as boxes and lines;
+// a tree of nodes (Module1.build_why_tree: the why-tree of a requirement) as boxes and lines;
 // with show_why the root stands at the bottom and the reasons above it
 public unsafe class ShowTreeElTree : AppFormResizable
 {
@@ -43,7 +43,7 @@ public unsafe class ShowTreeElTree : AppFormResizable
 			int width = 0, height = 0;
 			if (root != null)
 			{
-				width = Module1.nag(te, box_dist, box_w, box_h, 0, 0) - box_dist;
+				width = Module1.layout_subtree(te, box_dist, box_w, box_h, 0, 0) - box_dist;
 				max_depth = deepest(root);
 				height = (max_depth + 1) * (box_h + box_dist) - box_dist;
 				add_box(root, null, margin);
@@ -53,7 +53,7 @@ public unsafe class ShowTreeElTree : AppFormResizable
 			int ch = Math.Min(height + 2 * margin + 20, scr.Height * 8 / 10 - TitleBarHeight);
 			ClientSize = new Size(Math.Max(cw, box_w * 2), TitleBarHeight + Math.Max(ch, box_h * 2));
 			main_panel.Size = new Size(ClientSize.Width, ClientSize.Height - TitleBarHeight);
-			Module1.kco(this, location, GCM.app_font.Height);
+			Module1.place_form(this, location, GCM.app_font.Height);
 			GC.KeepAlive(this);
 		}
 		catch
@@ -121,7 +121,7 @@ public unsafe class ShowTreeElTree : AppFormResizable
 				if (main_panel != null)
 				{
 					main_panel.Visible = false;
-					Module1.kby(main_panel);
+					Module1.clear_panel(main_panel);
 				}
 				Module1.release_tree_el(tree);
 				tree = null;

@@ -91,14 +91,14 @@ public partial class objBox : System.Windows.Forms.Panel
 
 		// clean this up
 		{
-			Module1.kck (this.menuItemCopyText, this.ctxt_eh) ;
-			Module1.kck (this.menuItemSelectObj, this.soc_eh) ;
-			Module1.kck (this.menuItemDeSelectObj, this.deo_eh) ;
-			Module1.kck (this.menuItemDelete, this.dec_eh) ;
-			Module1.kck (this.menuItemModifyTooltip, this.mtt_eh) ;
-			Module1.kck (this.menuItemShowRelatedObj, this.sro_eh) ;
-			Module1.kck (this.menuItemShowUID, this.sid_eh) ;
-			Module1.kck (this.menuItemHideShowNodes, this.hsn_eh) ;
+			Module1.dispose_menu_item (this.menuItemCopyText, this.ctxt_eh) ;
+			Module1.dispose_menu_item (this.menuItemSelectObj, this.soc_eh) ;
+			Module1.dispose_menu_item (this.menuItemDeSelectObj, this.deo_eh) ;
+			Module1.dispose_menu_item (this.menuItemDelete, this.dec_eh) ;
+			Module1.dispose_menu_item (this.menuItemModifyTooltip, this.mtt_eh) ;
+			Module1.dispose_menu_item (this.menuItemShowRelatedObj, this.sro_eh) ;
+			Module1.dispose_menu_item (this.menuItemShowUID, this.sid_eh) ;
+			Module1.dispose_menu_item (this.menuItemHideShowNodes, this.hsn_eh) ;
 
 			if (this.content_txt_box != null)
 			{ if (this.dc_eh != null) { content_txt_box.DoubleClick -= dc_eh ; } }
@@ -215,7 +215,7 @@ public partial class objBox : System.Windows.Forms.Panel
 
 	public void add_hide_show_context_menu_item ()
 	{
-		Module1.kcp (this.contextMenu.Items) ;
+		Module1.end_with_separator (this.contextMenu.Items) ;
 		menuItemHideShowNodes = new ToolStripMenuItem ("Hide or Show Nodes") ;
 			hsn_eh = new EventHandler(MenuItemHideShowNodes_Click);
 			menuItemHideShowNodes.Click += hsn_eh;
@@ -371,14 +371,14 @@ partial class objBoxARG : objBox
 
 		// clean this up
 		{
-			Module1.kck (this.menuItemAddReq, this.arc_eh) ;
-			Module1.kck (this.menuItemAddGoal, this.agc_eh) ;
-			Module1.kck (this.menuItemEditValidates, this.evs_eh) ;
-			Module1.kck (this.menuItemLinkToExistReq, this.ter_eh) ;
-			Module1.kck (this.menuItemUnlinkChildReq, this.ucr_eh) ;
-			Module1.kck (this.menuItemAddEv, this.aec_eh) ;
-			Module1.kck (this.menuItemLinkEv, this.lec_eh) ;
-			Module1.kck (this.menuItemUnlinkEv, this.ule_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddReq, this.arc_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddGoal, this.agc_eh) ;
+			Module1.dispose_menu_item (this.menuItemEditValidates, this.evs_eh) ;
+			Module1.dispose_menu_item (this.menuItemLinkToExistReq, this.ter_eh) ;
+			Module1.dispose_menu_item (this.menuItemUnlinkChildReq, this.ucr_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddEv, this.aec_eh) ;
+			Module1.dispose_menu_item (this.menuItemLinkEv, this.lec_eh) ;
+			Module1.dispose_menu_item (this.menuItemUnlinkEv, this.ule_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -428,9 +428,9 @@ partial class objBoxVerbCapBase : objBox
 
 		// clean this
 		{
-			Module1.kck (this.menuItemChangeSubject, this.bcs_eh) ;
-			Module1.kck (this.menuItemChangeVerb, this.bcv_eh) ;
-			Module1.kck (this.menuItemChangeCapability, this.bcc_eh) ;
+			Module1.dispose_menu_item (this.menuItemChangeSubject, this.bcs_eh) ;
+			Module1.dispose_menu_item (this.menuItemChangeVerb, this.bcv_eh) ;
+			Module1.dispose_menu_item (this.menuItemChangeCapability, this.bcc_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -482,10 +482,10 @@ partial class objBoxVerbCapParBase : objBoxVerbCapBase
 
 		// clean this
 		{
-			Module1.kck (this.menuItemChangeParam, this.bcp_eh) ;
-			Module1.kck (this.menuItemMakeGoal, this.bmg_eh) ;
-			Module1.kck (this.menuItemEditGoalWeight, this.bew_eh) ;
-			Module1.kck (this.menuItemMakeFunctional, this.bmf_eh) ;
+			Module1.dispose_menu_item (this.menuItemChangeParam, this.bcp_eh) ;
+			Module1.dispose_menu_item (this.menuItemMakeGoal, this.bmg_eh) ;
+			Module1.dispose_menu_item (this.menuItemEditGoalWeight, this.bew_eh) ;
+			Module1.dispose_menu_item (this.menuItemMakeFunctional, this.bmf_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -569,10 +569,10 @@ partial class objBoxEVD : objBoxVerbCapParBase
 
 		// clean this
 		{
-			Module1.kck (menuItemChangeReadyLvl, this.crl_eh) ;
-			Module1.kck (menuItemChangeRef, this.crc_eh) ;
+			Module1.dispose_menu_item (menuItemChangeReadyLvl, this.crl_eh) ;
+			Module1.dispose_menu_item (menuItemChangeRef, this.crc_eh) ;
 
-			Module1.kcl (this.validityButton, this.vbc_eh) ;
+			Module1.remove_click_handler (this.validityButton, this.vbc_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -674,11 +674,11 @@ partial class objBoxDPR : objBox
 		
 		// clean this
 		{
-			Module1.kck (menuItemRemoveParentReq, this.rpr_eh) ;
-			Module1.kck (menuItemAddParentReq, this.apr_eh) ;
-			Module1.kck (menuItemAddChildOption, this.aco_eh) ;
-			Module1.kck (menuItemAIpromptOnClipboard, this.aip_eh) ;
-			Module1.kck (menuItemAIanswerFromClipboard, this.aia_eh) ;
+			Module1.dispose_menu_item (menuItemRemoveParentReq, this.rpr_eh) ;
+			Module1.dispose_menu_item (menuItemAddParentReq, this.apr_eh) ;
+			Module1.dispose_menu_item (menuItemAddChildOption, this.aco_eh) ;
+			Module1.dispose_menu_item (menuItemAIpromptOnClipboard, this.aip_eh) ;
+			Module1.dispose_menu_item (menuItemAIanswerFromClipboard, this.aia_eh) ;
 		}
 
 		GC.KeepAlive (this) ;
@@ -735,12 +735,12 @@ partial class objBoxOPT : objBox
 		
 		// clean this
 		{
-			Module1.kck (this.menuItemChangeSubject, this.csc_eh) ;
-			Module1.kck (this.menuItemAddSubOption, this.aso_eh) ;
-			Module1.kck (this.menuItemAddChildArgument, this.aca_eh) ;
-			Module1.kck (this.menuItemAddChildArguments, this.acs_eh) ;
-			Module1.kck (this.menuItemAddSubOptIntReq, this.asoir_eh) ; 
-			Module1.kck (this.menuItemAddDprIntReq, this.adprir_eh) ; 
+			Module1.dispose_menu_item (this.menuItemChangeSubject, this.csc_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddSubOption, this.aso_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddChildArgument, this.aca_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddChildArguments, this.acs_eh) ;
+			Module1.dispose_menu_item (this.menuItemAddSubOptIntReq, this.asoir_eh) ; 
+			Module1.dispose_menu_item (this.menuItemAddDprIntReq, this.adprir_eh) ; 
 		}
 
 		GC.KeepAlive (this) ;

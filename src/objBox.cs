@@ -105,7 +105,7 @@ public partial class objBox
 
 	public unsafe void add_objbox_context_menu_items()
 	{
-		Module1.kcp(this.contextMenu.Items);
+		Module1.end_with_separator(this.contextMenu.Items);
 
 		menuItemCopyText = new ToolStripMenuItem(GCM.objBoxCopyText_txt);
 			ctxt_eh = new EventHandler(MenuItemCopyText_Click);

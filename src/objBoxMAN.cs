@@ -23,10 +23,10 @@ internal partial class objBoxMAN : objBox
     private unsafe void ofw()
     {
         this.man_ptr = default;
-        Module1.kck(this.menuItemChangeRemark, this.crc_eh);
-        Module1.kck(this.menuItemChangeReadinessLvl, this.crl_eh);
-        Module1.kck(this.menuItemDeriveReq, this.drc_eh);
-        Module1.kck(this.menuItemReviewEvidence, this.rec_eh);
+        Module1.dispose_menu_item(this.menuItemChangeRemark, this.crc_eh);
+        Module1.dispose_menu_item(this.menuItemChangeReadinessLvl, this.crl_eh);
+        Module1.dispose_menu_item(this.menuItemDeriveReq, this.drc_eh);
+        Module1.dispose_menu_item(this.menuItemReviewEvidence, this.rec_eh);
         GC.KeepAlive(this);
     }
 

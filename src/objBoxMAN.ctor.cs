@@ -25,7 +25,7 @@ internal partial class objBoxMAN
 			this.contextMenu.Items.Add(this.menuItemChangeReadinessLvl);
 
 			ModelNode usy = n == null ? null : Module1.story_of_mandate(n);
-			if (usy != null && !Module1.klf((UserStory*) usy.ptr))
+			if (usy != null && !Module1.has_derived_requirement((UserStory*) usy.ptr))
 			{
 				this.menuItemDeriveReq = new ToolStripMenuItem(GCM.objBoxUSYDeriveReq_txt);
 					this.drc_eh = new EventHandler(MenuItemDeriveReq_Click);

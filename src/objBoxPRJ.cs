@@ -61,9 +61,9 @@ internal partial class objBoxPRJ : objBox
     private unsafe void ofu()
     {
         this.prj_ptr = default;
-        Module1.kck(this.menuItemChangeName, this.cnc_eh);
-        Module1.kck(this.menuItemChangeDescription, this.cdc_eh);
-        Module1.kck(this.menuItemAddUserStory, this.auc_eh);
+        Module1.dispose_menu_item(this.menuItemChangeName, this.cnc_eh);
+        Module1.dispose_menu_item(this.menuItemChangeDescription, this.cdc_eh);
+        Module1.dispose_menu_item(this.menuItemAddUserStory, this.auc_eh);
         GC.KeepAlive(this);
     }
 

@@ -35,13 +35,13 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
     private unsafe void ofx()
     {
         this.req_ptr = default;
-        Module1.kck(this.menuItemAIpromptOnClipboard, this.aip_eh);
-        Module1.kck(this.menuItemAIanswerFromClipboard, this.aia_eh);
-        Module1.kck(this.menuItemShowWhy, this.swy_eh);
-        Module1.kck(this.menuItemAddDesignProblem, this.adp_eh);
-        Module1.kck(this.menuItemAddToDesignProblem, this.atd_eh);
-        Module1.kck(this.menuItemAddArgument, this.aac_eh);
-        Module1.kck(this.menuItemEditAllocateReq, this.ear_eh);
+        Module1.dispose_menu_item(this.menuItemAIpromptOnClipboard, this.aip_eh);
+        Module1.dispose_menu_item(this.menuItemAIanswerFromClipboard, this.aia_eh);
+        Module1.dispose_menu_item(this.menuItemShowWhy, this.swy_eh);
+        Module1.dispose_menu_item(this.menuItemAddDesignProblem, this.adp_eh);
+        Module1.dispose_menu_item(this.menuItemAddToDesignProblem, this.atd_eh);
+        Module1.dispose_menu_item(this.menuItemAddArgument, this.aac_eh);
+        Module1.dispose_menu_item(this.menuItemEditAllocateReq, this.ear_eh);
         GC.KeepAlive(this);
     }
 
@@ -49,7 +49,7 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
     {
         if (this.req_ptr != null && this.repr_node != null && GCM.mf != null)
         {
-            Module1.meg(this.req_ptr);
+            Module1.add_design_problem(this.req_ptr);
             GCM.mf.populate_mainTreeView();
             GCM.mf.populate_mainPanel(true);
             GC.KeepAlive(this);
@@ -67,7 +67,7 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
     {
         if (this.req_ptr != null && GCM.mf != null)
         {
-            TreeEl* ste = Module1.mev(this.req_ptr);
+            TreeEl* ste = Module1.build_why_tree(this.req_ptr);
             System.Drawing.Point dia_loc = this.get_diaLoc();
             using (var show_why_tree = new ShowTreeElTree(ste, dia_loc, true))
             {

@@ -9,7 +9,7 @@ internal partial class objBoxREQ
 		try
 		{
 			this.req_ptr = (Requirement*) this.repr_node;
-			Module1.kcp(this.contextMenu.Items);
+			Module1.end_with_separator(this.contextMenu.Items);
 
 			this.menuItemShowWhy = new ToolStripMenuItem(GCM.objBoxREQShowWhy_txt);
 				this.swy_eh = new EventHandler(MenuItemShowWhy_Click);

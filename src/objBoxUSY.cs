@@ -39,7 +39,7 @@ internal partial class objBoxUSY : objBoxVerbCapBase
             this.menuItemEditDescription.ToolTipText = GCM.objBoxUSYEditDescription_ttt;
             this.contextMenu.Items.Add(this.menuItemEditDescription);
             this.contextMenu.Items.Add("-");
-            if (Module1.kle(this.usy_ptr) == null)
+            if (Module1.get_mandate(this.usy_ptr) == null)
             {
                 this.menuItemAddMandate =
                     new System.Windows.Forms.ToolStripMenuItem(GCM.objBoxUSYAddMandate_txt);
@@ -54,7 +54,7 @@ internal partial class objBoxUSY : objBoxVerbCapBase
                 this.amc_eh = null;
             }
 
-            if (!Module1.klf(this.usy_ptr) && Module1.kle(this.usy_ptr) != null)
+            if (!Module1.has_derived_requirement(this.usy_ptr) && Module1.get_mandate(this.usy_ptr) != null)
             {
                 this.menuItemDeriveReq =
                     new System.Windows.Forms.ToolStripMenuItem(GCM.objBoxUSYDeriveReq_txt);
@@ -69,7 +69,7 @@ internal partial class objBoxUSY : objBoxVerbCapBase
                 this.drc_eh = null;
             }
 
-            if (Module1.kle(this.usy_ptr) != null)
+            if (Module1.get_mandate(this.usy_ptr) != null)
             {
                 this.menuItemAddReq =
                     new System.Windows.Forms.ToolStripMenuItem(GCM.objBoxUSYDefineReq_txt);
@@ -111,11 +111,11 @@ internal partial class objBoxUSY : objBoxVerbCapBase
     private unsafe void ofv()
     {
         this.usy_ptr = default;
-        Module1.kck(this.menuItemEditDescription, this.edc_eh);
-        Module1.kck(this.menuItemAddMandate, this.amc_eh);
-        Module1.kck(this.menuItemDeriveReq, this.drc_eh);
-        Module1.kck(this.menuItemAddReq, this.arc_eh);
-        Module1.kck(this.menuItemAddGoal, this.agc_eh);
+        Module1.dispose_menu_item(this.menuItemEditDescription, this.edc_eh);
+        Module1.dispose_menu_item(this.menuItemAddMandate, this.amc_eh);
+        Module1.dispose_menu_item(this.menuItemDeriveReq, this.drc_eh);
+        Module1.dispose_menu_item(this.menuItemAddReq, this.arc_eh);
+        Module1.dispose_menu_item(this.menuItemAddGoal, this.agc_eh);
         GC.KeepAlive(this);
     }
 

@@ -26,7 +26,7 @@ internal partial class objBoxUSY
 		{
 			return;
 		}
-		if (Module1.kle(this.usy_ptr) != null)
+		if (Module1.get_mandate(this.usy_ptr) != null)
 		{
 			using (new AppMessageBoxWarning(GCM.objBoxUSYHasMandate_txt)) { }
 		}
@@ -58,7 +58,7 @@ internal partial class objBoxUSY
 
 	private unsafe void add_requirement_or_goal(bool is_goal)
 	{
-		ModelNode m = Module1.get_node(Module1.kle(this.usy_ptr));
+		ModelNode m = Module1.get_node(Module1.get_mandate(this.usy_ptr));
 		if (m == null)
 		{
 			using (new AppMessageBoxWarning(GCM.objBoxUSYNoMandate_txt)) { }

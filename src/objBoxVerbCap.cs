@@ -31,7 +31,7 @@ partial class objBoxVerbCapBase
 					this.menuItemChangeCapability.Click += this.bcc_eh;
 					this.menuItemChangeCapability.ToolTipText = GCM.objBoxVerbCapChangeCapability_ttt;
 				this.contextMenu.Items.Add(this.menuItemChangeCapability);
-				Module1.kcp(this.contextMenu.Items);
+				Module1.end_with_separator(this.contextMenu.Items);
 			}
 			GC.KeepAlive(this);
 		}
@@ -94,7 +94,7 @@ partial class objBoxVerbCapParBase
 					this.menuItemChangeParam.ToolTipText = GCM.objBoxVerbCapParChangeParam_ttt;
 				this.contextMenu.Items.Add(this.menuItemChangeParam);
 
-				Module1.kcp(this.contextMenu.Items);
+				Module1.end_with_separator(this.contextMenu.Items);
 
 				this.menuItemMakeGoal = new ToolStripMenuItem(n.is_goal ? GCM.objBoxVerbCapParMakeReq_txt : GCM.objBoxVerbCapParMakeGoal_txt);
 					this.bmg_eh = new EventHandler(MenuItemMakeGoal_Click);

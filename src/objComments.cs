@@ -254,7 +254,7 @@ unsafe partial class objComments : Form
         but.Margin      = new Padding(0);
         but.Padding     = new Padding(0);
         but.BackColor   = GCM.comment_color;
-        bool color_is_dark = Module1.kcq(GCM.comment_color);
+        bool color_is_dark = Module1.is_color_dark(GCM.comment_color);
         if (GCM.mf != null)
         {
             if (is_delete)

@@ -68,7 +68,7 @@ internal unsafe partial class Module1
 		return Math.Round(value);
 	}
 
-	internal static void nhc(void* p)
+	internal static void free_native(void* p)
 	{
 		if (p != null)
 		{
@@ -246,7 +246,7 @@ internal unsafe partial class Module1
 	}
 
 	// ---- calls of the UI
-	internal static ushort kcr(Project* rp)
+	internal static ushort get_base_font_size(Project* rp)
 	{
 		ModelProject prj = get_project(rp);
 		return prj == null ? (ushort)13 : prj.settings->base_font_size;
@@ -259,7 +259,7 @@ internal unsafe partial class Module1
 	}
 
 	// the user story's mandate, or null
-	internal static Mandate* kle(UserStory* usy)
+	internal static Mandate* get_mandate(UserStory* usy)
 	{
 		ModelNode n = get_node(usy);
 		ModelNode m = n == null ? null : n.children.Find(c => c.kind == NodeKind.Mandate);
@@ -267,9 +267,9 @@ internal unsafe partial class Module1
 	}
 
 	// has a requirement been derived from the user story's mandate already
-	internal static bool klf(UserStory* usy)
+	internal static bool has_derived_requirement(UserStory* usy)
 	{
-		ModelNode m = get_node(kle(usy));
+		ModelNode m = get_node(get_mandate(usy));
 		return m != null && m.children.Exists(c => c.kind == NodeKind.Requirement && c.derived);
 	}
 
@@ -281,7 +281,7 @@ internal unsafe partial class Module1
 	}
 
 	// adds a new design problem to the requirement, with a memento
-	internal static void meg(Requirement* req)
+	internal static void add_design_problem(Requirement* req)
 	{
 		ModelNode r = get_node(req);
 		if (r == null)
@@ -297,7 +297,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void iwl(RGB_Color* col, int r, int g, int b)
+	internal static void set_rgb(RGB_Color* col, int r, int g, int b)
 	{
 		col->r = r;
 		col->g = g;
@@ -613,7 +613,7 @@ internal unsafe partial class Module1
 	// the fonts made anew from the project's base font size (the old ones are disposed by the caller)
 	internal static void retain_ui_and_selection(HWND__* hwnd, Project* rp)
 	{
-		kcu(hwnd, rp);
+		init_fonts(hwnd, rp);
 	}
 }
 

@@ -11,7 +11,7 @@ public class TreeElData
 	public ModelNode node;
 	public List<TreeElData> children = new List<TreeElData>();
 	public int depth;
-	public int x, y;   // laid out by Module1.nag
+	public int x, y;   // laid out by Module1.layout_subtree
 }
 
 internal unsafe partial class Module1
@@ -197,7 +197,7 @@ internal unsafe partial class Module1
 	}
 
 	// ---- the why-tree: the requirement at the root, its parents (and theirs) as children
-	internal static TreeEl* mev(Requirement* req)
+	internal static TreeEl* build_why_tree(Requirement* req)
 	{
 		ModelNode r = get_node(req);
 		if (r == null)
@@ -246,7 +246,7 @@ internal unsafe partial class Module1
 
 	// lays the tree out: leaves side by side from `x`, parents centred over their children,
 	// one row of `box_h + box_dist` per depth; returns the next free x
-	internal static int nag(TreeEl* a, int box_dist, int box_w, int box_h, int x, int depth)
+	internal static int layout_subtree(TreeEl* a, int box_dist, int box_w, int box_h, int x, int depth)
 	{
 		TreeElData d = get_tree_el(a);
 		if (d == null)
@@ -263,7 +263,7 @@ internal unsafe partial class Module1
 		int next = x;
 		foreach (TreeElData c in d.children)
 		{
-			next = nag((TreeEl*)c.ptr, box_dist, box_w, box_h, next, depth + 1);
+			next = layout_subtree((TreeEl*)c.ptr, box_dist, box_w, box_h, next, depth + 1);
 		}
 		d.x = (d.children[0].x + d.children[d.children.Count - 1].x) / 2;
 		return next;
@@ -271,6 +271,6 @@ internal unsafe partial class Module1
 
 	internal static void LayoutTree(TreeEl* a, int box_dist, int box_w, int box_h)
 	{
-		nag(a, box_dist, box_w, box_h, 0, 0);
+		layout_subtree(a, box_dist, box_w, box_h, 0, 0);
 	}
 }

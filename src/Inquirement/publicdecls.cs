@@ -119,7 +119,7 @@ internal unsafe partial class Module1
 
     internal static void jwa(msclr.interop.details.yq* a)
     {
-        nhc(*((long*)a));
+        free_native(*((long*)a));
     }
 
     internal static void jwb(std.ym* a)
@@ -244,7 +244,7 @@ internal unsafe partial class Module1
     }
 
 #endif
-    internal static int kbv(List<int> lst_in, int p_i)
+    internal static int int_at(List<int> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -260,7 +260,7 @@ internal unsafe partial class Module1
         return 0;
     }
 
-    internal static string kbw(List<string> lst_in, int p_i)
+    internal static string string_at(List<string> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -276,7 +276,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static Control kbx(Control.ControlCollection col_in, int p_i)
+    internal static Control control_at(Control.ControlCollection col_in, int p_i)
     {
         int i = 0;
         System.Collections.IEnumerator enumerator_0 = col_in.GetEnumerator();
@@ -295,7 +295,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static void kby(Panel pnl_in)
+    internal static void clear_panel(Panel pnl_in)
     {
         if (pnl_in != null && pnl_in.Controls.Count > 0)
         {
@@ -304,9 +304,9 @@ internal unsafe partial class Module1
             {
                 do
                 {
-                    Control cRemove_0 = kbx(pnl_in.Controls, 0);
+                    Control cRemove_0 = control_at(pnl_in.Controls, 0);
                     pnl_in.Controls.RemoveAt(0);
-                    kbz(cRemove_0);
+                    dispose_if_obj_box(cRemove_0);
                 } while (pnl_in.Controls.Count > 0);
             }
 
@@ -314,7 +314,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kbz(Control ctrl)
+    internal static void dispose_if_obj_box(Control ctrl)
     {
         if (ctrl != null && ctrl is objBox)
         {
@@ -322,7 +322,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static List<string> kca(List<List<string>> lst_in, int p_i)
+    internal static List<string> string_list_at(List<List<string>> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -338,7 +338,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static double kcb(List<double> lst_in, int p_i)
+    internal static double double_at(List<double> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -355,7 +355,7 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool kcc(List<bool> lst_in, int p_i)
+    internal static bool bool_at(List<bool> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -371,7 +371,7 @@ internal unsafe partial class Module1
         return false;
     }
 
-    internal static AppComboBox kcd(List<AppComboBox> lst_in, int p_i)
+    internal static AppComboBox combo_box_at(List<AppComboBox> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -387,7 +387,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static TextBox kce(List<TextBox> lst_in, int p_i)
+    internal static TextBox text_box_at(List<TextBox> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -403,7 +403,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static ManagedNode kcf(List<ManagedNode> lst_in, int p_i)
+    internal static ManagedNode managed_node_at(List<ManagedNode> lst_in, int p_i)
     {
         if (lst_in != null && p_i >= 0 && p_i < lst_in.Count)
         {
@@ -419,7 +419,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static DataGridViewCell kcg(DataGridView dataGridView_in, int i_row, int i_column)
+    internal static DataGridViewCell get_cell(DataGridView dataGridView_in, int i_row, int i_column)
     {
         int i = 0;
         System.Collections.IEnumerator enumerator_0 = ((System.Collections.IEnumerable)dataGridView_in.Rows).GetEnumerator();
@@ -448,7 +448,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static DataGridViewCell kcg(DataGridViewRow row_in, int i_column)
+    internal static DataGridViewCell get_cell(DataGridViewRow row_in, int i_column)
     {
         int i = 0;
         System.Collections.IEnumerator enumerator_0 = row_in.Cells.GetEnumerator();
@@ -466,7 +466,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static System.Drawing.Image kch(List<Image> image_list, int i_image)
+    internal static System.Drawing.Image image_at(List<Image> image_list, int i_image)
     {
         int i_0 = 0;
         System.Collections.Generic.List<System.Drawing.Image>.Enumerator enumerator_0 = image_list.GetEnumerator();
@@ -484,7 +484,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static string kci(DataGridViewRow row_in, int i_column)
+    internal static string get_row_value(DataGridViewRow row_in, int i_column)
     {
         int i = 0;
         System.Collections.IEnumerator enumerator_0 = row_in.Cells.GetEnumerator();
@@ -510,7 +510,7 @@ internal unsafe partial class Module1
         return "";
     }
 
-    internal static DataGridViewRow kcj(DataGridView dataGridView_in, int i_row)
+    internal static DataGridViewRow get_row(DataGridView dataGridView_in, int i_row)
     {
         int i = 0;
         System.Collections.IEnumerator enumerator_0 = ((System.Collections.IEnumerable)dataGridView_in.Rows).GetEnumerator();
@@ -529,7 +529,7 @@ internal unsafe partial class Module1
         return null;
     }
 
-    internal static void kck(ToolStripMenuItem mi, EventHandler eh)
+    internal static void dispose_menu_item(ToolStripMenuItem mi, EventHandler eh)
     {
         if (mi != null)
         {
@@ -542,7 +542,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static void kcl(Button btn, EventHandler eh)
+    internal static void remove_click_handler(Button btn, EventHandler eh)
     {
         if (btn != null && eh != null)
         {
@@ -550,7 +550,7 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static int kcn(ref string text_in, Font font_in, int max_width)
+    internal static int measure_text_width(ref string text_in, Font font_in, int max_width)
     {
         string text_line = null;
         string[] a_text_newline_2 = text_in.Split('\n');
@@ -578,7 +578,7 @@ internal unsafe partial class Module1
                 {
                     string text_word = a_text_split_2[i_word];
                     text_line = text_spaced + space + text_word;
-                    if (kcn(ref text_line, font_in, -1) > max_width)
+                    if (measure_text_width(ref text_line, font_in, -1) > max_width)
                     {
                         text_spaced = text_spaced + ("\n" + text_word);
                     }
@@ -602,8 +602,8 @@ internal unsafe partial class Module1
         // Replace each over-wide row in text_in with its wrapped form.
         for (int i_row = 0; i_row < a_text_og.Count; i_row++)
         {
-            string text_og = kbw(a_text_og, i_row);
-            string text_split = kbw(a_text_split, i_row);
+            string text_og = string_at(a_text_og, i_row);
+            string text_split = string_at(a_text_split, i_row);
             string text_temp = text_in;
             text_in = text_temp.Replace(text_og, text_split);
         }
@@ -611,7 +611,7 @@ internal unsafe partial class Module1
         return row_width_max;
     }
 
-    internal static int kcn(List<string> text_in, Font font_in)
+    internal static int measure_text_width(List<string> text_in, Font font_in)
     {
         int row_width_max = 0;
         string text_in_single = null;
@@ -621,7 +621,7 @@ internal unsafe partial class Module1
             while (enumerator_0.MoveNext())
             {
                 text_in_single = enumerator_0.Current;
-                int width = kcn(ref text_in_single, font_in, -1);
+                int width = measure_text_width(ref text_in_single, font_in, -1);
                 if (width > row_width_max)
                 {
                     row_width_max = width;
@@ -632,7 +632,7 @@ internal unsafe partial class Module1
         return row_width_max;
     }
 
-    internal static void kco(Form form_in, Point target_pos, int edge_dist)
+    internal static void place_form(Form form_in, Point target_pos, int edge_dist)
     {
         form_in.StartPosition = FormStartPosition.Manual;
         Rectangle work_area = Screen.FromPoint(Cursor.Position).WorkingArea;
@@ -661,7 +661,7 @@ internal unsafe partial class Module1
         form_in.Location = target_pos;
     }
 
-    internal static void kcp(ToolStripItemCollection items)
+    internal static void end_with_separator(ToolStripItemCollection items)
     {
         if (items.Count > 0)
         {
@@ -681,12 +681,12 @@ internal unsafe partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool kcq(Color color_in)
+    internal static bool is_color_dark(Color color_in)
     {
         return ((color_in.G * 0.587) + (color_in.R * 0.299) + (color_in.B * 0.114)) / 255.0 < 0.5;
     }
 
-    internal static void kcs(int zoom_lvl, HWND__* hwnd, ushort base_font_size_in)
+    internal static void init_zoom_population(int zoom_lvl, HWND__* hwnd, ushort base_font_size_in)
     {
         double d_8 = (float)((int)(GetDpiForWindow(hwnd))) / 96.0 * base_font_size_in * zoom_lvl / 100.0;
         if (GCM.mp_font != null)
@@ -710,7 +710,7 @@ internal unsafe partial class Module1
         GCM.w_box = h_font * 12;
     }
 
-    internal static Point kct(double x_ratio, double y_ratio)
+    internal static Point screen_fraction_to_pixels(double x_ratio, double y_ratio)
     {
         Point point_0;
         int y_0;
@@ -720,10 +720,10 @@ internal unsafe partial class Module1
         return point_0;
     }
 
-    internal static void kcu(HWND__* hwnd, Project* rp_ptr)
+    internal static void init_fonts(HWND__* hwnd, Project* rp_ptr)
     {
         int h_font_0 = 0;
-        ushort n_base_font_size = kcr(rp_ptr);
+        ushort n_base_font_size = get_base_font_size(rp_ptr);
         double n_font_size = (float)((int)(GetDpiForWindow(hwnd))) / 96.0 * n_base_font_size;
         float flo_font_size = (float)n_font_size;
         GCM.app_font = new Font("Arial", flo_font_size, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -733,9 +733,9 @@ internal unsafe partial class Module1
         GCM.w_box = h_font_0 * 12;
     }
 
-    internal static Color kcv(Color color_in, int offset)
+    internal static Color color_plus_kwhite(Color color_in, int offset)
     {
-        if (kcq(color_in) == false)
+        if (is_color_dark(color_in) == false)
         {
             offset = -offset;
         }
@@ -826,7 +826,7 @@ internal unsafe partial class Module1
 
 #endif
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool khs(sbyte char_in)
+    internal static bool is_vowel(sbyte char_in)
     {
         char_in = (sbyte)tolower(char_in);
         switch (char_in)
@@ -1005,7 +1005,7 @@ internal unsafe partial class Module1
     }
 
 #endif
-    internal static void lgj(Parameter* a)
+    internal static void destroy_parameter(Parameter* a)
     {
     }
 

@@ -93,7 +93,7 @@ public class AppearanceExportTests
 				Color old_req = GCM.box_color_req;
 				InputAppearance ia = open_appearance(mf);
 				Ui.Call(ia, "allToDarkButton_Click");
-				Assert.True(Module1.kcq(GCM.panel_color));
+				Assert.True(Module1.is_color_dark(GCM.panel_color));
 				Ui.Call(ia, "cancelButton_Click");
 				Application.DoEvents();
 				Assert.Equal(old_panel.ToArgb(), GCM.panel_color.ToArgb());

@@ -20,7 +20,7 @@ namespace msclr.interop
 
         private void free_buffer()
         {
-            Module1.nhc(_ptr);
+            Module1.free_native(_ptr);
             GC.KeepAlive(this);
         }
 
