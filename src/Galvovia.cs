@@ -233,7 +233,7 @@ namespace MELDANO
 		// 
 		// select_node_with_uid
 		// 
-		public unsafe void select_node_with_uid(std.bw* uid_in)
+		public unsafe void select_node_with_uid(std.wstring* uid_in)
 		{
 			TreeNode tn = get_from_all_nodes(uid_in);
 			if (tn != null)
@@ -247,7 +247,7 @@ namespace MELDANO
 		// 
 		// deselect_node_with_uid
 		// 
-		public unsafe void deselect_node_with_uid(std.bw* uid_in)
+		public unsafe void deselect_node_with_uid(std.wstring* uid_in)
 		{
 			TreeNode tn = get_from_all_nodes(uid_in);
 			if (tn != null)

@@ -420,7 +420,7 @@ namespace MELDANO
 			GC.KeepAlive( this );
 		}
 
-		public unsafe TreeNode get_from_all_nodes(std.bw* uid)
+		public unsafe TreeNode get_from_all_nodes(std.wstring* uid)
 		{
 			string s = Helpers.to_managed_string( uid );
 			foreach (TreeNode tn in allNodes)

@@ -38,7 +38,7 @@ internal partial class Module1
     {
     }
 
-    internal unsafe static ulong gko(std.bw* _This)
+    internal unsafe static ulong gko(std.wstring* _This)
     {
         return 9223372036854775807uL;
     }
@@ -76,7 +76,7 @@ internal partial class Module1
         return (std.cn*)_This;
     }
 
-    internal unsafe static std.kn* gnh(std.kn* result, std.bw* _Parg, std._Container_base0* _Pvector)
+    internal unsafe static std.kn* gnh(std.kn* result, std.wstring* _Parg, std._Container_base0* _Pvector)
     {
         *(long*)result = (nint)_Parg;
         return result;
@@ -93,7 +93,7 @@ internal partial class Module1
         return _First1;
     }
 
-    internal unsafe static std.bw* omv(std.bw* _Left, std.bw* _Right)
+    internal unsafe static std.wstring* omv(std.wstring* _Left, std.wstring* _Right)
     {
         if ((nint)_Left == (nint)_Right)
         {
@@ -308,7 +308,7 @@ internal partial class Module1
         jec(_Obj, *ptr, *bucket_size);
     }
 
-    internal unsafe static void gww(VerbCapability* _Obj, std.bw* vcb, std.bw* pptr)
+    internal unsafe static void gww(VerbCapability* _Obj, std.wstring* vcb, std.wstring* pptr)
     {
         ncp(_Obj, vcb, pptr);
     }
@@ -738,7 +738,7 @@ internal partial class Module1
         return _NewMode;
     }
 
-    internal unsafe static void hvo(std.bw* _Obj, std.bw* _Val)
+    internal unsafe static void hvo(std.wstring* _Obj, std.wstring* _Val)
     {
         omt(_Obj, _Val);
     }
@@ -932,7 +932,7 @@ internal partial class Module1
     internal unsafe static ulong ihm(void* contents, ulong size, ulong nmemb, void* userp)
     {
         ulong _Left = size * nmemb;
-        hdp((std.bw*)userp, (sbyte*)contents, _Left);
+        hdp((std.wstring*)userp, (sbyte*)contents, _Left);
         return _Left;
     }
 
@@ -1046,7 +1046,7 @@ internal partial class Module1
         return 384307168202282325uL;
     }
 
-    internal unsafe static void irv(std.bw* _Obj, std.bw* _Val)
+    internal unsafe static void irv(std.wstring* _Obj, std.wstring* _Val)
     {
         gkj(_Obj, _Val);
     }
@@ -1122,7 +1122,7 @@ internal partial class Module1
 
     internal unsafe static void jak(std.wm* _Obj)
     {
-        std.bw* _Head = *(std.bw**)_Obj;
+        std.wstring* _Head = *(std.wstring**)_Obj;
         if (_Head != null) gld(_Head);
     }
 

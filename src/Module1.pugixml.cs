@@ -298,7 +298,7 @@ internal partial class Module1
 		return 768614336404564650UL;
 	}
 
-	internal static unsafe void ConstructVerbCapability(VerbCapability* _Obj, std.bw* a, std.bw* b)
+	internal static unsafe void ConstructVerbCapability(VerbCapability* _Obj, std.wstring* a, std.wstring* b)
 	{
 		Module1.ncp(_Obj, a, b);
 	}

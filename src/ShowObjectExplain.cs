@@ -288,7 +288,7 @@ partial class ShowObjectExplain : AppFormResizable
         }
     }
 
-    private unsafe AppButton add_button(std.bw* text, Point location, Color fore, Color back, 
+    private unsafe AppButton add_button(std.wstring* text, Point location, Color fore, Color back, 
                                     EventHandler handler, Font font)
     {
         AppButton ret;
@@ -328,7 +328,7 @@ partial class ShowObjectExplain : AppFormResizable
     }
 
 
-    private unsafe void set_explain_text(std.bw* normal, std.bw* bullet)
+    private unsafe void set_explain_text(std.wstring* normal, std.wstring* bullet)
     {
         string info;
 

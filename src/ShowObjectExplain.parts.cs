@@ -47,7 +47,7 @@ partial class ShowObjectExplain
 
 	private unsafe AppButton explain_btn(string text, int x, int y, Color fore, Color back, EventHandler handler, Font font)
 	{
-		std.bw* w = Module1.make_wstring(text);
+		std.wstring* w = Module1.make_wstring(text);
 		AppButton b = add_button(w, new Point(x, y), fore, back, handler, font);
 		Module1.delete(w, 8);
 		return b;
@@ -57,8 +57,8 @@ partial class ShowObjectExplain
 	{
 		this.shown_kind = k;
 		this.headerLabel.Text = explain_texts[k][0];
-		std.bw* normal = Module1.make_wstring(explain_texts[k][1]);
-		std.bw* bullet = Module1.make_wstring(explain_texts[k][2]);
+		std.wstring* normal = Module1.make_wstring(explain_texts[k][1]);
+		std.wstring* bullet = Module1.make_wstring(explain_texts[k][2]);
 		set_explain_text(normal, bullet);
 		Module1.delete(normal, 8);
 		Module1.delete(bullet, 8);

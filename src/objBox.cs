@@ -187,7 +187,7 @@ public partial class objBox
 		ModelNode n = box_node();
 		if (n != null && GCM.mf != null)
 		{
-			std.bw* uid = Module1.make_wstring(n.uid);
+			std.wstring* uid = Module1.make_wstring(n.uid);
 			GCM.mf.select_node_with_uid(uid);
 			Module1.delete(uid, 8);
 		}
@@ -199,7 +199,7 @@ public partial class objBox
 		ModelNode n = box_node();
 		if (n != null && GCM.mf != null)
 		{
-			std.bw* uid = Module1.make_wstring(n.uid);
+			std.wstring* uid = Module1.make_wstring(n.uid);
 			GCM.mf.deselect_node_with_uid(uid);
 			Module1.delete(uid, 8);
 		}

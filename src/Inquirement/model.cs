@@ -53,9 +53,9 @@ internal unsafe partial class Module1
 		Marshal.FreeHGlobal((IntPtr)p);
 	}
 
-	internal static std.bw* make_wstring(string s)
+	internal static std.wstring* make_wstring(string s)
 	{
-		return (std.bw*)alloc_native(s ?? "");
+		return (std.wstring*)alloc_native(s ?? "");
 	}
 
 	internal static double round(double value, int digits)

@@ -44,8 +44,8 @@ public struct ProjectSettings
 
 namespace std
 {
-	// std::wstring: the GCHandle of a managed string
-	[StructLayout(LayoutKind.Sequential, Size = 8)] public struct bw { private long native_data; }
+	// the GCHandle of a managed string
+	[StructLayout(LayoutKind.Sequential, Size = 8)] public struct wstring { private long native_data; }
 }
 
 public enum NodeKind { Project, UserStory, Mandate, Requirement, DesignProblem, Option, Argument, Evidence }

@@ -66,7 +66,7 @@ internal unsafe partial class Module1
         return a;
     }
 
-    internal static void jsi(std.bw* _Obj, std.bw* a)
+    internal static void jsi(std.wstring* _Obj, std.wstring* a)
     {
         gkj(_Obj, a);
     }
@@ -877,14 +877,14 @@ internal unsafe partial class Module1
         return 9223372036854775807L;
     }
 
-    internal static std.bw* kkn(std.bw* _Location, sbyte** a, ulong* b)
+    internal static std.wstring* kkn(std.wstring* _Location, sbyte** a, ulong* b)
     {
         ulong ptrTo_0 = (ulong)(*((long*)b));
         long ptrTo_1 = (long)(*((long*)a));
         return gkj(_Location, ptrTo_1, ptrTo_0);
     }
 
-    internal static std.bw* kko(std.bw* _Location, sbyte** a, ulong* b)
+    internal static std.wstring* kko(std.wstring* _Location, sbyte** a, ulong* b)
     {
         ulong ptrTo_0 = (ulong)(*((long*)b));
         long ptrTo_1 = (long)(*((long*)a));
