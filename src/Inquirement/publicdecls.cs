@@ -283,10 +283,10 @@ internal unsafe partial class Module1
 
         while (enumerator_0.MoveNext())
         {
-            Control c_q = (Control)(enumerator_0.Current);
+            Control c = (Control)(enumerator_0.Current);
             if (i == p_i)
             {
-                return c_q;
+                return c;
             }
 
             i = i + 1;
@@ -304,9 +304,9 @@ internal unsafe partial class Module1
             {
                 do
                 {
-                    Control cRemove_0 = control_at(pnl_in.Controls, 0);
+                    Control c_remove = control_at(pnl_in.Controls, 0);
                     pnl_in.Controls.RemoveAt(0);
-                    dispose_if_obj_box(cRemove_0);
+                    dispose_if_obj_box(c_remove);
                 } while (pnl_in.Controls.Count > 0);
             }
 
@@ -469,13 +469,13 @@ internal unsafe partial class Module1
     internal static System.Drawing.Image image_at(List<Image> image_list, int i_image)
     {
         int i_0 = 0;
-        System.Collections.Generic.List<System.Drawing.Image>.Enumerator enumerator_0 = image_list.GetEnumerator();
+        List<Image>.Enumerator enumerator_0 = image_list.GetEnumerator();
         while (enumerator_0.MoveNext())
         {
-            var i_1 = enumerator_0.Current;
+            Image image = enumerator_0.Current;
             if (i_0 == i_image)
             {
-                return i_1;
+                return image;
             }
 
             i_0 = i_0 + 1;
@@ -553,30 +553,29 @@ internal unsafe partial class Module1
     internal static int measure_text_width(ref string text_in, Font font_in, int max_width)
     {
         string text_line = null;
-        string[] a_text_newline_2 = text_in.Split('\n');
+        string[] a_text_rows = text_in.Split('\n');
         List<string> a_text_og = new List<string>(0);
         List<string> a_text_split = new List<string>(0);
         bool b_extending = max_width > 0;
         int row_width_max = 0;
-        for (int i_row = 0; i_row < a_text_newline_2.Length; i_row++)
+        for (int i_row = 0; i_row < a_text_rows.Length; i_row++)
         {
-            string text_row = a_text_newline_2[i_row];
+            string text_row = a_text_rows[i_row];
             int width_parag;
-            using (Graphics g_0 = Graphics.FromHwnd(IntPtr.Zero))
+            using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
             {
-                width_parag = TextRenderer.MeasureText(g_0, text_row, font_in).Width;
+                width_parag = TextRenderer.MeasureText(g, text_row, font_in).Width;
             }
             if (b_extending && (width_parag > max_width))
             {
                 width_parag = max_width;
                 a_text_og.Add(text_row);
-                char[] ptrTo_0 = new char[1] { ' ' };
                 string text_spaced = null;
                 string space = null;
-                string[] a_text_split_2 = text_row.Split(ptrTo_0);
-                for (int i_word = 0; i_word < a_text_split_2.Length; i_word++)
+                string[] a_text_words = text_row.Split(' ');
+                for (int i_word = 0; i_word < a_text_words.Length; i_word++)
                 {
-                    string text_word = a_text_split_2[i_word];
+                    string text_word = a_text_words[i_word];
                     text_line = text_spaced + space + text_word;
                     if (measure_text_width(ref text_line, font_in, -1) > max_width)
                     {
@@ -604,8 +603,7 @@ internal unsafe partial class Module1
         {
             string text_og = string_at(a_text_og, i_row);
             string text_split = string_at(a_text_split, i_row);
-            string text_temp = text_in;
-            text_in = text_temp.Replace(text_og, text_split);
+            text_in = text_in.Replace(text_og, text_split);
         }
 
         return row_width_max;
@@ -688,7 +686,7 @@ internal unsafe partial class Module1
 
     internal static void init_zoom_population(int zoom_lvl, HWND__* hwnd, ushort base_font_size_in)
     {
-        double d_8 = (float)((int)(GetDpiForWindow(hwnd))) / 96.0 * base_font_size_in * zoom_lvl / 100.0;
+        double font_size = GetDpiForWindow(hwnd) / 96.0 * base_font_size_in * zoom_lvl / 100.0;
         if (GCM.mp_font != null)
         {
             if (GCM.mp_font != null)
@@ -699,12 +697,12 @@ internal unsafe partial class Module1
             GCM.mp_font = null;
         }
 
-        if (d_8 < 1E-09)
+        if (font_size < 1E-09)
         {
-            d_8 = base_font_size_in;
+            font_size = base_font_size_in;
         }
 
-        GCM.mp_font = new Font("Arial", (float)d_8, FontStyle.Regular, GraphicsUnit.Pixel);
+        GCM.mp_font = new Font("Arial", (float)font_size, FontStyle.Regular, GraphicsUnit.Pixel);
         int h_font = GCM.mp_font.Height;
         GCM.h_box = h_font * 6;
         GCM.w_box = h_font * 12;
@@ -712,25 +710,19 @@ internal unsafe partial class Module1
 
     internal static Point screen_fraction_to_pixels(double x_ratio, double y_ratio)
     {
-        Point point_0;
-        int y_0;
-        int x_0 = (int)(Screen.FromPoint(Cursor.Position).WorkingArea.Width * x_ratio);
-        y_0 = ((int)(Screen.FromPoint(Cursor.Position).WorkingArea.Height * y_ratio));
-        point_0 = new Point(x_0, y_0);
-        return point_0;
+        int x = (int)(Screen.FromPoint(Cursor.Position).WorkingArea.Width * x_ratio);
+        int y = (int)(Screen.FromPoint(Cursor.Position).WorkingArea.Height * y_ratio);
+        return new Point(x, y);
     }
 
     internal static void init_fonts(HWND__* hwnd, Project* rp_ptr)
     {
-        int h_font_0 = 0;
-        ushort n_base_font_size = get_base_font_size(rp_ptr);
-        double n_font_size = (float)((int)(GetDpiForWindow(hwnd))) / 96.0 * n_base_font_size;
-        float flo_font_size = (float)n_font_size;
-        GCM.app_font = new Font("Arial", flo_font_size, FontStyle.Regular, GraphicsUnit.Pixel);
-        GCM.mp_font = new Font("Arial", flo_font_size, FontStyle.Regular, GraphicsUnit.Pixel);
-        h_font_0 = GCM.mp_font.Height;
-        GCM.h_box = h_font_0 * 6;
-        GCM.w_box = h_font_0 * 12;
+        float font_size = (float)(GetDpiForWindow(hwnd) / 96.0 * get_base_font_size(rp_ptr));
+        GCM.app_font = new Font("Arial", font_size, FontStyle.Regular, GraphicsUnit.Pixel);
+        GCM.mp_font = new Font("Arial", font_size, FontStyle.Regular, GraphicsUnit.Pixel);
+        int h_font = GCM.mp_font.Height;
+        GCM.h_box = h_font * 6;
+        GCM.w_box = h_font * 12;
     }
 
     internal static Color color_plus_kwhite(Color color_in, int offset)
@@ -740,18 +732,18 @@ internal unsafe partial class Module1
             offset = -offset;
         }
 
-        int r_0 = color_in.R + offset;
+        int r = color_in.R + offset;
         int g = color_in.G + offset;
         int b = color_in.B + offset;
-        if (r_0 < 0)
+        if (r < 0)
         {
-            r_0 = 0;
+            r = 0;
         }
         else
         {
-            if (r_0 > 255)
+            if (r > 255)
             {
-                r_0 = 255;
+                r = 255;
             }
         }
 
@@ -779,7 +771,7 @@ internal unsafe partial class Module1
             }
         }
 
-        return Color.FromArgb(r_0, g, b);
+        return Color.FromArgb(r, g, b);
     }
 
 #if STL_PUGIXML_INTERNALS
