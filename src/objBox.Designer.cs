@@ -283,30 +283,30 @@ public partial class objBox : System.Windows.Forms.Panel
 			int box_border_thickness = GCM.box_border_thickness ; /* border width */
 			int lblheight = (int) (GCM.mp_font.Height*0.5);
 
-			int bs57_w = base.Width - box_border_thickness;
-			int bs57_h = base.Height - box_border_thickness;
-			int s57 = (lblheight-box_border_thickness)*2;
-			roundRect.AddArc (box_border_thickness, box_border_thickness, s57,s57, 180,90);
-			roundRect.AddArc (bs57_w-s57-box_border_thickness, box_border_thickness, s57,s57, 270,90);
-			roundRect.AddArc (bs57_w-s57-box_border_thickness, bs57_h - s57 - box_border_thickness, s57,s57, 0,90);
-			roundRect.AddArc (box_border_thickness, bs57_h-s57-box_border_thickness, s57,s57, 90,90);
+			int inner_w = base.Width - box_border_thickness;
+			int inner_h = base.Height - box_border_thickness;
+			int arc_d = (lblheight-box_border_thickness)*2;
+			roundRect.AddArc (box_border_thickness, box_border_thickness, arc_d,arc_d, 180,90);
+			roundRect.AddArc (inner_w-arc_d-box_border_thickness, box_border_thickness, arc_d,arc_d, 270,90);
+			roundRect.AddArc (inner_w-arc_d-box_border_thickness, inner_h - arc_d - box_border_thickness, arc_d,arc_d, 0,90);
+			roundRect.AddArc (box_border_thickness, inner_h-arc_d-box_border_thickness, arc_d,arc_d, 90,90);
 			roundRect.CloseAllFigures ();
 
 			int s = lblheight*2;
 			square.AddArc (0, 0, s,s, 180,90);
-			square.AddArc (bs57_w - s, 0, s,s, 270,90);
-			square.AddArc (bs57_w - s, bs57_h - s, s,s, 0,90);
-			square.AddArc (0, bs57_h - s, s,s, 90,90);
+			square.AddArc (inner_w - s, 0, s,s, 270,90);
+			square.AddArc (inner_w - s, inner_h - s, s,s, 0,90);
+			square.AddArc (0, inner_h - s, s,s, 90,90);
 			square.CloseAllFigures ();
 
 			s = (lblheight + box_border_thickness)*2;
-			int bc25_w = bs57_w - s + box_border_thickness;
-			int bc25_h = bs57_h - s + box_border_thickness;
-			int mbt = (int) -box_border_thickness;
+			int region_arc_x = inner_w - s + box_border_thickness;
+			int region_arc_y = inner_h - s + box_border_thickness;
+			int mbt = -box_border_thickness;
 			Rect.AddArc (mbt, mbt,s,s, 180,90);
-			Rect.AddArc (bc25_w, mbt, s,s, 270,90);
-			Rect.AddArc (bc25_w, bc25_h, s,s, 0,90);
-			Rect.AddArc (mbt, bc25_h, s,s, 90,90);
+			Rect.AddArc (region_arc_x, mbt, s,s, 270,90);
+			Rect.AddArc (region_arc_x, region_arc_y, s,s, 0,90);
+			Rect.AddArc (mbt, region_arc_y, s,s, 90,90);
 			Rect.CloseAllFigures ();
 			
 			this.Region = new System.Drawing.Region (Rect);
