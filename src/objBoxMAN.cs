@@ -20,7 +20,7 @@ internal partial class objBoxMAN : objBox
 
     private EventHandler rec_eh;
 
-    private unsafe void ofw()
+    private unsafe void release_man()
     {
         this.man_ptr = default;
         Module1.dispose_menu_item(this.menuItemChangeRemark, this.crc_eh);
@@ -31,13 +31,13 @@ internal partial class objBoxMAN : objBox
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                this.ofw();
+                this.release_man();
             }
             finally
             {

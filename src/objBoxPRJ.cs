@@ -20,7 +20,7 @@ internal partial class objBoxPRJ : objBox
         int x_loc, int y_loc, int h_size, int v_size)
         : base(nd, ppnl, x_loc, y_loc, h_size, v_size)
     {
-        bool s = false;
+        bool constructed = false;
         try
         {
             this.prj_ptr = (Project*)this.repr_node;
@@ -47,18 +47,18 @@ internal partial class objBoxPRJ : objBox
             this.DoubleClick += this.dc_eh;
             this.content_txt_box.DoubleClick += this.dc_eh;
             GC.KeepAlive(this);
-            s = true;
+            constructed = true;
         }
         finally
         {
-            if (!s)
+            if (!constructed)
             {
                 base.Dispose(true);
             }
         }
     }
 
-    private unsafe void ofu()
+    private unsafe void release_prj()
     {
         this.prj_ptr = default;
         Module1.dispose_menu_item(this.menuItemChangeName, this.cnc_eh);
@@ -68,13 +68,13 @@ internal partial class objBoxPRJ : objBox
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                this.ofu();
+                this.release_prj();
             }
             finally
             {

@@ -40,8 +40,7 @@ internal partial class objBoxPRJ
 		ModelNode n = this.box_node();
 		if (n != null)
 		{
-			ModelNode u = Module1.new_user_story(n.project);
-			Module1.record_box_change(u);
+			Module1.record_box_change(Module1.new_user_story(n.project));
 		}
 		GC.KeepAlive(this);
 	}

@@ -32,7 +32,7 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
 
     private EventHandler ear_eh;
 
-    private unsafe void ofx()
+    private unsafe void release_req()
     {
         this.req_ptr = default;
         Module1.dispose_menu_item(this.menuItemAIpromptOnClipboard, this.aip_eh);
@@ -67,9 +67,9 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
     {
         if (this.req_ptr != null && GCM.mf != null)
         {
-            TreeEl* ste = Module1.build_why_tree(this.req_ptr);
+            TreeEl* why_tree = Module1.build_why_tree(this.req_ptr);
             System.Drawing.Point dia_loc = this.get_diaLoc();
-            using (var show_why_tree = new ShowTreeElTree(ste, dia_loc, true))
+            using (var show_why_tree = new ShowTreeElTree(why_tree, dia_loc, true))
             {
                 show_why_tree.ShowDialog();
             }
@@ -86,13 +86,13 @@ internal partial class objBoxREQ : objBoxVerbCapParBase
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                this.ofx();
+                this.release_req();
             }
             finally
             {

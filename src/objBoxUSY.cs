@@ -28,7 +28,7 @@ internal partial class objBoxUSY : objBoxVerbCapBase
         int x_loc, int y_loc, int h_size, int v_size)
         : base(nd, ppnl, x_loc, y_loc, h_size, v_size)
     {
-        bool cb = false;
+        bool constructed = false;
         try
         {
             this.usy_ptr = (UserStory*)this.repr_node;
@@ -97,18 +97,18 @@ internal partial class objBoxUSY : objBoxVerbCapBase
             this.DoubleClick += this.dc_eh;
             this.content_txt_box.DoubleClick += this.dc_eh;
             GC.KeepAlive(this);
-            cb = true;
+            constructed = true;
         }
         finally
         {
-            if (!cb)
+            if (!constructed)
             {
                 base.Dispose(true);
             }
         }
     }
 
-    private unsafe void ofv()
+    private unsafe void release_usy()
     {
         this.usy_ptr = default;
         Module1.dispose_menu_item(this.menuItemEditDescription, this.edc_eh);
@@ -120,13 +120,13 @@ internal partial class objBoxUSY : objBoxVerbCapBase
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                this.ofv();
+                this.release_usy();
             }
             finally
             {
