@@ -26,16 +26,16 @@ public class AppFormBase : Form
         Button button = this.tb_close_btn;
         if (button != null)
         {
-            EventHandler eventHandler = this.tb_close_btn_me;
-            if (eventHandler != null)
+            EventHandler enter_eh = this.tb_close_btn_me;
+            if (enter_eh != null)
             {
-                button.MouseEnter -= eventHandler;
+                button.MouseEnter -= enter_eh;
                 this.tb_close_btn_me = null;
             }
-            EventHandler eventHandler2 = this.tb_close_btn_ml;
-            if (eventHandler2 != null)
+            EventHandler leave_eh = this.tb_close_btn_ml;
+            if (leave_eh != null)
             {
-                this.tb_close_btn.MouseLeave -= eventHandler2;
+                this.tb_close_btn.MouseLeave -= leave_eh;
                 this.tb_close_btn_ml = null;
             }
         }
@@ -65,25 +65,23 @@ public class AppFormBase : Form
         {
             this.tb_lbl.Font = GCM.app_font;
             this.tb_lbl.Font = GCM.app_font;
-            float num = 14f;
+            float close_font_size = 14f;
             if (GCM.app_font != null)
             {
-                num = (float)(GCM.app_font.Size - 2f);
+                close_font_size = GCM.app_font.Size - 2f;
             }
-            this.tb_close_btn.Font = new Font("Segoe MDL2 Assets", num, FontStyle.Regular, GraphicsUnit.Pixel);
+            this.tb_close_btn.Font = new Font("Segoe MDL2 Assets", close_font_size, FontStyle.Regular, GraphicsUnit.Pixel);
             int height = this.TitleBarHeight;
-            int num2 = GCM.app_font.Height;
+            int font_h = GCM.app_font.Height;
             this.tb_pnl.Height = height;
-            PictureBox picturebox = this.tb_ico;
-            int num3 = num2 + 2;
-            picturebox.Size = new Size(num3, num3);
+            int ico_size = font_h + 2;
+            this.tb_ico.Size = new Size(ico_size, ico_size);
             this.tb_ico.Location = new Point(8, 5);
             this.tb_lbl.Location = new Point(this.tb_ico.Right + 5, 8);
             this.tb_close_btn.Width = (int)Module1.round(height * 1.4);
         }
-        catch (Exception ex)
+        catch (Exception err)
         {
-            Exception err = ex;
             AppMessageBoxError appMessageBoxError = new AppMessageBoxError(err.Message);
             appMessageBoxError.Dispose();
         }
@@ -109,9 +107,8 @@ public class AppFormBase : Form
                 this.tb_close_btn.ForeColor = tb_txt_color_light;
             }
         }
-        catch (Exception ex)
+        catch (Exception err)
         {
-            Exception err = ex;
             AppMessageBoxError appMessageBoxError = new AppMessageBoxError(err.Message);
             appMessageBoxError.Dispose();
         }
@@ -188,7 +185,7 @@ public class AppFormBase : Form
         else
         {
             this.Icon = (Icon)new System.ComponentModel.ComponentResourceManager(typeof(MELDANO.MainForm)).GetObject("DesignRationaleAppCPP.Icon");
-            this.tb_ico.Image = (Image)this.Icon.ToBitmap();
+            this.tb_ico.Image = this.Icon.ToBitmap();
         }
         this.tb_pnl.Controls.Add(this.tb_ico);
         this.tb_close_btn = new Button();

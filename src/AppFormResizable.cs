@@ -61,9 +61,9 @@ public class AppFormResizable : AppFormBase
             this.tb_max_btn.Width = this.tb_close_btn.Width;
             this.tb_min_btn.Width = this.tb_close_btn.Width;
         }
-        catch (Exception obj_Exception)
+        catch (Exception exception)
         {
-            using (AppMessageBoxError obj = new AppMessageBoxError(obj_Exception.Message))
+            using (AppMessageBoxError box = new AppMessageBoxError(exception.Message))
             {
             }
         }
@@ -121,8 +121,7 @@ public class AppFormResizable : AppFormBase
         }
         else
         {
-            Rectangle rect = this.Bounds;
-            this._normalBounds = rect;
+            this._normalBounds = this.Bounds;
             this._NormalBoundsSet = true;
             this.WindowState = FormWindowState.Maximized;
         }
