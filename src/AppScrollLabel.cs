@@ -113,10 +113,9 @@ public class AppScrollLabel : Panel
                 base.WndProc(ref m);
             }
             else {
-                short scrollAmount = (short)((int)(m.WParam.ToInt64() >> 16));
-                float lastScroll = scrollOffset;
-                float oldScroll = lastScroll;
-                float newScroll = (float)(lastScroll - lineHeight * (scrollAmount / 120.0));
+                short scrollAmount = (short)(m.WParam.ToInt64() >> 16);
+                float oldScroll = scrollOffset;
+                float newScroll = (float)(oldScroll - lineHeight * (scrollAmount / 120.0));
                 scrollOffset = newScroll;
                 float clampedScroll = Math.Max(0, Math.Min(newScroll, maxScroll));
                 scrollOffset = clampedScroll;
@@ -136,14 +135,10 @@ public class AppScrollLabel : Panel
             return;
         }
         using ( Graphics g = this.CreateGraphics()) {
-            Font f = _font;
-            string t = _text;
-            int W = this.ClientSize.Width;
-            SizeF sizeF = g.MeasureString(t, f, W);
+            SizeF sizeF = g.MeasureString(_text, _font, this.ClientSize.Width);
             int height = (int)Math.Ceiling(sizeF.Height);
             int width = (int)Math.Ceiling(sizeF.Width);
-            Size s = new Size(width, height);
-            size_needed = s;
+            size_needed = new Size(width, height);
         }
         GC.KeepAlive(this);
     }
@@ -172,7 +167,6 @@ public class AppScrollLabel : Panel
             Color fadeStart = Color.FromArgb(0, sc);
             Color fadeEnd = Color.FromArgb(160, sc);
             int wid = this.Width;
-            int ht = this.Height;
             using ( var brush = new LinearGradientBrush(
                 new Rectangle(0, this.Height - fadeHeight - 1, wid, fadeHeight+1),
                 fadeStart,

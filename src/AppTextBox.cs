@@ -65,14 +65,14 @@ partial class AppTextBox : TextBox{
         this.Text = text_in;
 
         //where to draw the text
-        int top_left = (int)(border_thickness * 2);
-        Point txt_loc = new Point(top_left, (int)(border_thickness + 2));
+        int top_left = border_thickness * 2;
+        Point txt_loc = new Point(top_left, border_thickness + 2);
         this.Location = txt_loc;
 
         //inner size with padding
-        int whatwidth = (int)(h_size - (border_thickness * 2));
+        int inner_w = h_size - (border_thickness * 2);
 
-        Size txt_size = new Size(whatwidth, (int)(v_size - (border_thickness * 4))); 
+        Size txt_size = new Size(inner_w, v_size - (border_thickness * 4)); 
         this.Size = txt_size;
 
 
@@ -84,7 +84,7 @@ partial class AppTextBox : TextBox{
         /*Filler Panel & Passthrough Border*/
         borderPnl = new AppPanel(parent, h_loc, v_loc, h_size, v_size, GCM.btn_border_color);
         innerPnl = new AppPanel(borderPnl, border_thickness, border_thickness,
-            whatwidth, (int)(v_size-(border_thickness * 2)), GCM.button_color);
+            inner_w, v_size-(border_thickness * 2), GCM.button_color);
         innerPnl.Controls.Add(this);
     }
     /// <remarks>

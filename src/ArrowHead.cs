@@ -13,8 +13,7 @@ public class ArrowHead : Panel
     {
         this.orientation = orientation;
         arrowColor = GCM.box_connect_color;
-        var Transparant = Color.Transparent;
-        this.BackColor = Transparant;
+        this.BackColor = Color.Transparent;
         if (orientation == 1) 
         {//left
             var size = new Size(14, 11); 
