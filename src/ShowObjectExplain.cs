@@ -91,7 +91,7 @@ partial class ShowObjectExplain : AppFormResizable
             int_req_controls = new List<Control>(0);
 
             Point pixels = Module1.screen_fraction_to_pixels(1.0, 1.0);
-            float f = (float)pixels.Y / (float)60;
+            float f = (float)pixels.Y / 60f;
             this.fh = f;
             Font f1 = new Font(GCM.app_font.Name, f, FontStyle.Regular, GraphicsUnit.Pixel);
             this.Font = f1;
@@ -111,10 +111,7 @@ partial class ShowObjectExplain : AppFormResizable
             this.l_lllc_eh = new LinkLabelLinkClickedEventHandler(GCM.mf.OnLinkClicked);
             this.e_lllc_eh = new LinkLabelLinkClickedEventHandler(GCM.mf.OnEmailLinkClicked);
 
-            EventHandler no_op;
-
-            no_op = new EventHandler(MyForm_Resize);
-            r_eh = r_eh + no_op;
+            r_eh = r_eh + new EventHandler(MyForm_Resize);
 
             this.Width = (this.Font.Height + 1) * 40;
             this.left_pos = 10;
@@ -136,14 +133,14 @@ partial class ShowObjectExplain : AppFormResizable
         }
     }
 
-    private void ogd()
+    private void dispose_managed()
     {
         if (bolt_font != null)
-            ((IDisposable)bolt_font).Dispose();
+            bolt_font.Dispose();
         bolt_font = null;
 
         if (int_req_obj_font != null)
-            ((IDisposable)int_req_obj_font).Dispose();
+            int_req_obj_font.Dispose();
         int_req_obj_font = null;
 
         if (text_font != null)
@@ -227,11 +224,11 @@ partial class ShowObjectExplain : AppFormResizable
     private void prepare_for_resize()
     {
         if (bolt_font != null)
-            ((IDisposable)bolt_font).Dispose();
+            bolt_font.Dispose();
         bolt_font = null;
 
         if (int_req_obj_font != null)
-            ((IDisposable)int_req_obj_font).Dispose();
+            int_req_obj_font.Dispose();
         int_req_obj_font = null;
 
         foreach (ButtonBinding bb in this.bindings)
@@ -292,12 +289,7 @@ partial class ShowObjectExplain : AppFormResizable
                                     EventHandler handler, Font font)
     {
         AppButton ret;
-        int butt_sz = h_button;
-        int w_but = w_button;
-
-        string text_is = Helpers.to_managed_string(text);
-
-        ret = new AppButton(layoutPanel, text_is, font, location.X, location.Y, w_but, butt_sz);
+        ret = new AppButton(layoutPanel, Helpers.to_managed_string(text), font, location.X, location.Y, w_button, h_button);
 
         ret.BorderColor = GCM.box_border_color;
         ret.ForeColor = fore;
@@ -347,13 +339,13 @@ partial class ShowObjectExplain : AppFormResizable
     }
 
 
-    protected override void Dispose(bool A_0)
+    protected override void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                ogd();
+                dispose_managed();
             }
             finally
             {

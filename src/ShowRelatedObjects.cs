@@ -20,7 +20,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
     private int             n_children;
     private int             n_parents;
 
-    private void ogb()
+    private void dispose_managed()
     {
         if (GCM.mf != null)
         {
@@ -51,7 +51,7 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         else
         {
             if (center_Box != null)
-                ((IDisposable)center_Box).Dispose();
+                center_Box.Dispose();
             center_Box = null;
 
             List<objBox> old_pc_Boxes = new List<objBox>(pc_Boxes);
@@ -83,25 +83,20 @@ public unsafe partial class ShowRelatedObjects : AppFormResizable
         int y_loc1 = (main_panel.Height - this.box_h) / 2;
         Point ctr_loc = new Point((this.pnl_width - this.box_w) / 2, y_loc1);
 
-        int y_loc = ctr_loc.Y;
-        int x_loc = ctr_loc.X;
-        int b_h = this.box_h;
-        int b_w = this.box_w;
-        Panel mpl = main_panel;
-        center_Box = Helpers.create_obj_box(repr_node, mpl, b_w, b_h, x_loc, y_loc);
+        center_Box = Helpers.create_obj_box(repr_node, main_panel, this.box_w, this.box_h, ctr_loc.X, ctr_loc.Y);
         center_Box.set_font(Font);
         main_panel.Controls.Add(center_Box);
         GC.KeepAlive(this);
         return;
     }
 
-    protected override void Dispose(bool A_0)
+    protected override void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                ogb();
+                dispose_managed();
             }
             finally
             {

@@ -17,7 +17,7 @@ public unsafe partial class ShowSearchResults : AppFormResizable
     private int                   box_w;
     private int                   box_h;
 
-    private void ogc()
+    private void dispose_managed()
     {
         if (GCM.mf != null)
         {
@@ -31,7 +31,7 @@ public unsafe partial class ShowSearchResults : AppFormResizable
         }
 
         if (bolt_font != null)
-            ((IDisposable)bolt_font).Dispose();
+            bolt_font.Dispose();
         bolt_font = null;
 
         if (nd_Panel != null)
@@ -57,12 +57,12 @@ public unsafe partial class ShowSearchResults : AppFormResizable
             return;
         }
 
-        var new_boxes = new List<objBox>(obj_boxes);
+        var old_boxes = new List<objBox>(obj_boxes);
 
         obj_boxes.Clear();
         nd_Panel.Controls.Clear();
 
-        foreach (objBox bx in new_boxes)
+        foreach (objBox bx in old_boxes)
         {
             if (bx.is_alive())
             {
@@ -108,13 +108,13 @@ public unsafe partial class ShowSearchResults : AppFormResizable
         return;
     }
 
-    protected override void Dispose(bool A_0)
+    protected override void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                ogc();
+                dispose_managed();
             }
             finally
             {
