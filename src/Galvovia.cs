@@ -645,8 +645,7 @@ namespace MELDANO
 		// 
 		private void RecentFile_Click(object sender, System.EventArgs e)
 		{
-			string s = (string)(( (ToolStripMenuItem)sender ).Tag);
-			open_file_path( s );
+			open_file_path( (string)( (ToolStripMenuItem)sender ).Tag );
 		}
 		// 
 		// appearanceToolStripMenuItem_Click
@@ -687,8 +686,7 @@ namespace MELDANO
 				}
 				else
 				{
-					Point p = Module1.screen_fraction_to_pixels( 0.1, 0.1 );
-					using (var evf = new ShowEvidenceReview( p, m ))
+					using (var evf = new ShowEvidenceReview( Module1.screen_fraction_to_pixels( 0.1, 0.1 ), m ))
 					{
 						evf.ShowDialog();
 					}
@@ -754,13 +752,11 @@ namespace MELDANO
 			{
 				try
 				{
-					string addr = ll.Text;
-					Process.Start( string.Concat( "https://", addr ) );
+					Process.Start( string.Concat( "https://", ll.Text ) );
 				}
 				catch (System.Exception ex)
 				{
-					string emsg = ex.Message;
-					using (var mb = new AppMessageBoxError( string.Concat( "Unable to open the link: ", emsg ) ))
+					using (var mb = new AppMessageBoxError( string.Concat( "Unable to open the link: ", ex.Message ) ))
 					{
 					}
 
@@ -780,13 +776,11 @@ namespace MELDANO
 			{
 				try
 				{
-					string em = ll.Text;
-					Process.Start( string.Concat( "mailto:", em ) );
+					Process.Start( string.Concat( "mailto:", ll.Text ) );
 				}
 				catch (System.Exception ex)
 				{
-					string emsg = ex.Message;
-					using (var mb = new AppMessageBoxError( string.Concat( "Unable to open the email client: ", emsg ) ))
+					using (var mb = new AppMessageBoxError( string.Concat( "Unable to open the email client: ", ex.Message ) ))
 					{
 					}
 
@@ -884,10 +878,10 @@ namespace MELDANO
 		// 
 		private void screenshotButton_Click(object sender, System.EventArgs e)
 		{
-			int modKey = ( (int)ModifierKeys >> 17 ) & 1;
+			bool ctrl = ( ModifierKeys & Keys.Control ) == Keys.Control;
 			using (var ei = new ExportImage())
 			{
-				if (modKey == 1)
+				if (ctrl)
 				{
 					ei.copy_image();
 				}
@@ -906,10 +900,10 @@ namespace MELDANO
 		// 
 		private void screengrabButton_Click(object sender, System.EventArgs e)
 		{
-			int modKey = ( (int)ModifierKeys >> 17 ) & 1;
+			bool ctrl = ( ModifierKeys & Keys.Control ) == Keys.Control;
 			using (var ei = new ExportImage())
 			{
-				if (modKey == 1)
+				if (ctrl)
 				{
 					ei.copy_screen_grab();
 				}
@@ -953,8 +947,7 @@ namespace MELDANO
 				location.X = mainTreeView.Width;
 				if (tn.Tag != null)
 				{
-					ManagedNode mn = (ManagedNode)tn.Tag;
-					new objComments( null, mn.nd, location );
+					new objComments( null, ( (ManagedNode)tn.Tag ).nd, location );
 				}
 
 			}
@@ -991,15 +984,15 @@ namespace MELDANO
 		// 
 		// set_tree_node_expand
 		// 
-		public void set_tree_node_expand(TreeNode tn_in, bool to_val)
+		public void set_tree_node_expand(TreeNode tn, bool expand)
 		{
-			if (to_val)
+			if (expand)
 			{
-				tn_in.ExpandAll();
+				tn.ExpandAll();
 			}
 			else
 			{
-				tn_in.Collapse();
+				tn.Collapse();
 			}
 
 			GC.KeepAlive( this );
@@ -1017,8 +1010,7 @@ namespace MELDANO
 				{
 					if ((tn.Tag != null) && (treeViewMenu != null))
 					{
-						Point location = mainTreeView.PointToScreen( e.Location );
-						treeViewMenu.Show( location );
+						treeViewMenu.Show( mainTreeView.PointToScreen( e.Location ) );
 					}
 
 					mainTreeView.SelectedNode = tn;
@@ -1146,13 +1138,13 @@ namespace MELDANO
 		// 
 		// set_saved
 		// 
-		public void set_saved(bool to_val)
+		public void set_saved(bool saved)
 		{
-			this.is_saved = to_val;
+			this.is_saved = saved;
 			if (valid_license && can_save())
 			{
-				saveToolStripButton.Enabled = !to_val;
-				saveToolStripMenuItem.Enabled = !to_val;
+				saveToolStripButton.Enabled = !saved;
+				saveToolStripMenuItem.Enabled = !saved;
 			}
 			else
 			{
@@ -1185,7 +1177,6 @@ namespace MELDANO
 
 			mainScrollPanel.Visible = false;
 			Module1.clear_panel( mainScrollPanel );
-			ushort last_uid_pos = Module1.get_last_uid_pos( rp_ptr );
 			Module1.init_zoom_population( zoom_lvl, hwnd, Module1.get_base_font_size( rp_ptr ) );
 			GC.KeepAlive( this );
 		}
@@ -1362,34 +1353,29 @@ namespace MELDANO
 		{
 			topToolStripTabPageButtons.Visible = false;
 			int gap = GCM.box_border_thickness * 2;
-			int f_it_h = GCM.app_font.Height + standardToolStrip.Location.Y + 14;
-			bool stk = false;
+			int split_top = GCM.app_font.Height + standardToolStrip.Location.Y + 14;
+			bool stacked = false;
 			if (font_scaling)
 			{
 				topToolStripTabPageButtons.set_button_width();
 
-				int x7 = (topToolStripTabPageButtons.button_width * 6);
-				stk = (GCM.app_font.Height + 3) * 20 + x7 + 10 > this.Width;
+				stacked = (GCM.app_font.Height + 3) * 20 + topToolStripTabPageButtons.button_width * 6 + 10 > this.Width;
 			}
 			else
 			{
-				stk = (standardToolStrip.Right > topToolStripTabPageButtons.Left);
+				stacked = (standardToolStrip.Right > topToolStripTabPageButtons.Left);
 			}
 
-			if (stk)
+			if (stacked)
 			{
-				f_it_h += GCM.app_font.Height + 10;
+				split_top += GCM.app_font.Height + 10;
 			}
 
-			splitContainer1.Location = new System.Drawing.Point( gap, f_it_h );
+			splitContainer1.Location = new System.Drawing.Point( gap, split_top );
 			splitContainer1.Height = ClientSize.Height - splitContainer1.Location.Y;
 
-			int h1 = splitContainer1.Panel1.Height - gap;
-			int w1 = splitContainer1.Panel1.Width - gap;
-			mainTreeView.Size = new System.Drawing.Size( w1, h1 );
-			int h2 = splitContainer1.Panel2.Height - gap;
-			int w2 = splitContainer1.Panel2.Width - gap;
-			mainPanel.Size = new System.Drawing.Size( w2, h2 );
+			mainTreeView.Size = new System.Drawing.Size( splitContainer1.Panel1.Width - gap, splitContainer1.Panel1.Height - gap );
+			mainPanel.Size = new System.Drawing.Size( splitContainer1.Panel2.Width - gap, splitContainer1.Panel2.Height - gap );
 
 			topToolStripTabPageButtons.set_size_location_and_font();
 
