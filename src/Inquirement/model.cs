@@ -123,12 +123,6 @@ internal unsafe partial class Module1
 
 	internal static readonly string[] kind_names = { "Project", "User Story", "Mandate", "Requirement", "Design Problem", "Option", "Argument", "Evidence" };
 
-	internal static ushort get_last_uid_pos(Project* rp)
-	{
-		ModelProject prj = get_project(rp);
-		return prj == null ? (ushort)0 : (ushort)prj.last_uid;
-	}
-
 	// a new node of `kind`, a child of `parent` (when given)
 	internal static ModelNode add_node(ModelProject prj, NodeKind kind, ModelNode parent)
 	{
