@@ -83,7 +83,7 @@ internal partial class ExportImage : IDisposable
         this.hide_stts_tooltips();
     }
 
-    private unsafe void nwh()
+    private unsafe void clean_up()
     {
         this.restore_stts_tooltips();
         msp = null;
@@ -199,8 +199,7 @@ internal partial class ExportImage : IDisposable
 
             encParams = new EncoderParameters(1);
             long comp = pngCompression;
-            EncoderParameter pngPar = new EncoderParameter(Encoder.Compression, comp);
-            encParams.Param[0] = pngPar;
+            encParams.Param[0] = new EncoderParameter(Encoder.Compression, comp);
 
             ms = new MemoryStream();
             ImageCodecInfo info = this.GetEncoder(ImageFormat.Png);
@@ -477,8 +476,8 @@ internal partial class ExportImage : IDisposable
             bmp.SetResolution(96f, 96f);
 
             Rectangle area = e.MarginBounds;
-            double scaleX = (double)area.Width / (double)bmp.Size.Width;
-            double scaleY = (double)area.Height / (double)bmp.Size.Height;
+            double scaleX = (double)area.Width / bmp.Size.Width;
+            double scaleY = (double)area.Height / bmp.Size.Height;
             double scale = Math.Min(scaleX, scaleY);
 
             int newWidth = (int)(bmp.Size.Width * scale);
@@ -524,8 +523,7 @@ internal partial class ExportImage : IDisposable
             {
                 encParams = new EncoderParameters(1);
                 long jq = jpegQuality;
-                EncoderParameter encPar = new EncoderParameter(Encoder.Quality, jq);
-                encParams.Param[0] = encPar;
+                encParams.Param[0] = new EncoderParameter(Encoder.Quality, jq);
                 ImageCodecInfo info = this.GetEncoder(ImageFormat.Jpeg);
                 if (info == null)
                     return;
@@ -535,8 +533,7 @@ internal partial class ExportImage : IDisposable
             {
                 encParams = new EncoderParameters(1);
                 long comp = pngCompression;
-                EncoderParameter encPar = new EncoderParameter(Encoder.Compression, comp);
-                encParams.Param[0] = encPar;
+                encParams.Param[0] = new EncoderParameter(Encoder.Compression, comp);
                 ImageCodecInfo info = this.GetEncoder(ImageFormat.Png);
                 if (info == null)
                     return;
@@ -579,9 +576,7 @@ internal partial class ExportImage : IDisposable
             }
 
             gr = Graphics.FromImage(bmp);
-            Size sz = new Size(cropRectPanel.Width, cropRectPanel.Height);
-            Point src = new Point(0, 0);
-            gr.CopyFromScreen(screenPos, src, sz);
+            gr.CopyFromScreen(screenPos, new Point(0, 0), new Size(cropRectPanel.Width, cropRectPanel.Height));
         }
         catch
         {
@@ -699,8 +694,7 @@ internal partial class ExportImage : IDisposable
             minH = Math.Max(minH, c.Bottom);
         }
 
-        Size minSz = new Size(minW + padding, minH + padding);
-        pnl_in.AutoScrollMinSize = minSz;
+        pnl_in.AutoScrollMinSize = new Size(minW + padding, minH + padding);
         GC.KeepAlive(this);
     }
 
@@ -733,8 +727,7 @@ internal partial class ExportImage : IDisposable
         {
             if (ipd.ShowDialog() == DialogResult.OK)
             {
-                int res_idx = ipd.result_combo_index(0);
-                switch (res_idx)
+                switch (ipd.result_combo_index(0))
                 {
                     case 0:
                         customPaperWidth = 3311;
@@ -804,7 +797,7 @@ internal partial class ExportImage : IDisposable
     {
         if (disposing)
         {
-            this.nwh();
+            this.clean_up();
         }
     }
 
