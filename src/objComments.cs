@@ -56,7 +56,7 @@ unsafe partial class objComments : Form
         }
     }
 
-    private void oga()
+    private void clean_up()
     {
         if (repr_node != null)
         {
@@ -76,7 +76,7 @@ unsafe partial class objComments : Form
             }
             focusCheckTimer.Stop();
             if (focusCheckTimer != null)
-                ((IDisposable)focusCheckTimer).Dispose();
+                focusCheckTimer.Dispose();
             focusCheckTimer = null;
         }
 
@@ -84,7 +84,7 @@ unsafe partial class objComments : Form
         {
             commentToolTip.RemoveAll();
             if (commentToolTip != null)
-                ((IDisposable)commentToolTip).Dispose();
+                commentToolTip.Dispose();
             commentToolTip = null;
         }
 
@@ -157,9 +157,8 @@ unsafe partial class objComments : Form
 
         focusCheckTimer = new Timer();
         focusCheckTimer.Interval = 200;
-        EventHandler of_eh = new EventHandler(OnFocusCheckTimerTick);
-        ctmr_eh = of_eh;
-        focusCheckTimer.Tick += of_eh;
+        ctmr_eh = new EventHandler(OnFocusCheckTimerTick);
+        focusCheckTimer.Tick += ctmr_eh;
         focusCheckTimer.Start();
 
         this.mw_meh = new MouseEventHandler(ScrollablePanel_MouseWheel);
@@ -213,7 +212,7 @@ unsafe partial class objComments : Form
             }
 
             if (scrollablePanel != null)
-                ((IDisposable)scrollablePanel).Dispose();
+                scrollablePanel.Dispose();
             scrollablePanel = null;
 
             if (odc_eh != null)
@@ -285,8 +284,7 @@ unsafe partial class objComments : Form
 
         scrollablePanel.Controls.Add(but);
 
-        Point bt_loc1 = new Point(this.pnl_width - b_size, v_pos);
-        but.Location = bt_loc1;
+        but.Location = new Point(this.pnl_width - b_size, v_pos);
 
         if (is_delete)
         {
@@ -313,11 +311,11 @@ unsafe partial class objComments : Form
         Font tb_font = tb_in.Font;
         string tb_text = tb_in.Text;
         SizeF stringSize = g.MeasureString(tb_text, tb_font, tb_width);
-        tb_height = (int)(double)stringSize.Height + 10;
+        tb_height = (int)stringSize.Height + 10;
         tb_in.Height = Math.Max(tb_height, 20);
 
         if (g != null)
-            ((IDisposable)g).Dispose();
+            g.Dispose();
     }
 
     private TextBox AddTextBox(List<KeyValuePair<string, TextBox>> textBoxList, ref int tb_vert_pos, 
@@ -342,8 +340,7 @@ unsafe partial class objComments : Form
         {
             textBox.Width = this.pnl_width;
         }
-        Point tb_loc1 = new Point(0, tb_vert_pos);
-        textBox.Location = tb_loc1;
+        textBox.Location = new Point(0, tb_vert_pos);
         textBox.Text = str_in;
         textBox.Font = Font;
 
@@ -359,8 +356,7 @@ unsafe partial class objComments : Form
 
         if (textBoxList != null)
         {
-            KeyValuePair<string, TextBox> kvp1 = new KeyValuePair<string, TextBox>(str_in, textBox);
-            textBoxList.Add(kvp1);
+            textBoxList.Add(new KeyValuePair<string, TextBox>(str_in, textBox));
         }
 
         tb_vert_pos = (tb_vert_pos + textBox.Height);
@@ -382,7 +378,7 @@ unsafe partial class objComments : Form
     void OnFocusCheckTimerTick(object sender, EventArgs e)
     {
         IntPtr th_han = this.Handle;
-        IntPtr for_han = (IntPtr)(void*)Module1.GetForegroundWindow();
+        IntPtr for_han = (IntPtr)Module1.GetForegroundWindow();
         if (th_han != for_han)
         {
             //We left this... Close!
@@ -393,8 +389,7 @@ unsafe partial class objComments : Form
 
     void OnAddClick(object sender, EventArgs e)
     {
-        string emp = "";
-        if (newCommentTextBox.Text == emp)
+        if (newCommentTextBox.Text == "")
         {
             GC.KeepAlive(this);
             return;
@@ -406,13 +401,13 @@ unsafe partial class objComments : Form
         return;
     }
 
-    protected override void Dispose(bool A_0)
+    protected override void Dispose(bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                oga();
+                clean_up();
             }
             finally
             {
