@@ -18,7 +18,7 @@ public partial class ParamForm : AppFormResizable
 
     private bool _has_undo_redo_happened;
 
-    private unsafe void ofy()
+    private unsafe void dispose_managed()
     {
         if (this._has_undo_redo_happened && GCM.mf != null)
         {
@@ -37,24 +37,22 @@ public partial class ParamForm : AppFormResizable
         }
 
         this.EmptyData();
-        Parameter* a_th = this.temp_par;
-        if (a_th != null)
+        Parameter* par = this.temp_par;
+        if (par != null)
         {
-            Parameter* mte_th = a_th;
-            Module1.destroy_parameter(mte_th);
-            Module1.delete(mte_th, 40ul);
+            Module1.destroy_parameter(par);
+            Module1.delete(par, 40ul);
             this.temp_par = default;
         }
     }
 
-    private unsafe void ofz()
+    private unsafe void dispose_unmanaged()
     {
-        Parameter* a_th = this.temp_par;
-        if (a_th != null)
+        Parameter* par = this.temp_par;
+        if (par != null)
         {
-            Parameter* mte_th = a_th;
-            Module1.destroy_parameter(mte_th);
-            Module1.delete(mte_th, 40ul);
+            Module1.destroy_parameter(par);
+            Module1.delete(par, 40ul);
             this.temp_par = default;
         }
     }
@@ -68,12 +66,9 @@ public partial class ParamForm : AppFormResizable
         this.Size = size;
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
         Module1.is_color_dark(GCM.panel_color);
-        System.Drawing.Color color20 = Module1.color_plus_kwhite(GCM.panel_color, 20);
-        this.header_row_color = color20;
-        System.Drawing.Color color30 = Module1.color_plus_kwhite(GCM.panel_color, 30);
-        this.btn_color = color30;
-        System.Drawing.Color color40 = Module1.color_plus_kwhite(GCM.panel_color, 40);
-        this.btn_sel_color = color40;
+        this.header_row_color = Module1.color_plus_kwhite(GCM.panel_color, 20);
+        this.btn_color = Module1.color_plus_kwhite(GCM.panel_color, 30);
+        this.btn_sel_color = Module1.color_plus_kwhite(GCM.panel_color, 40);
         this.dataGridView = new System.Windows.Forms.DataGridView();
         this.ApplyGridTheme();
         this.dataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -281,7 +276,7 @@ public partial class ParamForm : AppFormResizable
         try
         {
             double delta_candidate = System.Convert.ToDouble(Module1.get_row_value(row_in, 4));
-            * delta_in = (double)delta_candidate;
+            * delta_in = delta_candidate;
         }
         catch (System.FormatException fe)
         {
@@ -327,13 +322,13 @@ public partial class ParamForm : AppFormResizable
     }
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             try
             {
-                this.ofy();
+                this.dispose_managed();
             }
             finally
             {
@@ -344,7 +339,7 @@ public partial class ParamForm : AppFormResizable
         {
             try
             {
-                this.ofz();
+                this.dispose_unmanaged();
             }
             finally
             {

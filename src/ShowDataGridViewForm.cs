@@ -51,9 +51,7 @@ public class ShowDataGridViewForm: AppFormResizable {
 	{
 		int col_in;
 		int row_in;
-		DataGridView dataGridView1 = dataGridView;
-		Point system_cursor = Cursor.Position;
-		Point p = dataGridView1.PointToClient(system_cursor);
+		Point p = dataGridView.PointToClient(Cursor.Position);
 		hit = dataGridView.HitTest(p.X, p.Y);
 		click_pos = new Point(Location.X + p.X, Location.Y + p.Y);
 		if ((hit.RowIndex >= 0) && (hit.ColumnIndex >= 0)) {
@@ -130,9 +128,9 @@ public class ShowDataGridViewForm: AppFormResizable {
 		GC.KeepAlive(this);
 	}
 	[HandleProcessCorruptedStateExceptions()]
-	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0) {
+		if (disposing) {
 			try {
 				dispose_managed();
 			}
@@ -155,29 +153,29 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 		if (_has_undo_redo_happened && (GCM.mf != null)) {
 			GCM.mf.rebuild_mainform_after_undo_or_redo();
 		}
-		EventHandler try_evt_hdlr;
+		EventHandler handler;
 		DataGridView dataGridView1 = dataGridView;
 		if (dataGridView1 != null) {
-			try_evt_hdlr = dgvc_eh;
-			if (try_evt_hdlr != null) {
-				dataGridView1.Click -= try_evt_hdlr;
+			handler = dgvc_eh;
+			if (handler != null) {
+				dataGridView1.Click -= handler;
 				dgvc_eh = null;
 			}
 		}
 		EmptyData();
-		Parameter* tmp_byte = temp_par;
-		if (tmp_byte != null) {
-			Module1.destroy_parameter(tmp_byte);
-			Module1.delete((void*)tmp_byte, 40);
+		Parameter* par = temp_par;
+		if (par != null) {
+			Module1.destroy_parameter(par);
+			Module1.delete(par, 40);
 			temp_par = null;
 		}
 	}
 	private unsafe void dispose_unmanaged()
 	{
-		Parameter* tmp_byte = temp_par;
-		if (tmp_byte != null) {
-			Module1.destroy_parameter(tmp_byte);
-			Module1.delete((void*)tmp_byte, 40);
+		Parameter* par = temp_par;
+		if (par != null) {
+			Module1.destroy_parameter(par);
+			Module1.delete(par, 40);
 			temp_par = null;
 		}
 	}
@@ -320,9 +318,9 @@ public partial class ShowParamForm: ShowDataGridViewForm {
 		return base.ProcessCmdKey(ref msg, keyData);
 	}
 	[HandleProcessCorruptedStateExceptions()]
-	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0) {
+		if (disposing) {
 			try {
 				dispose_managed();
 			}
@@ -364,12 +362,12 @@ internal partial class ShowReferencesForm: ShowDataGridViewForm {
 	private void dispose_managed()
 	{
 		EmptyData();
-		EventHandler try_evt_hdlr;
+		EventHandler handler;
 		DataGridView dataGridView1 = dataGridView;
 		if (dataGridView1 != null) {
-			try_evt_hdlr = dgvc_eh;
-			if (try_evt_hdlr != null) {
-				dataGridView1.Click -= try_evt_hdlr;
+			handler = dgvc_eh;
+			if (handler != null) {
+				dataGridView1.Click -= handler;
 				dgvc_eh = null;
 			}
 		}
@@ -439,8 +437,7 @@ internal partial class ShowReferencesForm: ShowDataGridViewForm {
 		available_undos = available_undos + 1;
 		LoadData();
 		if (Module1.current_project != null) {
-			Project* erc_tmp = Module1.current_project;
-			Module1.save_memento((MementoMixin*)erc_tmp, (Node*)erc_tmp);
+			Module1.save_memento((MementoMixin*)Module1.current_project, (Node*)Module1.current_project);
 		}
 		if (GCM.mf != null) {
 			GCM.mf.set_saved(false);
@@ -448,9 +445,9 @@ internal partial class ShowReferencesForm: ShowDataGridViewForm {
 		GC.KeepAlive(this);
 	}
 	[HandleProcessCorruptedStateExceptions()]
-	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	 protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if (A_0) {
+		if (disposing) {
 			try {
 				dispose_managed();
 			}
