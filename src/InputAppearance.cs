@@ -315,8 +315,7 @@ internal unsafe partial class InputAppearance : AppFormBase
 
 	private void get_color(Control ctrl_in, Button loc_button, bool back_color, ref Color global_col, RGB_Color* prj_sett_col)
 	{
-	    Point location = loc_button.Location;
-	    Point location2 = PointToScreen(location);
+	    Point location = PointToScreen(loc_button.Location);
 	    Color color;
 	    if (back_color)
 	    {
@@ -329,7 +328,7 @@ internal unsafe partial class InputAppearance : AppFormBase
 	    ShowColorPicker showColorPicker = null;
 	    try
 	    {
-	        showColorPicker = new ShowColorPicker(color, location2);
+	        showColorPicker = new ShowColorPicker(color, location);
 	        if (showColorPicker.ShowDialog() == DialogResult.OK)
 	        {
 	            color_changed = true;
@@ -342,10 +341,7 @@ internal unsafe partial class InputAppearance : AppFormBase
 	                ctrl_in.ForeColor = showColorPicker.SelectedColor;
 	            }
 	            global_col = showColorPicker.SelectedColor;
-	            int b = global_col.B;
-	            int g = global_col.G;
-	            int r = global_col.R;
-	            Module1.set_rgb(prj_sett_col, r, g, b);
+	            Module1.set_rgb(prj_sett_col, global_col.R, global_col.G, global_col.B);
 	        }
 	    }
 	    finally
@@ -366,7 +362,7 @@ internal unsafe partial class InputAppearance : AppFormBase
 	    {
 	        try
 	        {
-	            odk();
+	            dispose_managed();
 	        }
 	        finally
 	        {

@@ -331,7 +331,7 @@ internal unsafe partial class InputAppearance
 		}
 	}
 
-	private void odk()
+	private void dispose_managed()
 	{
 		restore_old();
 		if (gs_old != null)

@@ -192,7 +192,7 @@ public class ShowColorPicker : AppFormBase
             // Sliders
 
             TrackBar[] slds = new TrackBar[] {rSlider, gSlider, bSlider};
-            int w_add = (int)( fh * 6 ) + margin;
+            int w_add = fh * 6 + margin;
 
             for( int j = 0; j < slds.Length; j++ )
             {
